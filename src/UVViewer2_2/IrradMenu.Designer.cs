@@ -1,4 +1,4 @@
-namespace UVViewer2_2
+namespace UVpadViewer2_0
 {
     partial class IrradMenu
     {

@@ -10,7 +10,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace UVViewer2_2
+namespace UVpadViewer2_0
 {
     public partial class IrradMenu : UserControl
     {

@@ -7,7 +7,6 @@ using System.CodeDom;
 using System.IO.Ports;
 using System.Windows.Forms;
 using UVViewer2_2;
-using UVViewer2_2.UVLadRoidUSB;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace UVViewer2_2

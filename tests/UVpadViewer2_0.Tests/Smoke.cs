@@ -1,0 +1,10 @@
+namespace UVpadViewer2_0.Tests
+{
+    using Xunit;
+
+    public class Smoke
+    {
+        [Fact]
+        public void Builds() { Assert.True(true); }
+    }
+}
