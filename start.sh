@@ -3,7 +3,7 @@
 # the stand-in stops when the program ends. Arguments go to the stand-in, e.g. --count 0.
 set -u
 cd "$(dirname "$0")"
-dotnet build UVpadViewer2_0.sln -nologo -v q || exit 1
+dotnet build UVpadViewer2_0.sln -nologo -v q -clp:ErrorsOnly || exit 1
 mono stubs/UVpadDevice/bin/Debug/net48/UVpadDevice.exe "$@" &
 device=$!
 trap 'kill $device 2>/dev/null' EXIT
