@@ -248,6 +248,7 @@ namespace UVpadViewer2_0
       {
         this._uVPadControll.Disconnect();
         this._uVPadControll.isComConnect = false;
+        if (this._padInfos != null) this._padInfos.aktConnect = false;
         this.dGV_MeasSelection.Rows.Clear();
         this._dataLists.mD_UvPad.Clear();
         this._dataLists.mD_RefMeas.Clear();
@@ -322,6 +323,8 @@ namespace UVpadViewer2_0
           // Wellenlängen berechnen und speichern
           this._padInfos.berechneWellenlaenge();
           this.tSMI_Dis_Connect.Text = GUITexte.s_Disconect;
+          // The count of an earlier download would let bW_GetMeasValues decode stale records.
+          this._uVPadControll.NumberOfMeas = 0;
           // bW_GetMeasurments drives the device transfer, while bW_GetMeasValues appends results
           // to the list and grid as they arrive.
           if (!this.bW_GetMeasurments.IsBusy) this.bW_GetMeasurments.RunWorkerAsync();
@@ -786,6 +789,8 @@ namespace UVpadViewer2_0
     private void SetNoteText(object sender)
     {
       this.dGV_MeasSelection[icolomindex, irowindex].Value = ((RichTextBox)sender).Text;
+      // Saved once: the removed box must not save again when it loses the focus later.
+      ((RichTextBox)sender).LostFocus -= new System.EventHandler(RichTextBox_LostFocus);
       this.Controls.Remove((Control)sender);
       ((MeasumentData)dGV_MeasSelection.Rows[irowindex].Tag).s_kommentarINmessung = ((RichTextBox)sender).Text;
     }
@@ -1092,6 +1097,7 @@ namespace UVpadViewer2_0
       this._dataLists.mD_UvPad.Clear();
       this._dataLists.mD_RefMeas.Clear();
       this.dGV_MeasSelection.Rows.Clear();
+      this._uVPadControll.NumberOfMeas = 0;
       this.bW_GetMeasurments.RunWorkerAsync();
       this.bW_GetMeasValues.RunWorkerAsync();
     }

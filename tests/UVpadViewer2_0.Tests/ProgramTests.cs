@@ -11,18 +11,22 @@ namespace UVpadViewer2_0.Tests
     public class ProgramTests
     {
         /// <summary>
-        /// A first start (no device seen yet) takes the language from the system culture, keeps
-        /// it in the settings and opens the main window with its resources; with no device the
-        /// "no device" box shows and the status strip turns pink.
+        /// A first start (no device seen yet) takes the language from the system culture and
+        /// keeps it in the settings; a later start follows the saved choice. The main window opens
+        /// with its resources; with no device the "no device" box shows and the status strip
+        /// turns pink.
         /// </summary>
         [Theory]
-        [InlineData("de-AT", false, "de-DE")]
-        [InlineData("en-US", true, "en")]
-        public void FirstStartChoosesLanguageAndOpensMainWindow(string system, bool english, string ui)
+        [InlineData("", false, "de-AT", false, "de-DE")]
+        [InlineData("", false, "en-US", true, "en")]
+        [InlineData("UVpad", false, "en-US", false, "de-DE")]
+        public void StartChoosesLanguageAndOpensMainWindow(string lastDevice, bool saved, string system, bool english, string ui)
         {
             Ui.Run(() =>
             {
                 Properties.Settings.Default.Reset();
+                Properties.Settings.Default.s_LastConnectName = lastDevice;
+                Properties.Settings.Default.b_isEnglish = saved;
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(system);
                 Form1 seen = null;
                 string status = null;
