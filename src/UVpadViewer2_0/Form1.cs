@@ -513,10 +513,11 @@ namespace UVpadViewer2_0
       if (mD.mS_MeasurmentOK != MeasumentData.MeasStade.OK)
         dGV_MeasSelection.Rows[dGV_MeasSelection.Rows.Count - 1].DefaultCellStyle.BackColor = Color.LightPink;
 
-      // The colour index wraps at SumColor.Count, e.g. row 12 with 10 colours gets colour 2.
-      // Reference rows index RefColor with the same wrapped value, so RefColor needs at least as
-      // many entries as SumColor.
-      int icolor = icount;
+      // The colour follows the measurement number, as the chart series' colour does, and wraps
+      // at SumColor.Count, e.g. number 12 with 10 colours gets colour 2. Reference rows index
+      // RefColor with the same wrapped value, so RefColor needs at least as many entries as
+      // SumColor.
+      int icolor = mD.i_MesNumber;
       Color FarbeSelected = Color.Gray;
 
       if (mD.b_isRefMeas)

@@ -91,6 +91,10 @@ namespace UVpadViewer2_0
             this.cs_IrradP.FixedPanel = FixedPanel.Panel2;
             this.cs_IrradP.Name = "cs_IrradP";
             this.cs_IrradP.Panel1.Controls.Add(tLP_Charts);
+            // The range and axes groups keep their height in a short panel; time sync takes the rest.
+            this.irradMenu.tableLayoutPanel1.RowStyles[0] = new RowStyle(SizeType.Absolute, 60F);
+            this.irradMenu.tableLayoutPanel1.RowStyles[1] = new RowStyle(SizeType.Absolute, 140F);
+            this.irradMenu.tableLayoutPanel1.RowStyles[2] = new RowStyle(SizeType.Percent, 100F);
             this.irradMenu.Dock = DockStyle.Fill;
             this.irradMenu.Name = "irradMenu";
             this.cs_IrradP.Panel2.Controls.Add(this.irradMenu);
@@ -298,6 +302,7 @@ namespace UVpadViewer2_0
             this.ApplyTexts(this.irradMenu, rm);
             for (int i = 0; i < 4; i++)
                 this.cB_Limits[i].Text = double.IsNaN(this.d_Limits[i]) ? "Auto" : this.d_Limits[i].ToString();
+            this.nUD_Offset.Text = this.nUD_Offset.Value.ToString("F" + this.nUD_Offset.DecimalPlaces);
             this.b_Silent = false;
             this.SetAxisTitles();
             this.setDoseMaxfromGraf();

@@ -1063,7 +1063,7 @@ namespace UVpadViewer2_0
         {
             try
             {
-                String[] tmpStr = A.Split(':');
+                String[] tmpStr = A.Split(new[] { ':' }, 2);
                 if (Convert.ToInt32(tmpStr[0].Remove(0, tmpStr[0].Length - 1)) != aktAnlage) return (-1);
 
                 byte[] b = System.Text.Encoding.ASCII.GetBytes(tmpStr[1]);

@@ -133,8 +133,10 @@ namespace UVpadDevice
                 // the line has been quiet for a moment.
                 if (expect == Expect.Name && name.Count >= 13 && now - lastInput >= NameQuietMs)
                 {
-                    Send(name.ToArray());
-                    setups[selected - 1].Name = Encoding.ASCII.GetString(name.ToArray()).Replace("\0", "");
+                    // A ':' would break the "Anlage<n>:<name>" reply, so such a name is refused.
+                    string text = Encoding.ASCII.GetString(name.ToArray()).Replace("\0", "");
+                    Send(text.Contains(":") ? Encoding.ASCII.GetBytes("ERROR!\r\n") : name.ToArray());
+                    if (!text.Contains(":")) setups[selected - 1].Name = text;
                     Log("name of setup " + selected + " = " + setups[selected - 1].Name);
                     name.Clear();
                     expect = Expect.Command;

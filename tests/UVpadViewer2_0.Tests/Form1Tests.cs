@@ -397,7 +397,9 @@ namespace UVpadViewer2_0.Tests
                     Assert.Equal(source.d_values_MaxBes_MaxDosis[1], reference.d_values_MaxBes_MaxDosis[1], 2);
                     Assert.Equal(3, Grid(f).Rows.Count);
                     Assert.StartsWith("Ref.: ", (string)Grid(f).Rows[0].Cells["dGVTB_Messung"].Value);
+                    // Each marker has the colour of its measurement's curves.
                     Assert.Equal(SGlobals.RefColor[0], Grid(f).Rows[0].Cells["Export_Marker"].Style.BackColor);
+                    Assert.Equal(source.c_ColorScope, Grid(f).Rows[2].Cells["Export_Marker"].Style.BackColor);
                     Click(f, "Export_Marker", 0);
                     Assert.Equal(SGlobals.RefColor[0], Charts(f)[0].Series.Single().Color);
                 });
