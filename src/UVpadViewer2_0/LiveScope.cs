@@ -431,18 +431,18 @@ namespace UVpadViewer2_0
                         }
                         streamWriter.Write(Environment.NewLine);
                         // The dark block is written only for raw mode with manual dark, using
-                        // fixed label positions 20 to 26 instead of index1.
+                        // the label positions 21 to 26 of the light block.
                         if (this.rB_modeRaw.Checked && this.rB_dark_manuell.Checked)
                         {
-                            streamWriter.Write("[" + strArray1[25] + "]" + Environment.NewLine);
+                            streamWriter.Write("[" + strArray1[26].TrimEnd(';') + "]" + Environment.NewLine);
                             if (flag)
                             {
-                                streamWriter.Write(strArray1[20] + ";");
+                                streamWriter.Write(strArray1[21] + ";");
                                 for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
-                                    streamWriter.Write(this._measDataDark_Calc.dt_TimeStamp.ToString("G"));
+                                    streamWriter.Write(this._measDataDark_UvPad[local0].dt_TimeStamp.ToString("G") + ";");
                                 streamWriter.Write(Environment.NewLine);
                             }
-                            streamWriter.Write(strArray1[21] + this._measDataDark_Calc.l_aussteuerungInProzent.ToString() + ";");
+                            streamWriter.Write(strArray1[22] + this._measDataDark_Calc.l_aussteuerungInProzent.ToString() + ";");
                             if (flag)
                             {
                                 for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
@@ -455,9 +455,9 @@ namespace UVpadViewer2_0
                                 if (local0 == 0)
                                 {
                                     if (this.rB_modeRaw.Checked)
-                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[Pixel];" + strArray1[26].Replace(';', ' ') + " [Counts];");
+                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[Pixel];" + strArray1[24].Replace(';', ' ') + " [Counts];");
                                     else
-                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[nm];" + strArray1[26].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[nm];" + strArray1[24].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
                                 }
                                 if (flag)
                                 {
@@ -653,7 +653,10 @@ namespace UVpadViewer2_0
                     this.btn_start_light_messungen.Enabled = false;
                 }
                 else
+                {
                     this.btn_start_dark_messungen.Enabled = false;
+                    this.btn_start_light_messungen.Enabled = true;
+                }
                 this.progressBarSimple1.Visible = false;
                 this.lbl_anzahl_importierte_messungen_progressbar.Visible = false;
             }
@@ -861,7 +864,7 @@ namespace UVpadViewer2_0
                 // On failure the value worker is stopped too, so no partial result is computed.
                 this.bW_GetMeasValues.CancelAsync();
                 this.ShowMessageBox(UVpadViewer2_0.LanguageR.AnnoText.e_LiveMeasFail, MessageBoxIcon.Hand);
-                this.set_buttonStates("light_messung_beendet");
+                this.set_buttonStates("user_abbruch");
             }
             else if (this.b_idDarkMeas)
             {
@@ -917,7 +920,10 @@ namespace UVpadViewer2_0
                 while (this._uvPadControll.NumberOfMeas <= iMesCounter)
                 {
                     if (this.bW_GetMeasValues.CancellationPending)
+                    {
+                        e.Cancel = true;
                         return;
+                    }
                 }
                 if (iMesCounter >= 3)
                 {
@@ -999,6 +1005,8 @@ namespace UVpadViewer2_0
         /// </summary>
         private void bW_GetMeasurments_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled)
+                return;
             try
             {
                 // A fresh instance each run keeps the object kept in _measDataDark_Calc by a
@@ -1441,16 +1449,16 @@ namespace UVpadViewer2_0
                     // "SN1234_t100_hell.csv". Non-numeric text is used as typed.
                     if (modelNr < 1000)
                     {
-                        sFilename = tB_Path.Text + "\\M" + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
+                        sFilename = tB_Path.Text + Path.DirectorySeparatorChar + "M" + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
                     }
                     else
                     {
-                        sFilename = tB_Path.Text + "\\SN" + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
+                        sFilename = tB_Path.Text + Path.DirectorySeparatorChar + "SN" + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
                     }
                 }
                 else
                 {
-                    sFilename = tB_Path.Text + "\\" + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
+                    sFilename = tB_Path.Text + Path.DirectorySeparatorChar + tB_Modul.Text + "_t" + this.i_TInt.ToString() + sAnhangName + ".csv";
                 }
                 if (File.Exists(sFilename) && MessageBox.Show("Ein Export-file mit diesem Namen existiert bereits.\n\nFortfahren und überschreiben?", "Hinweis", MessageBoxButtons.YesNo,  MessageBoxIcon.Question) == DialogResult.No)
                     return; 
@@ -1526,11 +1534,13 @@ namespace UVpadViewer2_0
             if (ex >= 0 && ex < this.c_Live.Width)
             {
                 c_Live.ChartAreas[0].CursorX.SetCursorPixelPosition(mousePoint, true);
-                // The axis value is truncated and used directly as the point index.
+                // The point index is the pixel whose wavelength (pixel index in raw mode) lies
+                // nearest to the axis value.
                 double x = c_Live.ChartAreas[0].AxisX.PixelPositionToValue(ex);
-                if (this.c_Live.Series.Count > 0 && x >= 0 && x < this.c_Live.Series[0].Points.Count)
+                int i = (int)Math.Round((x - this.wellenlaenge[0]) / (this.wellenlaenge[1] - this.wellenlaenge[0]));
+                if (this.c_Live.Series.Count > 0 && i >= 0 && i < this.c_Live.Series[0].Points.Count)
                 {
-                    DataPoint dp = this.c_Live.Series[0].Points[(int)x];
+                    DataPoint dp = this.c_Live.Series[0].Points[i];
                     if (dp != null)
                     {
                         tA_MaxValue.Text = tA_MaxValue.Tag?.ToString() + "xy[" + Math.Round(x, 0) + " / " + Math.Round(dp.YValues[0], 1) + "]";

@@ -10,7 +10,8 @@ using System.Text;
 namespace UVpadDevice
 {
     /// <summary>
-    /// Usage: mono UVpadDevice.exe [link] [--count N] [-v]. One thread polls the pseudo-terminal,
+    /// Usage: mono UVpadDevice.exe [link] [--count N] [-v]; the lines "cover" and "uncover" on
+    /// standard input cover and uncover the sensor. One thread polls the pseudo-terminal,
     /// feeds every byte to a parser that remembers which data bytes a command still expects, and
     /// sends paced replies (stored records, live frames) when they fall due.
     /// </summary>
@@ -70,6 +71,7 @@ namespace UVpadDevice
         private static readonly Random noise = new Random(1);
         private static int master, selected = 1, frames = 1, tint = 100, effectFunction, tintHi, valueField;
         private static bool highGain = true, verbose;
+        private static volatile bool covered;
         private static byte lastCommand;
         private static Expect expect = Expect.Command;
 
@@ -100,6 +102,7 @@ namespace UVpadDevice
             if (symlink(slave, link) != 0) return Fail("cannot create link " + link);
             Console.CancelKeyPress += (s, e) => unlink(link);
             Console.WriteLine("listening on " + link + " (" + slave + "), " + records.Count + " stored measurements");
+            new System.Threading.Thread(() => { for (string l; (l = Console.ReadLine()) != null;) covered = l == "cover"; }) { IsBackground = true }.Start();
             Run();
             return 0;
         }
@@ -327,7 +330,8 @@ namespace UVpadDevice
 
         /// <summary>
         /// A live frame of 2052 bytes at the current integration time and gain (low gain gives a
-        /// fifth of the counts), with a little noise. The raw start (D2) adds the dark level.
+        /// fifth of the counts), with a little noise. The raw start (D2) adds the dark level. A
+        /// covered sensor sees no light.
         /// </summary>
         private static byte[] Frame(bool raw)
         {
@@ -335,7 +339,7 @@ namespace UVpadDevice
             int max = 0;
             for (int i = 0; i < 512; i++)
             {
-                double c = Lamp(Offset + DeltaLambda * i) * tint / (2 * K) * (highGain ? 1 : 0.2) * (1 + 0.01 * (noise.NextDouble() - 0.5))
+                double c = (covered ? 0 : Lamp(Offset + DeltaLambda * i)) * tint / (2 * K) * (highGain ? 1 : 0.2) * (1 + 0.01 * (noise.NextDouble() - 0.5))
                     + (raw ? AddCounts[highGain ? 1 : 0] : 0) + noise.NextDouble() - 0.5;
                 int v = Math.Max(0, Math.Min(4095, (int)Math.Round(c)));
                 max = Math.Max(max, v);

@@ -81,7 +81,7 @@ namespace UVpadViewer2_0.Tests
 
     /// <summary>
     /// Answers the modal windows that a job opens, in order: a DialogResult for a message box, a
-    /// file path (or null for Cancel) for a file dialog, an Action for any other dialog. Boxes
+    /// path (or null for Cancel) for a file or folder dialog, an Action for any other dialog. Boxes
     /// beyond the answers given get OK. The texts of all message boxes are kept.
     /// </summary>
     internal sealed class AutoDialogs : IDisposable
@@ -125,6 +125,13 @@ namespace UVpadViewer2_0.Tests
                         string path = next as string;
                         if (this.answers.Count > 0)
                             this.answers.Dequeue();
+                        if (Priv.Get<CommonDialog>(f, "owner") is FolderBrowserDialog folder)
+                        {
+                            if (path != null)
+                                folder.SelectedPath = path;
+                            Priv.Get<Button>(folder, path == null ? "cancelButton" : "okButton").PerformClick();
+                            continue;
+                        }
                         FileDialog owner = Priv.Get<FileDialog>(f, "owner");
                         if (path == null)
                         {
@@ -210,11 +217,20 @@ namespace UVpadViewer2_0.Tests
                 WorkingDirectory = dir,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
+                RedirectStandardInput = true,
             };
             this.process = Process.Start(psi);
             string line = this.process.StandardOutput.ReadLine();
             if (line == null || !line.StartsWith("listening"))
                 throw new InvalidOperationException("device stand-in did not start: " + line);
+        }
+
+        /// <summary>
+        /// Covers the sensor (live frames see no light) or uncovers it.
+        /// </summary>
+        public void Cover(bool covered)
+        {
+            this.process.StandardInput.WriteLine(covered ? "cover" : "uncover");
         }
 
         public void Dispose()
