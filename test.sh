@@ -3,7 +3,7 @@
 # The tests start the device stand-in themselves. The last line reads "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")"
-dotnet build UVpadViewer2_0.sln -nologo -v q -clp:ErrorsOnly || exit 1
+dotnet build UVpadViewer2_0.sln -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=$(mktemp -d)
 # The program's user settings go to a fresh home, so the tests never touch the user's own.
