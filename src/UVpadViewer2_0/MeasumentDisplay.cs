@@ -206,16 +206,8 @@ namespace UVpadViewer2_0
         {
             for (int i = 0; i < 2; i++)
             {
-                double min = double.MaxValue;
-                double max = double.MinValue;
-                foreach (Series s in this.charts[i].Series)
-                {
-                    foreach (DataPoint p in s.Points)
-                    {
-                        min = Math.Min(min, p.XValue);
-                        max = Math.Max(max, p.XValue);
-                    }
-                }
+                double min, max;
+                this.XRange(this.charts[i], out min, out max);
                 Axis x = this.charts[i].ChartAreas[0].AxisX;
                 if (min > max)
                 {
@@ -246,7 +238,7 @@ namespace UVpadViewer2_0
         /// </summary>
         public void setDoseMaxfromGraf()
         {
-            MeasumentData[] held = this._dataLists?.mDHoldSelected ?? new MeasumentData[0];
+            MeasumentData[] held = this.Held;
             this.b_Silent = true;
             if (this.cB_MeasSelectInfo.Items.Count == 0 && held.Length > 0)
             {
@@ -281,10 +273,18 @@ namespace UVpadViewer2_0
             }
         }
 
+        /// <summary>
+        /// The marked measurements, in grid order.
+        /// </summary>
+        private MeasumentData[] Held
+        {
+            get { return this._dataLists?.mDHoldSelected ?? new MeasumentData[0]; }
+        }
+
         private MeasumentData HeldAt(int index)
         {
-            MeasumentData[] held = this._dataLists?.mDHoldSelected;
-            return held != null && index >= 0 && index < held.Length ? held[index] : null;
+            MeasumentData[] held = this.Held;
+            return index >= 0 && index < held.Length ? held[index] : null;
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace UVpadViewer2_0
         /// </summary>
         private void b_MaxTogether_Click(object sender, EventArgs e)
         {
-            MeasumentData[] held = this._dataLists?.mDHoldSelected ?? new MeasumentData[0];
+            MeasumentData[] held = this.Held;
             int k = this.specRangeSelect;
             double mid = double.NaN;
             foreach (MeasumentData md in held)
@@ -374,7 +374,7 @@ namespace UVpadViewer2_0
 
         private void b_ResetOffset_Click(object sender, EventArgs e)
         {
-            foreach (MeasumentData md in this._dataLists?.mDHoldSelected ?? new MeasumentData[0])
+            foreach (MeasumentData md in this.Held)
             {
                 if (md?.s_IrradProfileSeries == null)
                     continue;
@@ -420,19 +420,26 @@ namespace UVpadViewer2_0
         /// </summary>
         private bool OutsideData(double value, bool isMin)
         {
-            bool any = false;
-            double min = double.MaxValue;
-            double max = double.MinValue;
-            foreach (Series s in this.charts[1].Series)
+            double min, max;
+            this.XRange(this.charts[1], out min, out max);
+            return min <= max && (isMin ? value >= max : value <= min);
+        }
+
+        /// <summary>
+        /// The smallest and largest X of all points in the chart; min > max when it has none.
+        /// </summary>
+        private void XRange(Chart chart, out double min, out double max)
+        {
+            min = double.MaxValue;
+            max = double.MinValue;
+            foreach (Series s in chart.Series)
             {
                 foreach (DataPoint p in s.Points)
                 {
-                    any = true;
                     min = Math.Min(min, p.XValue);
                     max = Math.Max(max, p.XValue);
                 }
             }
-            return any && (isMin ? value >= max : value <= min);
         }
     }
 }

@@ -77,7 +77,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         internal void Layout(Rectangle r, Font font)
         {
             double x0 = double.MaxValue, x1 = double.MinValue, y0 = double.MaxValue, y1 = double.MinValue;
-            List<KeyValuePair<double, string>> pointLabels = new List<KeyValuePair<double, string>>();
             SortedSet<double> columnXs = new SortedSet<double>();
             this.columns = 0;
             foreach (Series s in this.SeriesHere())
@@ -89,8 +88,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 for (int i = 0; i < s.Points.Count; i++)
                 {
                     double x = s.XOf(i), y = s.Points[i].YValues[0];
-                    if (!string.IsNullOrEmpty(s.Points[i].AxisLabel))
-                        pointLabels.Add(new KeyValuePair<double, string>(x, s.Points[i].AxisLabel));
                     if (!IsFinite(x) || !IsFinite(y))
                         continue;
                     x0 = Math.Min(x0, x);
@@ -123,14 +120,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
             int top = fh / 2 + 4;
             int bottom = fh + 8 + (string.IsNullOrEmpty(this.AxisX.Title) ? 0 : fh + 4);
             int plotH = Math.Max(1, r.Height - top - bottom);
-            this.AxisY.Compute(y0, y1, plotH, null);
+            this.AxisY.Compute(y0, y1, plotH);
             int labelW = 0;
             foreach (KeyValuePair<double, string> label in this.AxisY.Labels)
                 labelW = Math.Max(labelW, TextRenderer.MeasureText(label.Value, font).Width);
             this.yLabelWidth = labelW;
             int left = labelW + 8 + (string.IsNullOrEmpty(this.AxisY.Title) ? 0 : fh + 4);
             this.Plot = new Rectangle(r.Left + left, r.Top + top, Math.Max(1, r.Width - left - 2 * fh), plotH);
-            this.AxisX.Compute(x0, x1, this.Plot.Width, pointLabels);
+            this.AxisX.Compute(x0, x1, this.Plot.Width);
             this.AxisX.SetPixels(this.Plot.Left, this.Plot.Width);
             this.AxisY.SetPixels(this.Plot.Bottom, -this.Plot.Height);
         }
@@ -206,8 +203,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                             continue;
                         float px0 = Axis.Px(this.AxisX.ValueToPixelPosition(x)), px1 = Axis.Px(this.AxisX.ValueToPixelPosition(x + barW));
                         float py = Axis.Px(this.AxisY.ValueToPixelPosition(y));
-                        Color c = s.Points[i].Color.IsEmpty ? color : s.Points[i].Color;
-                        using (SolidBrush b = new SolidBrush(c))
+                        using (SolidBrush b = new SolidBrush(color))
                             g.FillRectangle(b, Math.Min(px0, px1), Math.Min(py, py0), Math.Max(1, Math.Abs(px1 - px0)), Math.Abs(py - py0));
                     }
                     column++;
@@ -318,7 +314,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// Effective range and labels from the data range lo..hi (lo > hi: no data) and the axis
         /// length in pixels. Automatic bounds are rounded out to the interval.
         /// </summary>
-        internal void Compute(double lo, double hi, int length, List<KeyValuePair<double, string>> pointLabels)
+        internal void Compute(double lo, double hi, int length)
         {
             if (lo > hi)
             {
@@ -355,11 +351,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 foreach (CustomLabel label in this.CustomLabels)
                     this.Labels.Add(new KeyValuePair<double, string>((label.FromPosition + label.ToPosition) / 2, label.Text));
-                return;
-            }
-            if (pointLabels != null && pointLabels.Count > 0)
-            {
-                this.Labels.AddRange(pointLabels);
                 return;
             }
             double start = fixedStep ? lo : Math.Ceiling(lo / step - 1e-9) * step;

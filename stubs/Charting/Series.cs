@@ -69,12 +69,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public double[] YValues { get; set; }
 
-        /// <summary>Shown on the X axis at the point's X, instead of numbers.</summary>
-        public string AxisLabel { get; set; } = "";
-
-        /// <summary>Empty: the series colour. Used for columns.</summary>
-        public Color Color { get; set; } = Color.Empty;
-
         public void SetValueXY(object xValue, params object[] yValue)
         {
             this.XValue = Convert.ToDouble(xValue);
@@ -98,31 +92,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
             return this.Count - 1;
         }
 
-        public int AddY(double yValue)
-        {
-            this.Add(new DataPoint(0, yValue));
-            return this.Count - 1;
-        }
-
         /// <summary>The first point with the largest "X", "Y" or "Yn" value; null when empty.</summary>
         public DataPoint FindMaxByValue(string valueName = "Y")
-        {
-            return this.Find(valueName, 1);
-        }
-
-        public DataPoint FindMinByValue(string valueName = "Y")
-        {
-            return this.Find(valueName, -1);
-        }
-
-        DataPoint Find(string valueName, int sign)
         {
             int y = valueName.Length > 1 && valueName[0] == 'Y' ? int.Parse(valueName.Substring(1)) - 1 : 0;
             DataPoint best = null;
             foreach (DataPoint p in this)
             {
                 double v = valueName == "X" ? p.XValue : p.YValues[y];
-                if (best == null || sign * v > sign * (valueName == "X" ? best.XValue : best.YValues[y]))
+                if (best == null || v > (valueName == "X" ? best.XValue : best.YValues[y]))
                     best = p;
             }
             return best;

@@ -39,89 +39,77 @@ namespace UVpadViewer2_0.Tests
         [Fact]
         public void ConnectAndDisconnect()
         {
-            using (new Device(2))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Assert.Equal("UVpad [1234]", Strip(f).tSSL_NameandNumber.Text);
-                    Assert.Equal(Color.LightGreen, Strip(f).tSSL_NameandNumber.BackColor);
-                    Assert.EndsWith(" - FW: 2.0.0", f.Text);
-                    Assert.Equal(GUITexte.s_Disconect, Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
-                    Assert.Equal(2, Grid(f).Rows.Count);
+            Fresh.Connected(2, f =>
+            {
+                Assert.Equal("UVpad [1234]", Strip(f).tSSL_NameandNumber.Text);
+                Assert.Equal(Color.LightGreen, Strip(f).tSSL_NameandNumber.BackColor);
+                Assert.EndsWith(" - FW: 2.0.0", f.Text);
+                Assert.Equal(GUITexte.s_Disconect, Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
+                Assert.Equal(2, Grid(f).Rows.Count);
 
-                    Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
-                    Assert.Equal(0, Grid(f).Rows.Count);
-                    Assert.Equal(GUITexte.s_NoDevice, Strip(f).tSSL_NameandNumber.Text);
-                    Assert.Equal(Color.LightPink, Strip(f).tSSL_NameandNumber.BackColor);
-                    Assert.False(Priv.Get<ToolStripMenuItem>(f, "tSMI_Delete").Enabled);
+                Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
+                Assert.Equal(0, Grid(f).Rows.Count);
+                Assert.Equal(GUITexte.s_NoDevice, Strip(f).tSSL_NameandNumber.Text);
+                Assert.Equal(Color.LightPink, Strip(f).tSSL_NameandNumber.BackColor);
+                Assert.False(Priv.Get<ToolStripMenuItem>(f, "tSMI_Delete").Enabled);
 
-                    Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
-                    Fresh.WaitIdle(f);
-                    Assert.Equal(2, Grid(f).Rows.Count);
-                    Assert.Equal(GUITexte.s_Disconect, Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
-                });
+                Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
+                Fresh.WaitIdle(f);
+                Assert.Equal(2, Grid(f).Rows.Count);
+                Assert.Equal(GUITexte.s_Disconect, Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
+            });
         }
 
         [Fact]
         public void DownloadFillsTheGridWithValuesMarksAndTooltips()
         {
-            using (new Device(3))
-                Ui.Run(() =>
+            Fresh.Connected(3, f =>
+            {
+                DataGridView g = Grid(f);
+                Assert.Equal(3, g.Rows.Count);
+                Assert.Equal(3, Lists(f).mD_UvPad.Count);
+                for (int i = 0; i < 3; i++)
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    DataGridView g = Grid(f);
-                    Assert.Equal(3, g.Rows.Count);
-                    Assert.Equal(3, Lists(f).mD_UvPad.Count);
-                    for (int i = 0; i < 3; i++)
-                    {
-                        DataGridViewRow r = g.Rows[i];
-                        MeasumentData md = (MeasumentData)r.Tag;
-                        Assert.Equal((i + 1).ToString(), r.HeaderCell.Value);
-                        Assert.Equal(md.d_values_MaxBes_MaxDosis[1].ToString(), r.Cells["dGVTB_UVA_BesSt"].Value);
-                        Assert.Equal(md.d_values_MaxBes_MaxDosis[0].ToString(), r.Cells["dGVTB_VIS_GesBesSt"].Value);
-                        Assert.Equal(md.d_values_MaxBes_MaxDosis[7].ToString(), r.Cells["dGVTB_UVC_GesDo"].Value);
-                        Assert.Contains("(✓)", (string)r.Cells["dGVTB_Aussteuerung"].Value);
-                        Assert.Equal(GUITexte.tt_MeasOK, r.Cells["dGVTB_Aussteuerung"].ToolTipText);
-                        Assert.Equal(GUITexte.tt_SensFixHigh, r.Cells["dGVTB_Integrationszeit"].ToolTipText);
-                        Assert.Equal("Tmax: " + md.t_zeitverlauf_Emax + " s", r.Cells["dGVTB_Messung"].ToolTipText);
-                        Assert.Equal(SGlobals.SumColor[i], r.Cells["Export_Marker"].Style.BackColor);
-                    }
-                    Assert.Equal(GUITexte.s_Irradiation + " [mW/cm²]", Priv.Get<Label>(f, "l_blBesStaerke").Text);
-                    Assert.Equal(GUITexte.s_IrradDose + " [mJ/cm²]", Priv.Get<Label>(f, "l_blBesDosis").Text);
-                    Assert.False(Priv.Get<Panel>(f, "p_NoMeas").Visible);
-                });
+                    DataGridViewRow r = g.Rows[i];
+                    MeasumentData md = (MeasumentData)r.Tag;
+                    Assert.Equal((i + 1).ToString(), r.HeaderCell.Value);
+                    Assert.Equal(md.d_values_MaxBes_MaxDosis[1].ToString(), r.Cells["dGVTB_UVA_BesSt"].Value);
+                    Assert.Equal(md.d_values_MaxBes_MaxDosis[0].ToString(), r.Cells["dGVTB_VIS_GesBesSt"].Value);
+                    Assert.Equal(md.d_values_MaxBes_MaxDosis[7].ToString(), r.Cells["dGVTB_UVC_GesDo"].Value);
+                    Assert.Contains("(✓)", (string)r.Cells["dGVTB_Aussteuerung"].Value);
+                    Assert.Equal(GUITexte.tt_MeasOK, r.Cells["dGVTB_Aussteuerung"].ToolTipText);
+                    Assert.Equal(GUITexte.tt_SensFixHigh, r.Cells["dGVTB_Integrationszeit"].ToolTipText);
+                    Assert.Equal("Tmax: " + md.t_zeitverlauf_Emax + " s", r.Cells["dGVTB_Messung"].ToolTipText);
+                    Assert.Equal(SGlobals.SumColor[i], r.Cells["Export_Marker"].Style.BackColor);
+                }
+                Assert.Equal(GUITexte.s_Irradiation + " [mW/cm²]", Priv.Get<Label>(f, "l_blBesStaerke").Text);
+                Assert.Equal(GUITexte.s_IrradDose + " [mJ/cm²]", Priv.Get<Label>(f, "l_blBesDosis").Text);
+                Assert.False(Priv.Get<Panel>(f, "p_NoMeas").Visible);
+            });
         }
 
         [Fact]
         public void EmptyDeviceShowsTheNoMeasurementsPanel()
         {
-            using (new Device(0))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Assert.Equal(0, Grid(f).Rows.Count);
-                    Assert.True(Priv.Get<Panel>(f, "p_NoMeas").Visible);
-                });
+            Fresh.Connected(0, f =>
+            {
+                Assert.Equal(0, Grid(f).Rows.Count);
+                Assert.True(Priv.Get<Panel>(f, "p_NoMeas").Visible);
+            });
         }
 
         [Fact]
         public void ReloadReadsTheDeviceAgain()
         {
-            using (new Device(2))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Lists(f).mD_RefMeas.Add(Lists(f).mD_UvPad[0]);
-                    Priv.Call(f, "tSMI_NewLode_Click", null, None);
-                    Fresh.WaitIdle(f);
-                    Assert.Equal(2, Grid(f).Rows.Count);
-                    Assert.Equal(2, Lists(f).mD_UvPad.Count);
-                    Assert.Empty(Lists(f).mD_RefMeas);
-                });
+            Fresh.Connected(2, f =>
+            {
+                Lists(f).mD_RefMeas.Add(Lists(f).mD_UvPad[0]);
+                Priv.Call(f, "tSMI_NewLode_Click", null, None);
+                Fresh.WaitIdle(f);
+                Assert.Equal(2, Grid(f).Rows.Count);
+                Assert.Equal(2, Lists(f).mD_UvPad.Count);
+                Assert.Empty(Lists(f).mD_RefMeas);
+            });
         }
 
         /// <summary>
@@ -134,56 +122,50 @@ namespace UVpadViewer2_0.Tests
         [InlineData(false, false)]
         public void DeleteMemoryAsksThenEmptiesTheDevice(bool exported, bool confirm)
         {
-            using (new Device(2))
-                Ui.Run(() =>
+            Fresh.Connected(2, f =>
+            {
+                typeof(Form1).GetField("b_ExportDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, exported);
+                DialogResult answer = confirm ? DialogResult.OK : DialogResult.Cancel;
+                using (AutoDialogs boxes = new AutoDialogs(answer, answer))
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    typeof(Form1).GetField("b_ExportDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, exported);
-                    DialogResult answer = confirm ? DialogResult.OK : DialogResult.Cancel;
-                    using (AutoDialogs boxes = new AutoDialogs(answer, answer))
-                    {
-                        Priv.Call(f, "tSMI_Delete_Click", null, None);
-                        Fresh.WaitIdle(f);
-                        Assert.Equal(Box(exported ? AnnoText.s_AttentionMeasDelete : AnnoText.e_NoExportForDelete), boxes.Seen[0]);
-                        Assert.Equal(confirm ? (exported ? 2 : 3) : 1, boxes.Seen.Count);
-                        if (confirm)
-                            Assert.Equal(Box(AnnoText.s_DeleteMemory), boxes.Seen.Last());
-                    }
-                    Assert.Equal(confirm ? 0 : 2, Grid(f).Rows.Count);
-                    UVPadControll pad = Priv.Get<UVPadControll>(f, "_uVPadControll");
-                    pad.StartGetMesurment();
-                    Assert.Equal(confirm ? 0 : 2, pad.NumberOfMeas);
-                });
+                    Priv.Call(f, "tSMI_Delete_Click", null, None);
+                    Fresh.WaitIdle(f);
+                    Assert.Equal(Box(exported ? AnnoText.s_AttentionMeasDelete : AnnoText.e_NoExportForDelete), boxes.Seen[0]);
+                    Assert.Equal(confirm ? (exported ? 2 : 3) : 1, boxes.Seen.Count);
+                    if (confirm)
+                        Assert.Equal(Box(AnnoText.s_DeleteMemory), boxes.Seen.Last());
+                }
+                Assert.Equal(confirm ? 0 : 2, Grid(f).Rows.Count);
+                UVPadControll pad = Priv.Get<UVPadControll>(f, "_uVPadControll");
+                pad.StartGetMesurment();
+                Assert.Equal(confirm ? 0 : 2, pad.NumberOfMeas);
+            });
         }
 
         [Fact]
         public void InfoShowsTheDeviceOrOnlyTheSoftware()
         {
-            using (Device device = new Device(3))
-                Ui.Run(() =>
+            Fresh.Connected(3, f =>
+            {
+                string[] labels = GUITexte.s_Info.Split(';');
+                using (AutoDialogs boxes = new AutoDialogs())
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    string[] labels = GUITexte.s_Info.Split(';');
-                    using (AutoDialogs boxes = new AutoDialogs())
-                    {
-                        Priv.Call(f, "tSMI_Info_Click", null, None);
-                        string text = boxes.Seen.Single();
-                        foreach (string part in new[] { "UVpad", "1234", "2.0.0", "2.0.0.0", "3/50", "Erythem", labels[7] })
-                            Assert.Contains(part, text);
-                        Assert.Contains(new DateTime(2024, 3, 15).ToString("d"), text);
-                    }
-                    Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
-                    using (AutoDialogs boxes = new AutoDialogs())
-                    {
-                        Priv.Call(f, "tSMI_Info_Click", null, None);
-                        string text = boxes.Seen.Single();
-                        Assert.Contains(labels[3], text);
-                        Assert.DoesNotContain("1234", text);
-                        Assert.DoesNotContain(labels[0], text);
-                    }
-                });
+                    Priv.Call(f, "tSMI_Info_Click", null, None);
+                    string text = boxes.Seen.Single();
+                    foreach (string part in new[] { "UVpad", "1234", "2.0.0", "2.0.0.0", "3/50", "Erythem", labels[7] })
+                        Assert.Contains(part, text);
+                    Assert.Contains(new DateTime(2024, 3, 15).ToString("d"), text);
+                }
+                Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
+                using (AutoDialogs boxes = new AutoDialogs())
+                {
+                    Priv.Call(f, "tSMI_Info_Click", null, None);
+                    string text = boxes.Seen.Single();
+                    Assert.Contains(labels[3], text);
+                    Assert.DoesNotContain("1234", text);
+                    Assert.DoesNotContain(labels[0], text);
+                }
+            });
         }
 
         internal static void Click(Form1 f, string column, int row, bool twice = false)
@@ -205,79 +187,70 @@ namespace UVpadViewer2_0.Tests
         [Fact]
         public void MarkedRowsAreDrawn()
         {
-            using (new Device(3))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
-                    Click(f, "Export_Marker", 0);
-                    // One measurement: the total course with the four band courses.
-                    Assert.Equal(new[] { 1, 5, 1, 1 }, Charts(f).Select(c => c.Series.Count));
-                    Assert.Same(md[0].s_MeasSeries, Charts(f)[0].Series[0]);
-                    Assert.Same(md[0], Display(f).md_ForSingleMeas);
-                    Assert.Contains("[mW/cm²/nm]", Charts(f)[0].ChartAreas[0].AxisY.Title);
-                    Click(f, "Export_Marker", 1);
-                    Assert.Equal(new[] { 2, 2, 2, 2 }, Charts(f).Select(c => c.Series.Count));
-                    Assert.True(Display(f).b_ModeMultieMeas);
-                    Click(f, "Export_Marker", 2, twice: true);
-                    Assert.Same(md[2].s_MeasSeries, Charts(f)[0].Series.Single());
-                    Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
-                    Assert.Equal(3, Charts(f)[0].Series.Count);
-                    Priv.Call(f, "deselectAlloolStripMenuItem_Click", null, None);
-                    Assert.All(Charts(f), c => Assert.Empty(c.Series));
-                    // Marked measurements with different units show unknown units.
-                    md[1].s_MeasUnitIrradiance = "[W/m²]";
-                    Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
-                    Assert.Contains("[???]", Charts(f)[1].ChartAreas[0].AxisY.Title);
-                });
+            Fresh.Connected(3, f =>
+            {
+                MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
+                Click(f, "Export_Marker", 0);
+                // One measurement: the total course with the four band courses.
+                Assert.Equal(new[] { 1, 5, 1, 1 }, Charts(f).Select(c => c.Series.Count));
+                Assert.Same(md[0].s_MeasSeries, Charts(f)[0].Series[0]);
+                Assert.Same(md[0], Display(f).md_ForSingleMeas);
+                Assert.Contains("[mW/cm²/nm]", Charts(f)[0].ChartAreas[0].AxisY.Title);
+                Click(f, "Export_Marker", 1);
+                Assert.Equal(new[] { 2, 2, 2, 2 }, Charts(f).Select(c => c.Series.Count));
+                Assert.True(Display(f).b_ModeMultieMeas);
+                Click(f, "Export_Marker", 2, twice: true);
+                Assert.Same(md[2].s_MeasSeries, Charts(f)[0].Series.Single());
+                Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
+                Assert.Equal(3, Charts(f)[0].Series.Count);
+                Priv.Call(f, "deselectAlloolStripMenuItem_Click", null, None);
+                Assert.All(Charts(f), c => Assert.Empty(c.Series));
+                // Marked measurements with different units show unknown units.
+                md[1].s_MeasUnitIrradiance = "[W/m²]";
+                Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
+                Assert.Contains("[???]", Charts(f)[1].ChartAreas[0].AxisY.Title);
+            });
         }
 
         [Fact]
         public void ChartPanelShowsRangeAndEmaxAndDose()
         {
-            using (new Device(2))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
-                    IrradMenu menu = Display(f).irradMenu;
-                    Click(f, "Export_Marker", 0);
-                    menu.cB_SpectralCurve.SelectedIndex = 1;
-                    Assert.Same(md[0].s_IrradProfileSeries[1], Charts(f)[1].Series.Single());
-                    // Emax and dose of UVA, from the course, match the values the device stored.
-                    Assert.Equal(md[0].d_values_MaxBes_MaxDosis[1], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[0].Value), 1);
-                    Assert.Equal(md[0].d_values_MaxBes_MaxDosis[5], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[1].Value), 0);
-                    Assert.Equal(md[0].d_values_MaxDosis_Total, double.Parse((string)menu.dGV_DoseMax.Rows[0].Cells[1].Value), 0);
-                    // With two marked, the Info list chooses the measurement.
-                    Click(f, "Export_Marker", 1);
-                    Display(f).cB_MeasSelectInfo.SelectedIndex = 1;
-                    Assert.Equal(md[1].d_values_MaxBes_MaxDosis[5], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[1].Value), 0);
-                });
+            Fresh.Connected(2, f =>
+            {
+                MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
+                IrradMenu menu = Display(f).irradMenu;
+                Click(f, "Export_Marker", 0);
+                menu.cB_SpectralCurve.SelectedIndex = 1;
+                Assert.Same(md[0].s_IrradProfileSeries[1], Charts(f)[1].Series.Single());
+                // Emax and dose of UVA, from the course, match the values the device stored.
+                Assert.Equal(md[0].d_values_MaxBes_MaxDosis[1], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[0].Value), 1);
+                Assert.Equal(md[0].d_values_MaxBes_MaxDosis[5], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[1].Value), 0);
+                Assert.Equal(md[0].d_values_MaxDosis_Total, double.Parse((string)menu.dGV_DoseMax.Rows[0].Cells[1].Value), 0);
+                // With two marked, the Info list chooses the measurement.
+                Click(f, "Export_Marker", 1);
+                Display(f).cB_MeasSelectInfo.SelectedIndex = 1;
+                Assert.Equal(md[1].d_values_MaxBes_MaxDosis[5], double.Parse((string)menu.dGV_DoseMax.Rows[1].Cells[1].Value), 0);
+            });
         }
 
         [Fact]
         public void TimeSynchronisationShiftsTheCourses()
         {
-            using (new Device(2))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
-                    IrradMenu menu = Display(f).irradMenu;
-                    Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
-                    menu.cB_MeasSelect.SelectedIndex = 1;
-                    menu.nUD_Offset.Value = 2.5m;
-                    Assert.Equal(2.5, md[1].s_IrradProfileSeries[0].Points[0].XValue);
-                    Assert.Equal(0.0, md[0].s_IrradProfileSeries[0].Points[0].XValue);
-                    Priv.Call(Display(f), "b_MaxTogether_Click", null, None);
-                    Assert.Equal(md[0].s_IrradProfileSeries[0].Points.FindMaxByValue("Y").XValue, md[1].s_IrradProfileSeries[0].Points.FindMaxByValue("Y").XValue, 6);
-                    Priv.Call(Display(f), "b_ResetOffset_Click", null, None);
-                    Assert.Equal(0.0, md[1].s_IrradProfileSeries[0].Points[0].XValue);
-                    Assert.Equal(0m, menu.nUD_Offset.Value);
-                });
+            Fresh.Connected(2, f =>
+            {
+                MeasumentData[] md = Lists(f).mD_UvPad.ToArray();
+                IrradMenu menu = Display(f).irradMenu;
+                Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
+                menu.cB_MeasSelect.SelectedIndex = 1;
+                menu.nUD_Offset.Value = 2.5m;
+                Assert.Equal(2.5, md[1].s_IrradProfileSeries[0].Points[0].XValue);
+                Assert.Equal(0.0, md[0].s_IrradProfileSeries[0].Points[0].XValue);
+                Priv.Call(Display(f), "b_MaxTogether_Click", null, None);
+                Assert.Equal(md[0].s_IrradProfileSeries[0].Points.FindMaxByValue("Y").XValue, md[1].s_IrradProfileSeries[0].Points.FindMaxByValue("Y").XValue, 6);
+                Priv.Call(Display(f), "b_ResetOffset_Click", null, None);
+                Assert.Equal(0.0, md[1].s_IrradProfileSeries[0].Points[0].XValue);
+                Assert.Equal(0m, menu.nUD_Offset.Value);
+            });
         }
 
         /// <summary>
@@ -291,42 +264,36 @@ namespace UVpadViewer2_0.Tests
         [InlineData("100000", "Auto", "s_RangeExceeded")]
         public void AxisLimitsOfTheTimeCourse(string min, string max, string error)
         {
-            using (new Device(1))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Click(f, "Export_Marker", 0);
-                    IrradMenu menu = Display(f).irradMenu;
-                    menu.cB_X_AxisMin.Text = min;
-                    Priv.Call(Display(f), "ApplyLimit", menu.cB_X_AxisMin);
-                    menu.cB_X_AxisMax.Text = max;
-                    Priv.Call(Display(f), "ApplyLimit", menu.cB_X_AxisMax);
-                    Axis x = Charts(f)[1].ChartAreas[0].AxisX;
-                    Assert.Equal(error == null ? "" : Priv.Get<string>(typeof(AnnoText), error), Strip(f).tSSL_Event.Text);
-                    Assert.Equal(error == null || error == "s_AxisMaxError" ? 10.0 : 0.0, x.Minimum);
-                    Assert.Equal("Auto", menu.cB_X_AxisMax.Text);
-                });
+            Fresh.Connected(1, f =>
+            {
+                Click(f, "Export_Marker", 0);
+                IrradMenu menu = Display(f).irradMenu;
+                menu.cB_X_AxisMin.Text = min;
+                Priv.Call(Display(f), "ApplyLimit", menu.cB_X_AxisMin);
+                menu.cB_X_AxisMax.Text = max;
+                Priv.Call(Display(f), "ApplyLimit", menu.cB_X_AxisMax);
+                Axis x = Charts(f)[1].ChartAreas[0].AxisX;
+                Assert.Equal(error == null ? "" : Priv.Get<string>(typeof(AnnoText), error), Strip(f).tSSL_Event.Text);
+                Assert.Equal(error == null || error == "s_AxisMaxError" ? 10.0 : 0.0, x.Minimum);
+                Assert.Equal("Auto", menu.cB_X_AxisMax.Text);
+            });
         }
 
         [Fact]
         public void CommentIsEditedAndKept()
         {
-            using (new Device(1))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Click(f, "dGVTB_Kommentar", 0);
-                    RichTextBox note = f.Controls.OfType<RichTextBox>().Single();
-                    note.Text = "lamp A";
-                    Priv.Call(f, "RichTextBox_KeyDown", note, new KeyEventArgs(Keys.Return | Keys.Alt));
-                    note.Text += "warm";
-                    Priv.Call(f, "RichTextBox_KeyDown", note, new KeyEventArgs(Keys.Return));
-                    Assert.Empty(f.Controls.OfType<RichTextBox>());
-                    Assert.Equal("lamp A\r\nwarm", Grid(f).Rows[0].Cells["dGVTB_Kommentar"].Value);
-                    Assert.Equal("lamp A\r\nwarm", Lists(f).mD_UvPad[0].s_kommentarINmessung);
-                });
+            Fresh.Connected(1, f =>
+            {
+                Click(f, "dGVTB_Kommentar", 0);
+                RichTextBox note = f.Controls.OfType<RichTextBox>().Single();
+                note.Text = "lamp A";
+                Priv.Call(f, "RichTextBox_KeyDown", note, new KeyEventArgs(Keys.Return | Keys.Alt));
+                note.Text += "warm";
+                Priv.Call(f, "RichTextBox_KeyDown", note, new KeyEventArgs(Keys.Return));
+                Assert.Empty(f.Controls.OfType<RichTextBox>());
+                Assert.Equal("lamp A\r\nwarm", Grid(f).Rows[0].Cells["dGVTB_Kommentar"].Value);
+                Assert.Equal("lamp A\r\nwarm", Lists(f).mD_UvPad[0].s_kommentarINmessung);
+            });
         }
 
         internal static string TempCsv()
@@ -343,66 +310,60 @@ namespace UVpadViewer2_0.Tests
         [Fact]
         public void ExportWritesAllOrTheMarkedMeasurements()
         {
-            using (new Device(2))
-                Ui.Run(() =>
+            Fresh.Connected(2, f =>
+            {
+                using (AutoDialogs boxes = new AutoDialogs())
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    using (AutoDialogs boxes = new AutoDialogs())
-                    {
-                        Priv.Call(f, "markierteMessungSpeicherToolStripMenuItem_Click", Priv.Get<ToolStripMenuItem>(f, "markierteMessungSpeicherToolStripMenuItem"), None);
-                        Assert.Equal(Box(AnnoText.s_NoMeasSelect), boxes.Seen.Single());
-                    }
-                    string all = TempCsv(), marked = TempCsv();
-                    Lists(f).mD_UvPad[1].s_kommentarINmessung = "lamp B";
-                    Export(f, "alleMessungenSpeicherToolStripMenuItem", all);
-                    Assert.Equal(CSVText.s_ExportFin, Strip(f).tSSL_Event.Text);
-                    Assert.True(Priv.Get<bool>(f, "b_ExportDone"));
-                    Click(f, "Export_Marker", 1);
-                    Export(f, "markierteMessungSpeicherToolStripMenuItem", marked);
-                    string[] first = File.ReadAllLines(all);
-                    Assert.Equal(2, first[0].Split(';').Skip(1).Count(c => c == "1234"));
-                    Assert.Contains(first, l => l.Contains("lamp B"));
-                    Assert.Equal(1, File.ReadAllLines(marked)[0].Split(';').Skip(1).Count(c => c == "1234"));
-                    Assert.Contains(File.ReadAllLines(marked), l => l.Contains("lamp B"));
-                });
+                    Priv.Call(f, "markierteMessungSpeicherToolStripMenuItem_Click", Priv.Get<ToolStripMenuItem>(f, "markierteMessungSpeicherToolStripMenuItem"), None);
+                    Assert.Equal(Box(AnnoText.s_NoMeasSelect), boxes.Seen.Single());
+                }
+                string all = TempCsv(), marked = TempCsv();
+                Lists(f).mD_UvPad[1].s_kommentarINmessung = "lamp B";
+                Export(f, "alleMessungenSpeicherToolStripMenuItem", all);
+                Assert.Equal(CSVText.s_ExportFin, Strip(f).tSSL_Event.Text);
+                Assert.True(Priv.Get<bool>(f, "b_ExportDone"));
+                Click(f, "Export_Marker", 1);
+                Export(f, "markierteMessungSpeicherToolStripMenuItem", marked);
+                string[] first = File.ReadAllLines(all);
+                Assert.Equal(2, first[0].Split(';').Skip(1).Count(c => c == "1234"));
+                Assert.Contains(first, l => l.Contains("lamp B"));
+                Assert.Equal(1, File.ReadAllLines(marked)[0].Split(';').Skip(1).Count(c => c == "1234"));
+                Assert.Contains(File.ReadAllLines(marked), l => l.Contains("lamp B"));
+            });
         }
 
         [Fact]
         public void ImportedReferencesComeFirstInTheirOwnColours()
         {
-            using (new Device(2))
-                Ui.Run(() =>
+            Fresh.Connected(2, f =>
+            {
+                string file = TempCsv();
+                Export(f, "alleMessungenSpeicherToolStripMenuItem", file);
+                Action<Form> second = d =>
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    string file = TempCsv();
-                    Export(f, "alleMessungenSpeicherToolStripMenuItem", file);
-                    Action<Form> second = d =>
-                    {
-                        PupUpForms.SelectImportMeas pick = Assert.IsType<PupUpForms.SelectImportMeas>(d);
-                        Assert.Equal(2, pick.cLB_Import.Items.Count);
-                        pick.cLB_Import.SetItemChecked(1, true);
-                        d.DialogResult = DialogResult.OK;
-                    };
-                    using (AutoDialogs boxes = new AutoDialogs(file, second))
-                    {
-                        Priv.Call(f, "loadRefMeasToolStripMenuItem_Click", null, None);
-                        Assert.Empty(boxes.Seen);
-                    }
-                    MeasumentData reference = Lists(f).mD_RefMeas.Single();
-                    MeasumentData source = Lists(f).mD_UvPad[1];
-                    Assert.True(reference.b_isRefMeas);
-                    Assert.Equal(source.dt_TimeStamp, reference.dt_TimeStamp);
-                    Assert.Equal(source.d_values_MaxBes_MaxDosis[1], reference.d_values_MaxBes_MaxDosis[1], 2);
-                    Assert.Equal(3, Grid(f).Rows.Count);
-                    Assert.StartsWith("Ref.: ", (string)Grid(f).Rows[0].Cells["dGVTB_Messung"].Value);
-                    // Each marker has the colour of its measurement's curves.
-                    Assert.Equal(SGlobals.RefColor[0], Grid(f).Rows[0].Cells["Export_Marker"].Style.BackColor);
-                    Assert.Equal(source.c_ColorScope, Grid(f).Rows[2].Cells["Export_Marker"].Style.BackColor);
-                    Click(f, "Export_Marker", 0);
-                    Assert.Equal(SGlobals.RefColor[0], Charts(f)[0].Series.Single().Color);
-                });
+                    PupUpForms.SelectImportMeas pick = Assert.IsType<PupUpForms.SelectImportMeas>(d);
+                    Assert.Equal(2, pick.cLB_Import.Items.Count);
+                    pick.cLB_Import.SetItemChecked(1, true);
+                    d.DialogResult = DialogResult.OK;
+                };
+                using (AutoDialogs boxes = new AutoDialogs(file, second))
+                {
+                    Priv.Call(f, "loadRefMeasToolStripMenuItem_Click", null, None);
+                    Assert.Empty(boxes.Seen);
+                }
+                MeasumentData reference = Lists(f).mD_RefMeas.Single();
+                MeasumentData source = Lists(f).mD_UvPad[1];
+                Assert.True(reference.b_isRefMeas);
+                Assert.Equal(source.dt_TimeStamp, reference.dt_TimeStamp);
+                Assert.Equal(source.d_values_MaxBes_MaxDosis[1], reference.d_values_MaxBes_MaxDosis[1], 2);
+                Assert.Equal(3, Grid(f).Rows.Count);
+                Assert.StartsWith("Ref.: ", (string)Grid(f).Rows[0].Cells["dGVTB_Messung"].Value);
+                // Each marker has the colour of its measurement's curves.
+                Assert.Equal(SGlobals.RefColor[0], Grid(f).Rows[0].Cells["Export_Marker"].Style.BackColor);
+                Assert.Equal(source.c_ColorScope, Grid(f).Rows[2].Cells["Export_Marker"].Style.BackColor);
+                Click(f, "Export_Marker", 0);
+                Assert.Equal(SGlobals.RefColor[0], Charts(f)[0].Series.Single().Color);
+            });
         }
 
         /// <summary>
@@ -414,26 +375,23 @@ namespace UVpadViewer2_0.Tests
         [InlineData("empty", DialogResult.OK, 0)]
         public void ImportAsksForOtherDevicesAndRejectsOtherFiles(string kind, DialogResult answer, int imported)
         {
-            using (new Device(1))
-                Ui.Run(() =>
+            Fresh.Connected(1, f =>
+            {
+                string file = TempCsv();
+                Export(f, "alleMessungenSpeicherToolStripMenuItem", file);
+                string[] lines = File.ReadAllLines(file);
+                lines[0] = kind == "other" ? lines[0].Replace("1234", "9999") : "no measurements here";
+                File.WriteAllLines(file, lines);
+                using (AutoDialogs boxes = new AutoDialogs(file, answer))
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    string file = TempCsv();
-                    Export(f, "alleMessungenSpeicherToolStripMenuItem", file);
-                    string[] lines = File.ReadAllLines(file);
-                    lines[0] = kind == "other" ? lines[0].Replace("1234", "9999") : "no measurements here";
-                    File.WriteAllLines(file, lines);
-                    using (AutoDialogs boxes = new AutoDialogs(file, answer))
-                    {
-                        Priv.Call(f, "loadRefMeasToolStripMenuItem_Click", null, None);
-                        if (kind == "other")
-                            Assert.Equal(AnnoText.e_NotSamePadWarning.Replace(@"\t", "\t").Split('\t')[0], boxes.Seen[0]);
-                        else
-                            Assert.Equal(Box(AnnoText.e_NoRefMeas), boxes.Seen.Single());
-                    }
-                    Assert.Equal(imported, Lists(f).mD_RefMeas.Count);
-                });
+                    Priv.Call(f, "loadRefMeasToolStripMenuItem_Click", null, None);
+                    if (kind == "other")
+                        Assert.Equal(AnnoText.e_NotSamePadWarning.Replace(@"\t", "\t").Split('\t')[0], boxes.Seen[0]);
+                    else
+                        Assert.Equal(Box(AnnoText.e_NoRefMeas), boxes.Seen.Single());
+                }
+                Assert.Equal(imported, Lists(f).mD_RefMeas.Count);
+            });
         }
 
         /// <summary>
@@ -447,57 +405,51 @@ namespace UVpadViewer2_0.Tests
         [InlineData(3, DialogResult.Cancel, 3)]
         public void DeleteReferences(int count, DialogResult answer, int left)
         {
-            using (new Device(3))
-                Ui.Run(() =>
+            Fresh.Connected(3, f =>
+            {
+                Lists(f).mD_RefMeas.AddRange(Lists(f).mD_UvPad.Take(count));
+                MeasumentData last = Lists(f).mD_RefMeas.LastOrDefault();
+                Action<Form> pick = d =>
                 {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Lists(f).mD_RefMeas.AddRange(Lists(f).mD_UvPad.Take(count));
-                    MeasumentData last = Lists(f).mD_RefMeas.LastOrDefault();
-                    Action<Form> pick = d =>
-                    {
-                        PupUpForms.DeleteImportMeas del = Assert.IsType<PupUpForms.DeleteImportMeas>(d);
-                        del.cLB_Import.SetItemChecked(0, true);
-                        d.DialogResult = answer;
-                    };
-                    using (new AutoDialogs(pick))
-                        Priv.Call(f, "deleteRefmeasToolStripMenuItem_Click", null, None);
-                    Assert.Equal(left, Lists(f).mD_RefMeas.Count);
-                    Assert.Equal(3 + left, Grid(f).Rows.Count);
-                    if (count == 0)
-                        Assert.Equal(AnnoText.s_NoRefMeas, Strip(f).tSSL_Event.Text);
-                    if (left == 2)
-                        Assert.Same(last, Lists(f).mD_RefMeas[1]);
-                });
+                    PupUpForms.DeleteImportMeas del = Assert.IsType<PupUpForms.DeleteImportMeas>(d);
+                    del.cLB_Import.SetItemChecked(0, true);
+                    d.DialogResult = answer;
+                };
+                using (new AutoDialogs(pick))
+                    Priv.Call(f, "deleteRefmeasToolStripMenuItem_Click", null, None);
+                Assert.Equal(left, Lists(f).mD_RefMeas.Count);
+                Assert.Equal(3 + left, Grid(f).Rows.Count);
+                if (count == 0)
+                    Assert.Equal(AnnoText.s_NoRefMeas, Strip(f).tSSL_Event.Text);
+                if (left == 2)
+                    Assert.Same(last, Lists(f).mD_RefMeas[1]);
+            });
         }
 
         [Fact]
         public void LanguageSwitchRelabelsEverything()
         {
-            using (new Device(1))
-                Ui.Run(() =>
-                {
-                    Fresh.Settings(true);
-                    Form1 f = Fresh.Main();
-                    Click(f, "Export_Marker", 0);
-                    Priv.Call(f, "tSMI_DE_Click", null, None);
-                    Assert.False(Properties.Settings.Default.b_isEnglish);
-                    Assert.Equal("Deutsch", Strip(f).tDDB_Language.Text);
-                    Assert.Equal("UVpad [1234]", Strip(f).tSSL_NameandNumber.Text);
-                    Assert.Equal("Trennen", Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
-                    Assert.Equal("Messung", Grid(f).Columns["dGVTB_Messung"].HeaderText);
-                    Assert.StartsWith("Bestrahlungsstärke", Priv.Get<Label>(f, "l_blBesStaerke").Text);
-                    IrradMenu menu = Display(f).irradMenu;
-                    Assert.Equal("Spektralbereich", menu.gB_Spec.Text);
-                    Assert.Equal("Gesamt", menu.cB_SpectralCurve.Items[0]);
-                    Assert.Equal(0, menu.cB_SpectralCurve.SelectedIndex);
-                    Assert.Equal("Auto", menu.cB_X_AxisMin.Text);
-                    Assert.Equal(1, Grid(f).Rows.Count);
-                    Priv.Call(f, "tSMI_En_Click", null, None);
-                    Assert.True(Properties.Settings.Default.b_isEnglish);
-                    Assert.Equal("Disconnect", Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
-                    Assert.Equal("Spectral range", menu.gB_Spec.Text);
-                });
+            Fresh.Connected(1, f =>
+            {
+                Click(f, "Export_Marker", 0);
+                Priv.Call(f, "tSMI_DE_Click", null, None);
+                Assert.False(Properties.Settings.Default.b_isEnglish);
+                Assert.Equal("Deutsch", Strip(f).tDDB_Language.Text);
+                Assert.Equal("UVpad [1234]", Strip(f).tSSL_NameandNumber.Text);
+                Assert.Equal("Trennen", Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
+                Assert.Equal("Messung", Grid(f).Columns["dGVTB_Messung"].HeaderText);
+                Assert.StartsWith("Bestrahlungsstärke", Priv.Get<Label>(f, "l_blBesStaerke").Text);
+                IrradMenu menu = Display(f).irradMenu;
+                Assert.Equal("Spektralbereich", menu.gB_Spec.Text);
+                Assert.Equal("Gesamt", menu.cB_SpectralCurve.Items[0]);
+                Assert.Equal(0, menu.cB_SpectralCurve.SelectedIndex);
+                Assert.Equal("Auto", menu.cB_X_AxisMin.Text);
+                Assert.Equal(1, Grid(f).Rows.Count);
+                Priv.Call(f, "tSMI_En_Click", null, None);
+                Assert.True(Properties.Settings.Default.b_isEnglish);
+                Assert.Equal("Disconnect", Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
+                Assert.Equal("Spectral range", menu.gB_Spec.Text);
+            });
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace UVpadViewer2_0.Tests
                     Assert.Equal(GUITexte.s_Connect, menu);
                     Assert.Equal(Color.LightPink, statusColor);
                     Assert.Single(boxes.Seen);
-                    Assert.Equal(SGlobals.getMBString(AnnoText.e_NoDevice, null).Split('\t')[0], boxes.Seen[0]);
+                    Assert.Equal(Form1Tests.Box(AnnoText.e_NoDevice), boxes.Seen[0]);
                 }
             });
         }

@@ -258,6 +258,20 @@ namespace UVpadViewer2_0.Tests
         }
 
         /// <summary>
+        /// Runs a job on the English main window, connected to a device stand-in holding count
+        /// measurements.
+        /// </summary>
+        public static void Connected(int count, Action<Form1> job)
+        {
+            using (new Device(count))
+                Ui.Run(() =>
+                {
+                    Settings(true);
+                    job(Main());
+                });
+        }
+
+        /// <summary>
         /// Opens the main window and waits until its connect and download workers are done.
         /// </summary>
         public static Form1 Main()

@@ -12,13 +12,11 @@ namespace UVpadViewer2_0.PupUpForms
     {
         public CheckedListBox cLB_Import = new CheckedListBox();
 
-        protected Button b_OK = new Button();
-
-        protected Button b_Cancel = new Button();
-
         public MeasCheckListDialog(string title)
         {
             bool de = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "de";
+            Button b_OK = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            Button b_Cancel = new Button { Text = de ? "Abbrechen" : "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
             this.Text = title;
             this.ClientSize = new Size(380, 320);
             this.MinimumSize = new Size(260, 200);
@@ -28,19 +26,13 @@ namespace UVpadViewer2_0.PupUpForms
             this.MaximizeBox = false;
             this.cLB_Import.Dock = DockStyle.Fill;
             this.cLB_Import.CheckOnClick = true;
-            this.b_OK.Text = "OK";
-            this.b_OK.DialogResult = DialogResult.OK;
-            this.b_OK.Dock = DockStyle.Right;
-            this.b_Cancel.Text = de ? "Abbrechen" : "Cancel";
-            this.b_Cancel.DialogResult = DialogResult.Cancel;
-            this.b_Cancel.Dock = DockStyle.Right;
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 32, Padding = new Padding(4) };
-            buttons.Controls.Add(this.b_OK);
-            buttons.Controls.Add(this.b_Cancel);
+            buttons.Controls.Add(b_OK);
+            buttons.Controls.Add(b_Cancel);
             this.Controls.Add(this.cLB_Import);
             this.Controls.Add(buttons);
-            this.AcceptButton = this.b_OK;
-            this.CancelButton = this.b_Cancel;
+            this.AcceptButton = b_OK;
+            this.CancelButton = b_Cancel;
         }
     }
 
