@@ -824,7 +824,7 @@ namespace UVpadViewer2_0
     private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
     {
       foreach (DataGridViewRow r in this.dGV_MeasSelection.Rows)
-        r.Cells[this.Export_Marker.Index].Value = 1;
+        r.Cells[this.Export_Marker.Index].Value = true;
       this.setMeasGrafChannels();
     }
 
@@ -836,7 +836,7 @@ namespace UVpadViewer2_0
     private void DeselectAll()
     {
       foreach (DataGridViewRow r in this.dGV_MeasSelection.Rows)
-        r.Cells[this.Export_Marker.Index].Value = 0;
+        r.Cells[this.Export_Marker.Index].Value = false;
       this.setMeasGrafChannels();
     }
 

@@ -798,6 +798,9 @@ namespace UVpadViewer2_0
 
         private void StartLiveMeas()
         {
+            // Mono's NumericUpDown may not have taken a typed number into Value yet; use the number shown.
+            if (decimal.TryParse(this.nUD_Average.Text, out decimal typed))
+                this.nUD_Average.Value = Math.Max(this.nUD_Average.Minimum, Math.Min(this.nUD_Average.Maximum, typed));
             this.resize();
             this.Init_progressBar();
             this.CleasAnnoInfos();

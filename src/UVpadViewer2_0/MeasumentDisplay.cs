@@ -157,6 +157,11 @@ namespace UVpadViewer2_0
             }
             this.md_ForSingleMeas = null;
             this.b_ModeMultieMeas = false;
+            this.b_Silent = true;
+            this.cB_MeasSelectInfo.Items.Clear();
+            this.cB_MeasSelectTime.Items.Clear();
+            this.b_Silent = false;
+            this.irradMenu.dGV_DoseMaxRefrech();
         }
 
         public void setSerietuChart(int chart, Series s)

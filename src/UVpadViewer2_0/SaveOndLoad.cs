@@ -678,15 +678,18 @@ namespace UVpadViewer2_0
                             } else{
                                 data[k].mS_MeasurmentOK = MeasumentData.MeasStade.invalid;     // Bestrahlungsstärke ist nicht zurückführbar zu kalibrierten Zustand
                             }
-                            // The interval is taken as the difference between the first cells of
-                            // lines 601 and 600, which assumes a fixed layout. For example, 1.0 -
-                            // 0.5 gives 0.5. All measurements of the file get the same value.
-                            data[k].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[0].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[0].Replace(",", "."), CultureInfo.InvariantCulture);
+                            // The interval is taken as the difference between lines 601 and 600,
+                            // which assumes a fixed layout. For example, 1.0 - 0.5 gives 0.5. Each
+                            // measurement reads its own time column: the nearest column left of p
+                            // whose cell in line 0 is empty (MeasExport adds one where the interval
+                            // changes), else column 0.
+                            int t = Math.Max(0, Array.LastIndexOf(firstLineArray, String.Empty, p));
+                            data[k].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[t].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[t].Replace(",", "."), CultureInfo.InvariantCulture);
 
                             sTemp = lines[q++].Split(new Char[] { ';' })[p];     // Messdauer
                             // Converts the exported duration back to a sample count. For example,
                             // 300 / 0.5 gives 600.
-                            data[k].l_messdauer_t = (Int64)((Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture) / data[k].zeitverlauf_intervall));
+                            data[k].l_messdauer_t = (Int64)Math.Round((Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture) / data[k].zeitverlauf_intervall));
 
                             sTemp = lines[q].Split(new Char[] { ';' })[p];
                             // The Tmax row is optional. Without it, -1 is stored and q stays on

@@ -46,9 +46,14 @@ namespace UVpadViewer2_0.Tests
                 Assert.EndsWith(" - FW: 2.0.0", f.Text);
                 Assert.Equal(GUITexte.s_Disconect, Priv.Get<ToolStripMenuItem>(f, "tSMI_Dis_Connect").Text);
                 Assert.Equal(2, Grid(f).Rows.Count);
+                Click(f, "Export_Marker", 0);
 
                 Priv.Call(f, "tSMI_Dis_Connect_Click", null, None);
                 Assert.Equal(0, Grid(f).Rows.Count);
+                // The side panel shows no measurement any more.
+                Assert.Empty(Display(f).cB_MeasSelectInfo.Items);
+                Assert.Empty(Display(f).cB_MeasSelectTime.Items);
+                Assert.All(Display(f).irradMenu.dGV_DoseMax.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("-", r.Cells[0].Value));
                 Assert.Equal(GUITexte.s_NoDevice, Strip(f).tSSL_NameandNumber.Text);
                 Assert.Equal(Color.LightPink, Strip(f).tSSL_NameandNumber.BackColor);
                 Assert.False(Priv.Get<ToolStripMenuItem>(f, "tSMI_Delete").Enabled);
@@ -203,8 +208,10 @@ namespace UVpadViewer2_0.Tests
                 Assert.Same(md[2].s_MeasSeries, Charts(f)[0].Series.Single());
                 Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
                 Assert.Equal(3, Charts(f)[0].Series.Count);
+                Assert.All(Grid(f).Rows.Cast<DataGridViewRow>(), r => Assert.Equal(true, r.Cells["Export_Marker"].Value));
                 Priv.Call(f, "deselectAlloolStripMenuItem_Click", null, None);
                 Assert.All(Charts(f), c => Assert.Empty(c.Series));
+                Assert.All(Grid(f).Rows.Cast<DataGridViewRow>(), r => Assert.Equal(false, r.Cells["Export_Marker"].Value));
                 // Marked measurements with different units show unknown units.
                 md[1].s_MeasUnitIrradiance = "[W/m²]";
                 Priv.Call(f, "selectAllToolStripMenuItem_Click", null, None);
@@ -332,35 +339,47 @@ namespace UVpadViewer2_0.Tests
             });
         }
 
+        /// <summary>
+        /// The device's measurements have their own intervals (0.25, 0.1, 0.05, 0.02, 0.01 s);
+        /// each reference keeps its original's interval and duration.
+        /// </summary>
         [Fact]
         public void ImportedReferencesComeFirstInTheirOwnColours()
         {
-            Fresh.Connected(2, f =>
+            Fresh.Connected(5, f =>
             {
                 string file = TempCsv();
                 Export(f, "alleMessungenSpeicherToolStripMenuItem", file);
-                Action<Form> second = d =>
+                Action<Form> pick = d =>
                 {
-                    PupUpForms.SelectImportMeas pick = Assert.IsType<PupUpForms.SelectImportMeas>(d);
-                    Assert.Equal(2, pick.cLB_Import.Items.Count);
-                    pick.cLB_Import.SetItemChecked(1, true);
+                    PupUpForms.SelectImportMeas select = Assert.IsType<PupUpForms.SelectImportMeas>(d);
+                    Assert.Equal(5, select.cLB_Import.Items.Count);
+                    select.cLB_Import.SetItemChecked(1, true);
+                    select.cLB_Import.SetItemChecked(3, true);
                     d.DialogResult = DialogResult.OK;
                 };
-                using (AutoDialogs boxes = new AutoDialogs(file, second))
+                using (AutoDialogs boxes = new AutoDialogs(file, pick))
                 {
                     Priv.Call(f, "loadRefMeasToolStripMenuItem_Click", null, None);
                     Assert.Empty(boxes.Seen);
                 }
-                MeasumentData reference = Lists(f).mD_RefMeas.Single();
-                MeasumentData source = Lists(f).mD_UvPad[1];
-                Assert.True(reference.b_isRefMeas);
-                Assert.Equal(source.dt_TimeStamp, reference.dt_TimeStamp);
-                Assert.Equal(source.d_values_MaxBes_MaxDosis[1], reference.d_values_MaxBes_MaxDosis[1], 2);
-                Assert.Equal(3, Grid(f).Rows.Count);
+                Assert.Equal(7, Grid(f).Rows.Count);
+                for (int i = 0; i < 2; i++)
+                {
+                    MeasumentData reference = Lists(f).mD_RefMeas[i];
+                    MeasumentData source = Lists(f).mD_UvPad[1 + 2 * i];
+                    Assert.True(reference.b_isRefMeas);
+                    Assert.Equal(source.dt_TimeStamp, reference.dt_TimeStamp);
+                    Assert.Equal(source.d_values_MaxBes_MaxDosis[1], reference.d_values_MaxBes_MaxDosis[1], 2);
+                    Assert.Equal(source.zeitverlauf_intervall, reference.zeitverlauf_intervall, 9);
+                    Assert.Equal(source.l_messdauer_t, reference.l_messdauer_t);
+                    Assert.Equal(source.s_IrradProfileSeries[0].Points.Last().XValue, reference.s_IrradProfileSeries[0].Points.Last().XValue, 6);
+                    Assert.Equal(Grid(f).Rows[3 + 2 * i].Cells["dGVTB_Messdauer"].Value, Grid(f).Rows[i].Cells["dGVTB_Messdauer"].Value);
+                }
                 Assert.StartsWith("Ref.: ", (string)Grid(f).Rows[0].Cells["dGVTB_Messung"].Value);
                 // Each marker has the colour of its measurement's curves.
                 Assert.Equal(SGlobals.RefColor[0], Grid(f).Rows[0].Cells["Export_Marker"].Style.BackColor);
-                Assert.Equal(source.c_ColorScope, Grid(f).Rows[2].Cells["Export_Marker"].Style.BackColor);
+                Assert.Equal(Lists(f).mD_UvPad[1].c_ColorScope, Grid(f).Rows[3].Cells["Export_Marker"].Style.BackColor);
                 Click(f, "Export_Marker", 0);
                 Assert.Equal(SGlobals.RefColor[0], Charts(f)[0].Series.Single().Color);
             });

@@ -116,7 +116,11 @@ namespace UVpadViewer2_0.Tests
                     Get<RadioButton>(l, calibrated ? "rB_modeKalib" : "rB_modeRaw").Checked = true;
                     Get<RadioButton>(l, noDark ? "rB_dark_ohne" : "rB_dark_auto").Checked = true;
                     Get<CheckedListBox>(l, "cLB_WFs").SelectedIndex = wf;
-                    Get<NumericUpDown>(l, "nUD_Average").Value = averages;
+                    // Under Mono a typed number can stand in the field while Value keeps the
+                    // last one (8); the run takes the number shown.
+                    NumericUpDown average = Get<NumericUpDown>(l, "nUD_Average");
+                    typeof(UpDownBase).GetProperty("ChangingText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(average, true);
+                    average.Controls.OfType<TextBox>().Single().Text = averages.ToString();
                     SetIntTime(l, ms);
                     using (AutoDialogs boxes = new AutoDialogs())
                     {
