@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 
 namespace UVpadViewer2_0
@@ -462,12 +463,13 @@ namespace UVpadViewer2_0
         /// </summary>
         public bool Equals(AnlageSettings AnlageS)
         {
-            if (Empfindlichkeit == AnlageS.Empfindlichkeit
-                && Gain == AnlageS.Gain
-                && TInt == AnlageS.TInt
+            // The array getters build a new array on each call, so their contents are compared.
+            if (Empfindlichkeit.SequenceEqual(AnlageS.Empfindlichkeit)
+                && Gain.SequenceEqual(AnlageS.Gain)
+                && TInt.SequenceEqual(AnlageS.TInt)
                 && Wirkfunktion == AnlageS.Wirkfunktion
-                && DelayMax == AnlageS.DelayMax
-                && Messdauer == AnlageS.Messdauer
+                && DelayMax.SequenceEqual(AnlageS.DelayMax)
+                && Messdauer.SequenceEqual(AnlageS.Messdauer)
                 && Name == AnlageS.Name
                 && isEnglisch == AnlageS.isEnglisch
                 && Anlage == AnlageS.Anlage

@@ -442,6 +442,7 @@ namespace UVpadViewer2_0
                 {
                     C_Gain.DropDownWidth = (int)sf.Width;
                 }
+                font.Dispose();
 
 
                 b_resizeDGV = false;
@@ -610,7 +611,7 @@ namespace UVpadViewer2_0
         {
             set_StatusStripText(_AnlageSettings.Meldung1 + pA_Anlage.AnlagenIndex + "...");
        
-            _UVPadControll.getHoleAnlage(pA_Anlage);
+            s_antw = _UVPadControll.getHoleAnlage(pA_Anlage);
 
             if (s_antw.Contains("ERROR"))
             {
@@ -622,12 +623,12 @@ namespace UVpadViewer2_0
             {
                 dGV_Anlagen[1, pA_Anlage.AnlagenIndex - 1].Value = pA_Anlage.Name;
 
-                if (pA_Anlage.Empfindlichkeit < 0 || pA_Anlage.Empfindlichkeit > C_Empf.Items.Count)
+                if (pA_Anlage.Empfindlichkeit < 1 || pA_Anlage.Empfindlichkeit > C_Empf.Items.Count)
                     dGV_Anlagen[2, pA_Anlage.AnlagenIndex - 1].ErrorText = _AnlageSettings.Fehler9;
                 else
                     dGV_Anlagen[2, pA_Anlage.AnlagenIndex - 1].Value = _AnlageSettings.Empfindlichkeit[pA_Anlage.Empfindlichkeit];
 
-                if (pA_Anlage.Tint < 0 || pA_Anlage.Tint > C_Tint.Items.Count)
+                if (pA_Anlage.Tint < 0 || pA_Anlage.Tint >= C_Tint.Items.Count)
                     dGV_Anlagen[3, pA_Anlage.AnlagenIndex - 1].ErrorText = _AnlageSettings.Fehler9;
                 else
                     dGV_Anlagen[3, pA_Anlage.AnlagenIndex - 1].Value = C_Tint.Items[pA_Anlage.Tint];
@@ -637,7 +638,7 @@ namespace UVpadViewer2_0
                 else
                     dGV_Anlagen[4, pA_Anlage.AnlagenIndex - 1].Value = _PadInfos.wirkfunktionALLE[pA_Anlage.Wirkfunktion - 1];
 
-                if (pA_Anlage.Delay < 0 || pA_Anlage.Delay > C_Delay.Items.Count)
+                if (pA_Anlage.Delay < 0 || pA_Anlage.Delay >= C_Delay.Items.Count)
                     dGV_Anlagen[5, pA_Anlage.AnlagenIndex - 1].ErrorText = _AnlageSettings.Fehler9;
                 else
                     dGV_Anlagen[5, pA_Anlage.AnlagenIndex - 1].Value = C_Delay.Items[pA_Anlage.Delay];
@@ -647,7 +648,7 @@ namespace UVpadViewer2_0
                 else
                     dGV_Anlagen[6, pA_Anlage.AnlagenIndex - 1].Value = _AnlageSettings.Messdauer[pA_Anlage.Messdauer];
 
-                if (pA_Anlage.Gain < 0 || pA_Anlage.Gain > C_Gain.Items.Count)
+                if (pA_Anlage.Gain < 0 || pA_Anlage.Gain >= C_Gain.Items.Count)
                     dGV_Anlagen[7, pA_Anlage.AnlagenIndex - 1].ErrorText = _AnlageSettings.Fehler9;
                 else
                 { 

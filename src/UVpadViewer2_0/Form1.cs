@@ -211,7 +211,7 @@ namespace UVpadViewer2_0
       else
       {
         this._BottomStatusStrip.SetEventText(true, mText);
-        return MessageBox.Show(mText);
+        return MessageBox.Show(mText, string.Empty, mbb);
       }
     }
 
@@ -233,7 +233,7 @@ namespace UVpadViewer2_0
       else
       {
         if (b_showinBotonStatus) this._BottomStatusStrip.SetEventText(mbi == MessageBoxIcon.Error, mText);
-        return MessageBox.Show(mText);
+        return MessageBox.Show(mText, string.Empty, mbb, mbi);
       }
     }
 
@@ -415,14 +415,15 @@ namespace UVpadViewer2_0
     }
 
     /// <summary>
-    /// Polls for downloaded measurements until cancelled. index is the next slot to fetch. The
-    /// inner loop waits while no new-data trigger has arrived and every measurement the device has
-    /// counted is already fetched. A null result ends the worker without advancing index.
+    /// Polls for downloaded measurements until cancelled and every counted one is fetched. index
+    /// is the next slot to fetch. The inner loop waits while no new-data trigger has arrived and
+    /// every measurement the device has counted is already fetched. A null result ends the worker
+    /// without advancing index.
     /// </summary>
     private void bW_GetMeasValues_DoWork(object sender, DoWorkEventArgs e)
     {
       int index = 0;
-      for (; !this.bW_GetMeasValues.CancellationPending; )
+      for (; !this.bW_GetMeasValues.CancellationPending || index < this._uVPadControll.NumberOfMeas; )
       {
         while (!this.newMD && index == this._uVPadControll.NumberOfMeas)
           if (this.bW_GetMeasValues.CancellationPending)
@@ -433,28 +434,30 @@ namespace UVpadViewer2_0
         // The flag is cleared before the fetch, so a trigger that arrives during GetMeasurment
         // sets it again and the loop runs once more.
         this.newMD = false;
-        this._dataLists.mD_UvPad.Add(this._uVPadControll.GetMeasurment(index, this._padInfos));
-        if (index < this._dataLists.mD_UvPad.Count && this._dataLists.mD_UvPad[index] != null)
+        MeasumentData md = this._uVPadControll.GetMeasurment(index, this._padInfos);
+        if (md != null)
         {
-          // The progress value carries the list index, not a percentage; ProgressChanged uses it
-          // to pick the row to add.
-          this.bW_GetMeasValues.ReportProgress(index);
+          // The measurement goes to ProgressChanged, which adds it to the list and the grid on the
+          // UI thread.
+          this.bW_GetMeasValues.ReportProgress(index, md);
           ++index;
         }
         else
           return;
       }
-      // Leaving the loop through CancellationPending marks the run as cancelled, just like the
-      // inner wait.
+      // Leaving the loop through CancellationPending, once all counted measurements are fetched,
+      // marks the run as cancelled, just like the inner wait.
       e.Cancel = true;
     }
 
     private void bW_GetMeasValues_ProgressChanged(object sender, ProgressChangedEventArgs e)
     {
-      int progressPercentage = e.ProgressPercentage;
-      // The bounds check guards against an index that is no longer in the list.
-      if (progressPercentage < this._dataLists.mD_UvPad.Count)
-        this.Set_DGVRow(this._dataLists.mD_UvPad[progressPercentage]);
+      // The list is only changed here on the UI thread, so it never changes while the window reads
+      // or clears it. A measurement that arrives after a disconnect is dropped.
+      if (!this._uVPadControll.isComConnect)
+        return;
+      this._dataLists.mD_UvPad.Add((MeasumentData)e.UserState);
+      this.Set_DGVRow((MeasumentData)e.UserState);
       this.p_NoMeas.Visible = false;
       this._BottomStatusStrip.tS_ProgressBar.PerformStep();
       this.Resize_DGVHeaders();
@@ -1109,7 +1112,7 @@ namespace UVpadViewer2_0
       if (this._uVPadControll.isComConnect)
       {
       // The extra warning appears only if nothing was exported; b_ExportDone is set by a
-      // successful export and not reset in this file.
+      // successful export and reset by a successful delete.
       if (!this.b_ExportDone && this.ShowMessageBox(AnnoText.e_NoExportForDelete, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, false) != DialogResult.OK)
         return; // exit on cancel
       if (this.ShowMessageBox(AnnoText.s_AttentionMeasDelete, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, false) == DialogResult.OK) {
@@ -1121,7 +1124,9 @@ namespace UVpadViewer2_0
         catch(NullReferenceException) { result = false; }
         if (result)
         {
-            // After a successful delete, the list is reloaded from the device.
+            // After a successful delete, the list is reloaded from the device, and the new
+            // measurements count as not exported.
+            this.b_ExportDone = false;
             this.GetMeasRefrech();
             this.ShowMessageBox(AnnoText.s_DeleteMemory, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, true);
           }

@@ -417,12 +417,14 @@ namespace UVpadViewer2_0
                                 {
                                     // Calibrated with manual dark: per-frame values are dark
                                     // subtracted and weighted like the average. Raw with manual
-                                    // dark: only subtracted. The dark list is indexed by the same
-                                    // frame number, so both lists need the same length.
+                                    // dark: only subtracted. Each frame takes the dark frame of
+                                    // the same number; when the dark run had fewer frames, the
+                                    // frames beyond them take the averaged dark spectrum.
+                                    MeasumentData dark = local1 < this._measDataDark_UvPad.Count ? this._measDataDark_UvPad[local1] : this._measDataDark_Calc;
                                     if (this.rB_modeKalib.Checked && this.rB_dark_manuell.Checked)
-                                        streamWriter.Write(((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - this._measDataDark_UvPad[local1].s_MeasSeries.Points[local0].YValues[0]) * (double)numArray[local0]).ToString() + ";");
+                                        streamWriter.Write(((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - dark.s_MeasSeries.Points[local0].YValues[0]) * (double)numArray[local0]).ToString() + ";");
                                     else if (this.rB_modeRaw.Checked && this.rB_dark_manuell.Checked)
-                                        streamWriter.Write((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - this._measDataDark_UvPad[local1].s_MeasSeries.Points[local0].YValues[0]).ToString() + ";");
+                                        streamWriter.Write((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - dark.s_MeasSeries.Points[local0].YValues[0]).ToString() + ";");
                                     else
                                         streamWriter.Write(this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
                                 }
@@ -431,26 +433,27 @@ namespace UVpadViewer2_0
                         }
                         streamWriter.Write(Environment.NewLine);
                         // The dark block is written only for raw mode with manual dark, using
-                        // the label positions 21 to 26 of the light block.
+                        // the label positions 21 to 26 of the light block, with one column per
+                        // dark frame.
                         if (this.rB_modeRaw.Checked && this.rB_dark_manuell.Checked)
                         {
                             streamWriter.Write("[" + strArray1[26].TrimEnd(';') + "]" + Environment.NewLine);
                             if (flag)
                             {
                                 streamWriter.Write(strArray1[21] + ";");
-                                for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
+                                for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
                                     streamWriter.Write(this._measDataDark_UvPad[local0].dt_TimeStamp.ToString("G") + ";");
                                 streamWriter.Write(Environment.NewLine);
                             }
                             streamWriter.Write(strArray1[22] + this._measDataDark_Calc.l_aussteuerungInProzent.ToString() + ";");
                             if (flag)
                             {
-                                for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
+                                for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
                                     streamWriter.Write(this._measDataDark_UvPad[local0].l_aussteuerungInProzent.ToString() + ";");
                             }
                             streamWriter.Write(Environment.NewLine);
                             this.berechne_wellenlaenge();
-                            for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
+                            for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
                             {
                                 if (local0 == 0)
                                 {
@@ -463,7 +466,7 @@ namespace UVpadViewer2_0
                                 {
                                     if (this.rB_modeRaw.Checked)
                                     {
-                                        if (local0 + 1 == this.i_anzahl_importierteMessungen)
+                                        if (local0 + 1 == this._measDataDark_UvPad.Count)
                                             streamWriter.Write("Dark #" + (object)(local0 + 1) + " [Counts];" + Environment.NewLine);
                                         else
                                             streamWriter.Write("Dark #" + (object)(local0 + 1) + " [Counts];");
@@ -471,7 +474,7 @@ namespace UVpadViewer2_0
                                     else
                                     {
                                         streamWriter.Write("Dark #" + (object)(local0 + 1) + " " + this._measDataDark_UvPad[local0].s_MeasUnitIrradiance.Replace("²", "2") + "/nm;");
-                                        if (local0 + 1 == this.i_anzahl_importierteMessungen)
+                                        if (local0 + 1 == this._measDataDark_UvPad.Count)
                                             streamWriter.Write(Environment.NewLine);
                                     }
                                 }
@@ -486,7 +489,7 @@ namespace UVpadViewer2_0
                                 streamWriter.Write(this.wellenlaenge[local0].ToString("F1") + ";" + this._measDataDark_Calc.s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
                                 if (flag)
                                 {
-                                    for (int local1 = 0; local1 < this.i_anzahl_importierteMessungen; ++local1)
+                                    for (int local1 = 0; local1 < this._measDataDark_UvPad.Count; ++local1)
                                         streamWriter.Write(this._measDataDark_UvPad[local1].s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
                                 }
                                 streamWriter.Write(Environment.NewLine);
@@ -1220,6 +1223,7 @@ namespace UVpadViewer2_0
                 // averaging count. The division is integer and truncates.
                 if (this._measDataDark_UvPad.Count != this.i_anzahl_importierteMessungen)
                     return 0;
+                this.aussterung_avg_measurements_counts = 0;
                 for (int index = 0; index < this.i_anzahl_importierteMessungen; ++index)
                     this.aussterung_avg_measurements_counts += Convert.ToInt32(this._measDataDark_UvPad[index].l_aussteuerungInProzent);
                 this.aussterung_avg_measurements_counts /= this.i_anzahl_importierteMessungen;
@@ -1228,6 +1232,7 @@ namespace UVpadViewer2_0
             {
                 if (this._measData_UvPad.Count != this.i_anzahl_importierteMessungen)
                     return 0;
+                this.aussterung_avg_measurements_counts = 0;
                 for (int index = 0; index < this.i_anzahl_importierteMessungen; ++index)
                     this.aussterung_avg_measurements_counts += Convert.ToInt32(this._measData_UvPad[index].l_aussteuerungInProzent);
                 this.aussterung_avg_measurements_counts /= this.i_anzahl_importierteMessungen;
@@ -1385,7 +1390,8 @@ namespace UVpadViewer2_0
 
         private void pB_Line_Paint(object sender, PaintEventArgs e)
         {
-            e.Graphics.DrawLine(new Pen(Color.Gray), 0, pB_Line.Height / 2, pB_Line.Width, pB_Line.Height / 2);
+            using (Pen pen = new Pen(Color.Gray))
+                e.Graphics.DrawLine(pen, 0, pB_Line.Height / 2, pB_Line.Width, pB_Line.Height / 2);
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace UVpadViewer2_0
 
         public double d_Offset;
 
-        public long l_messdauer_t;//in s
+        public long l_messdauer_t;//Anzahl der Zeitverlauf-Messpunkte
 
         public long l_integrationszeit_t;
 
@@ -257,8 +257,8 @@ namespace UVpadViewer2_0
 
                 x += this.zeitverlauf_intervall;
 
-                // The limit multiplies l_messdauer_t by the interval again; with a 2 s interval
-                // and 10 s duration the loop stops once x - 2 exceeds 20, that is after 12 points.
+                // l_messdauer_t is the number of samples, so the limit is that many intervals;
+                // with 5 samples at a 2 s interval the loop stops once x - 2 exceeds 10.
                 if (x - this.zeitverlauf_intervall > this.l_messdauer_t * this.zeitverlauf_intervall)
                 {
                     break;

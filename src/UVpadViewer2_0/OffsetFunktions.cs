@@ -42,13 +42,14 @@ namespace UVpadViewer2_0
         public double setOffsetMiddle(Series[] ls, double mid)
         {
 			double offset = 0;
-            if (ls.Length == 0)
+            if (ls.Length == 0 || ls[0].Points.Count == 0)
             {
 				//Keine Daten!
                 return 0;
             }
-            // The peak comes from the first series only, and its X is read before any series is
-            // reset, so the offset is measured from the unreset axis.
+            // The peak comes from the first series only. Its X is read after that series is reset,
+            // so the offset is measured from the zero-based axis that setOffset adds it to.
+            deleteOffset(ls[0]);
             DataPoint max = new DataPoint(ls[0].Points.FindMaxByValue("Y").XValue,ls[0].Points.FindMaxByValue("Y").YValues);
             foreach (Series s in ls)
             {

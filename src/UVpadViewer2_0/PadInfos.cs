@@ -94,10 +94,10 @@ namespace UVpadViewer2_0
         {
             for (int i = 0; i < 512; i++)
             {
-                // Both strings are parsed with the current culture on every pass, so a decimal
-                // point read under a German culture gives a wrong value, and empty text throws a
+                // Both strings are parsed with a comma taken as the decimal point, whatever the
+                // current culture, so "200.5" and "200,5" both give 200.5. Empty text throws a
                 // FormatException.
-                wellenlaenge[i] = Convert.ToDouble(delta_lambda) * i + Convert.ToDouble(uv_offset);
+                wellenlaenge[i] = Convert.ToDouble(delta_lambda.Replace(',', '.'), CultureInfo.InvariantCulture) * i + Convert.ToDouble(uv_offset.Replace(',', '.'), CultureInfo.InvariantCulture);
             }
         }
 

@@ -63,10 +63,11 @@ namespace UVpadViewer2_0
                     s_error = AnnoText.e_NoExport;
                     return false;
                 }
+                StreamWriter MyStream = null;
                 try{
                     // Written in the system default ANSI encoding. This is why "²" is replaced by
                     // "2" in the unit cells below.
-                    StreamWriter MyStream = new StreamWriter(new FileStream(saveFileDialog1.FileName, FileMode.Create), System.Text.Encoding.Default);
+                    MyStream = new StreamWriter(new FileStream(saveFileDialog1.FileName, FileMode.Create), System.Text.Encoding.Default);
 
                     int ColumnBreak_year_data_month = 0;
                     // A German UI selects German calibration texts and German date format. Every
@@ -183,8 +184,9 @@ namespace UVpadViewer2_0
 
                     foreach (MeasumentData md in s_measurments) {
                         // Line breaks would split the cell across CSV rows, so they become "| ".
-                        // The importer turns "| " back into "\n".
-                        MyStream.Write(md.s_abstandshalter + md.s_kommentarINmessung.Replace("\r","").Replace("\n","| "));
+                        // The importer turns "| " back into "\n". Semicolons would split it into
+                        // extra CSV cells, so they are turned into commas.
+                        MyStream.Write(md.s_abstandshalter + md.s_kommentarINmessung.Replace("\r","").Replace("\n","| ").Replace(";", ","));
                     }
 
                     MyStream.Write("\r\n" + LANGUAGE[x++]);
@@ -390,6 +392,11 @@ namespace UVpadViewer2_0
                 catch(IOException){
                     s_error = AnnoText.e_ExportError;
                 }
+                finally{
+                    // Closes the file on every path, also when writing failed; a failed write
+                    // is already reported through s_error.
+                    try { if (MyStream != null) MyStream.Close(); } catch (IOException) { }
+                }
             }
             else {
                 // A cancelled dialog counts as success, with no error set.
@@ -415,13 +422,14 @@ namespace UVpadViewer2_0
             {
                 foreach (String sFile in openFileDialog1.FileNames)
                 {
-                    // i_MeasNumberOffset is passed unchanged to each file, so numbering restarts
-                    // at the offset for every file.
+                    // i_MeasNumberOffset advances by each file's measurements, so numbering goes on
+                    // across the files.
                     List<MeasumentData> singleFileMeasData = ReadRef(sFile, pi, i_MeasNumberOffset);
                     if (singleFileMeasData != null)
                     {
                         foreach (MeasumentData dataSingle in singleFileMeasData)
                         { ret_Data.Add(dataSingle); }
+                        i_MeasNumberOffset += singleFileMeasData.Count;
                     }
                 }
             }
@@ -456,6 +464,8 @@ namespace UVpadViewer2_0
 
                 // -> read file
                 String sResult = MyReadStream.ReadToEnd();
+                // The whole file is read, so the reader is closed before any early return.
+                MyReadStream.Close();
 
                 // -> replace linebrake with new linebrake
                 sResult=sResult.Replace("\r\n", "\n");
@@ -792,6 +802,10 @@ namespace UVpadViewer2_0
                 // read, and reports the file name.
                 s_error = SGlobals.getMBString(AnnoText.s_ErrorWhileLoad, new string[1] { sFileName });
                 data = null;
+            }
+            finally
+            {
+                pop.Dispose();
             }
 
             return data;

@@ -183,7 +183,8 @@ namespace UVpadViewer2_0
         {
             get
             {
-                return BitConverter.ToSingle(HandelComandeGetByte(TXCom_Byte_KALIBFaktor), 0); ;
+                byte[] reply = HandelComandeGetByte(TXCom_Byte_KALIBFaktor);
+                return reply.Length >= 4 ? BitConverter.ToSingle(reply, 0) : 0;
             }
         }
 
@@ -191,7 +192,8 @@ namespace UVpadViewer2_0
         {
             get
             {
-                return BitConverter.ToSingle(HandelComandeGetByte(TXCom_Byte_delta_lamda), 0); ;
+                byte[] reply = HandelComandeGetByte(TXCom_Byte_delta_lamda);
+                return reply.Length >= 4 ? BitConverter.ToSingle(reply, 0) : 0;
             }
         }
 
@@ -199,14 +201,16 @@ namespace UVpadViewer2_0
         {
             get
             {
-                return BitConverter.ToInt16(HandelComandeGetByte(TXCom_Byte_Dunkelkorrektur_addCounts), 0);
+                byte[] reply = HandelComandeGetByte(TXCom_Byte_Dunkelkorrektur_addCounts);
+                return reply.Length >= 2 ? BitConverter.ToInt16(reply, 0) : 0;
             }
         }
         public int i_AddCounts_LowGain
         {
             get
             {
-                return BitConverter.ToInt16(HandelComandeGetByte(TXCom_Byte_Dunkelkorrektur_LOWGAINaddCounts), 0);
+                byte[] reply = HandelComandeGetByte(TXCom_Byte_Dunkelkorrektur_LOWGAINaddCounts);
+                return reply.Length >= 2 ? BitConverter.ToInt16(reply, 0) : 0;
             }
         }
 
@@ -649,7 +653,7 @@ namespace UVpadViewer2_0
 
             // Date bytes hold decimal digits as hex nibbles. For example 0x12 prints as "12" and
             // is read as 12.
-            int year = Convert.ToInt32(holdeBytesAnswer[0].ToString("x") + holdeBytesAnswer[1].ToString("x"));    // Jahr
+            int year = Convert.ToInt32(holdeBytesAnswer[0].ToString("x") + holdeBytesAnswer[1].ToString("x2"));    // Jahr
             int month = Convert.ToInt32(holdeBytesAnswer[2].ToString("x"));   // Monat
 
             int day = Convert.ToInt32(holdeBytesAnswer[3].ToString("x"));     // Tag
@@ -706,6 +710,14 @@ namespace UVpadViewer2_0
                 default: md.zeitverlauf_intervall = 0.01; md.faktor_messwerte_y_Zeitverlauf = 100; break;
             }
 
+            // A zero divisor would divide by zero in the time curves and maxima below, so it is
+            // forced to 1 and the measurement is marked notOK.
+            if (md.teiler_messwerte <= 0)
+            {
+                md.teiler_messwerte = 1;
+                md.mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
+            }
+
             // Each curve is 480 two-byte values starting at the given offset.
             md.d_timeChart_array_UVA = getTimeArrayForWL(md, holdeBytesAnswer, 2055);
             md.d_timeChart_array_UVB = getTimeArrayForWL(md, holdeBytesAnswer, 3111);
@@ -723,14 +735,6 @@ namespace UVpadViewer2_0
             int h = 0;
 
             md.d_values_MaxBes_MaxDosis = new double[8];
-
-            // A zero divisor would divide by zero below, so it is forced to 1 and the measurement
-            // is marked notOK.
-            if (md.teiler_messwerte <= 0)
-            {
-                md.teiler_messwerte = 1;
-                md.mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
-            }
 
             // Eight 4-byte values from 6279: maxima for the four bands in 0-3 and doses in 4-7,
             // each divided by teiler_messwerte.
@@ -1022,15 +1026,15 @@ namespace UVpadViewer2_0
         /// <summary>
         /// Selects profile A.AnlagenIndex with command TX_com_Index_GET + index, then reads its
         /// name and settings. A reply containing "ERROR" leaves A unchanged. Parse exceptions leave
-        /// A partly filled.
+        /// A partly filled. Returns the reply to the profile selection.
         /// </summary>
-        public void getHoleAnlage(UVPadAnlage A)
+        public string getHoleAnlage(UVPadAnlage A)
         {
             int i = A.AnlagenIndex;
             String[] tmpStr;
             char[] charSplitArry = { ':', '\n', '\r' };
             string tmp = HandelComandeGetString((byte)(TX_com_Index_GET + i), 200);
-            if (tmp.Contains("ERROR")) return;
+            if (tmp.Contains("ERROR")) return tmp;
 
             try
             {
@@ -1053,6 +1057,7 @@ namespace UVpadViewer2_0
             {
 
             }
+            return tmp;
         }
 
         /// <summary>
@@ -1407,7 +1412,7 @@ namespace UVpadViewer2_0
             int i = 0;
             byte[] tmpBuffer = new byte[6000];
 
-            if (!mSerialPortPad.IsOpen) return;
+            if (!mSerialPortPad.IsOpen) { dataResive = false; return; }
 
             i = mSerialPortPad.BytesToRead;
 
@@ -1428,7 +1433,7 @@ namespace UVpadViewer2_0
 
 
         private String[] substr;
-        private bool dataResive;
+        private volatile bool dataResive;
         private string aktuelleAntwort;
 
         /// <summary>

@@ -24,6 +24,13 @@ namespace UVpadViewer2_0.Tests
                 Assert.Equal(6400, pad.bytesProMessung);
                 Assert.Equal(4, pi.anzahlVorhandeneWirkfunktionen);
                 Assert.True(pi.KalibTillDate > pi.KalibDate);
+
+                // A decimal point in the wavelength offset is read as one under a German culture.
+                Program.SetCurrentCulture("de");
+                pi.uv_offset = "200.5";
+                pi.berechneWellenlaenge();
+                Program.SetCurrentCulture("en");
+                Assert.Equal(new[] { 200.5, 201.125 }, pi.wellenlaenge.Take(2));
             }
         }
 
@@ -52,6 +59,12 @@ namespace UVpadViewer2_0.Tests
                     Assert.True(md.d_values_MaxBes_MaxDosis[1] > 0);
                 }
                 Assert.Null(pad.GetMeasurment(50, pi));
+
+                // A record whose divisor byte is 0 is marked notOK and keeps finite time curves.
+                Priv.Get<byte[][]>(pad, "measValueBuffer")[0][6345] = 0;
+                MeasumentData zero = pad.GetMeasurment(0, pi);
+                Assert.Equal(MeasumentData.MeasStade.notOK, zero.mS_MeasurmentOK);
+                Assert.All(zero.d_timeChart_array_Total, v => Assert.False(double.IsNaN(v) || double.IsInfinity(v)));
             }
         }
 

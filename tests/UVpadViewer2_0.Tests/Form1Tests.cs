@@ -1,6 +1,7 @@
 namespace UVpadViewer2_0.Tests
 {
     using System;
+    using System.ComponentModel;
     using System.Drawing;
     using System.IO;
     using System.Linq;
@@ -90,6 +91,16 @@ namespace UVpadViewer2_0.Tests
                 Assert.Equal(GUITexte.s_Irradiation + " [mW/cm²]", Priv.Get<Label>(f, "l_blBesStaerke").Text);
                 Assert.Equal(GUITexte.s_IrradDose + " [mJ/cm²]", Priv.Get<Label>(f, "l_blBesDosis").Text);
                 Assert.False(Priv.Get<Panel>(f, "p_NoMeas").Visible);
+
+                // The transfer's end event may come before the counted measurements are fetched;
+                // they are still fetched and shown.
+                Lists(f).mD_UvPad.Clear();
+                g.Rows.Clear();
+                Priv.Get<BackgroundWorker>(f, "bW_GetMeasValues").RunWorkerAsync();
+                Priv.Call(f, "EndNewMesData");
+                Fresh.WaitIdle(f);
+                Assert.Equal(3, g.Rows.Count);
+                Assert.Equal(3, Lists(f).mD_UvPad.Count);
             });
         }
 

@@ -322,6 +322,8 @@ namespace UVpadViewer2_0.Tests
         /// <summary>
         /// The averaged spectrum with the band irradiances, or in raw mode with manual dark all
         /// frames (light minus dark) followed by the dark block; a cancelled dialog is reported.
+        /// The dark run there has 2 frames and the light run 3, whose third frame takes the
+        /// averaged dark spectrum.
         /// </summary>
         [Theory]
         [InlineData(false, false, true)]
@@ -342,6 +344,7 @@ namespace UVpadViewer2_0.Tests
                             d.Cover(true);
                             Measure(l, "btn_start_dark_messungen_Click");
                             d.Cover(false);
+                            Get<NumericUpDown>(l, "nUD_Average").Value = 3;
                         }
                         Measure(l);
                     }
@@ -361,7 +364,7 @@ namespace UVpadViewer2_0.Tests
                     int head = Array.FindIndex(lines, x => x.StartsWith("Wavelength"));
                     string[] row = lines[head + 1 + Peak].Split(';');
                     Assert.Equal(s.Points[Peak].YValues[0].ToString(), row[1]);
-                    Assert.Equal(all ? 5 : 3, row.Length);
+                    Assert.Equal(all ? 3 + Frames(l).Count : 3, row.Length);
                     if (!rawWithDark)
                     {
                         Assert.Equal("365.0", row[0]);
@@ -371,6 +374,7 @@ namespace UVpadViewer2_0.Tests
                     List<MeasumentData> dark = Frames(l, "_measDataDark_UvPad");
                     Assert.Equal("264.0", row[0]);
                     Assert.Equal((At(Frames(l)[1], Peak) - At(dark[1], Peak)).ToString(), row[3]);
+                    Assert.Equal((At(Frames(l)[2], Peak) - At(Get<MeasumentData>(l, "_measDataDark_Calc"), Peak)).ToString(), row[4]);
                     int block = Array.IndexOf(lines, "[Dark measurement]");
                     Assert.True(block > head + 512);
                     Assert.Matches("^Time of measurement:;;[^;]+;[^;]+;$", lines[block + 1]);
