@@ -86,13 +86,16 @@ namespace UVpadViewer2_0
                 // top-left corner cell gets the line.
                 if (e.RowIndex == dGV_DoseMax.Rows.Count - 1)
                 {
-                    e.Graphics.DrawLine(new Pen(SystemColors.ControlDarkDark), e.CellBounds.X, e.CellBounds.Bottom - 1, e.CellBounds.Width, e.CellBounds.Bottom - 1);
+                    using (Pen pen = new Pen(SystemColors.ControlDarkDark))
+                    {
+                        e.Graphics.DrawLine(pen, e.CellBounds.X, e.CellBounds.Bottom - 1, e.CellBounds.Width, e.CellBounds.Bottom - 1);
+                    }
                 }
                 e.Handled = true;
             }
 
             // A negative row index here means a column header. This draws a line on the right edge
-            // of the first header, with its X and Y taken from ClipBounds.
+            // of the first header, with its X and Y taken from CellBounds.
             if (e.RowIndex < 0 && e.ColumnIndex == 0)
             {
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Background);
@@ -103,11 +106,14 @@ namespace UVpadViewer2_0
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Focus);
                 e.Paint(e.CellBounds, DataGridViewPaintParts.SelectionBackground);
 
-                e.Graphics.DrawLine(new Pen(SystemColors.ControlDarkDark), e.ClipBounds.X + e.CellBounds.Width - 1, e.ClipBounds.Y, e.ClipBounds.X + e.CellBounds.Width - 1, e.ClipBounds.Bottom - 1);
+                using (Pen pen = new Pen(SystemColors.ControlDarkDark))
+                {
+                    e.Graphics.DrawLine(pen, e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Y, e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Bottom - 1);
+                }
                 e.Handled = true;
             }
 
-            // Same as the first column header, but the edge line uses CellBounds.
+            // Same as the first column header.
             if (e.RowIndex < 0 && e.ColumnIndex == 1)
             {
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Background);
@@ -118,7 +124,10 @@ namespace UVpadViewer2_0
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Focus);
                 e.Paint(e.CellBounds, DataGridViewPaintParts.SelectionBackground);
 
-                e.Graphics.DrawLine(new Pen(SystemColors.ControlDarkDark), e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Y, e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Bottom - 1);
+                using (Pen pen = new Pen(SystemColors.ControlDarkDark))
+                {
+                    e.Graphics.DrawLine(pen, e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Y, e.CellBounds.X + e.CellBounds.Width - 1, e.CellBounds.Bottom - 1);
+                }
                 e.Handled = true;
             }
         }
@@ -149,9 +158,12 @@ namespace UVpadViewer2_0
 
         private void l_Spec_Paint(object sender, PaintEventArgs e)
         {
-            // Draws a 2-pixel line across the middle of ClipRectangle, the area being repainted,
-            // so a partial repaint places the line relative to that area.
-            e.Graphics.DrawLine(new Pen(SystemBrushes.ControlDark, 2.0F), 0, e.ClipRectangle.Height / 2, e.ClipRectangle.Width, e.ClipRectangle.Height / 2);
+            // Draws a 2-pixel line across the middle of the label, whatever part of it is repainted.
+            Control label = (Control)sender;
+            using (Pen pen = new Pen(SystemBrushes.ControlDark, 2.0F))
+            {
+                e.Graphics.DrawLine(pen, 0, label.Height / 2, label.Width, label.Height / 2);
+            }
         }
 
         private void dropDownMenuItem1_Load(object sender, EventArgs e)
