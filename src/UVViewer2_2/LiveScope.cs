@@ -817,23 +817,19 @@ namespace UVViewer2_2
 
                     streamWriter.Write(array[num++] + _measData_Calc.wirkfunktionInMessung + Environment.NewLine);
                     streamWriter.Write(array[num++] + textBox_kommentar.Text.Replace(";", ",") + Environment.NewLine + Environment.NewLine);
-                    // For a calibrated export with German UI, six labels are written: a heading,
-                    // then total, VIS, UVA, UVB and UVC. These take band indexes 3, 0, 1 and 2,
-                    // because calculate_UV_ranges stores UVA, UVB, UVC, VIS. In raw mode the six
-                    // labels are skipped by adding 6.
+                    // For a calibrated export, six labels are written: a heading, then total,
+                    // VIS, UVA, UVB and UVC. These take band indexes 3, 0, 1 and 2, because
+                    // calculate_UV_ranges stores UVA, UVB, UVC, VIS. In raw mode the six labels
+                    // are skipped by adding 6.
                     if (rB_modeKalib.Checked)
                     {
-                        if (flag)
-                        {
-                            string text3 = ";" + _measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
-                            streamWriter.Write(array[num++] + Environment.NewLine);
-                            streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_Total.ToString("F2") + text3);
-                            streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + text3);
-                            streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + text3);
-                            streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + text3);
-                            streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + text3);
-                        }
-
+                        string text3 = ";" + _measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
+                        streamWriter.Write(array[num++] + Environment.NewLine);
+                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_Total.ToString("F2") + text3);
+                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + text3);
+                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + text3);
+                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + text3);
+                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + text3);
                         streamWriter.Write(Environment.NewLine);
                     }
                     else
@@ -1239,7 +1235,7 @@ namespace UVViewer2_2
                     btn_export_measurement.Enabled = false;
                     btn_export_Allmeasurements.Enabled = false;
                     // After a cancel in manual dark mode the light button stays disabled, so a new
-                    // dark run has to come first.
+                    // dark run has to come first; otherwise the light button is enabled again.
                     if (rB_dark_manuell.Checked)
                     {
                         btn_start_dark_messungen.Enabled = true;
@@ -1248,6 +1244,7 @@ namespace UVViewer2_2
                     else
                     {
                         btn_start_dark_messungen.Enabled = false;
+                        btn_start_light_messungen.Enabled = true;
                     }
 
                     progressBarSimple1.Visible = false;
@@ -1345,7 +1342,7 @@ namespace UVViewer2_2
                 c_Live.ChartAreas[0].AxisX.Maximum = 511.0;
                 c_Live.ChartAreas[0].AxisX.Interval = 37.0;
                 c_Live.ChartAreas[0].AxisY.Maximum = 4000.0;
-                c_Live.ChartAreas[0].AxisY.Maximum = 0.0;
+                c_Live.ChartAreas[0].AxisY.Minimum = 0.0;
                 c_Live.ChartAreas[0].AxisX.Title = "Pixel";
                 c_Live.ChartAreas[0].AxisY.Title = "Counts";
             }
@@ -1648,7 +1645,7 @@ namespace UVViewer2_2
             {
                 bW_GetMeasValues.CancelAsync();
                 ShowMessageBox(LanguageR.AnnoText.e_LiveMeasFail, MessageBoxIcon.Hand);
-                set_buttonStates(ButtonStade.light_messung_beendet);
+                set_buttonStates(ButtonStade.user_abbruch);
             }
             else if (b_idDarkMeas)
             {
@@ -1718,6 +1715,7 @@ namespace UVViewer2_2
                 {
                     if (bW_GetMeasValues.CancellationPending)
                     {
+                        e.Cancel = true;
                         return;
                     }
 
@@ -1730,6 +1728,7 @@ namespace UVViewer2_2
 
                 if (bW_GetMeasValues.CancellationPending)
                 {
+                    e.Cancel = true;
                     return;
                 }
 
@@ -1865,15 +1864,23 @@ namespace UVViewer2_2
         /// continuous mode it starts the next cycle only when the live worker has already finished
         /// and set bSTartContiMeas. In single runs it averages the light and dark readings,
         /// corrects and weights them in calibrated mode, integrates the bands for light runs and
-        /// builds the result series. Exceptions are swallowed and leave code 12.
+        /// builds the result series. A cancelled single run computes nothing and leaves the cancel
+        /// state; a cancelled continuous cycle goes on to the restart. An exception leaves code 12
+        /// and breaks off with a message.
         /// </summary>
         private void bW_GetMeasurments_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled && !b_ContiMeasMode)
+            {
+                set_buttonStates(ButtonStade.user_abbruch);
+                return;
+            }
+
             try
             {
-                // If DoWork threw, reading e.Result rethrows that exception, and the catch below
-                // handles it.
-                if (!Convert.ToBoolean(e.Result))
+                // A cancelled run has no Result. If DoWork threw, reading e.Result rethrows that
+                // exception, and the catch below handles it.
+                if (!e.Cancelled && !Convert.ToBoolean(e.Result))
                 {
                     BreakMeas();
                     MessageBox.Show(LanguageR.AnnoText.s_LiveMeasBrak, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -2088,6 +2095,9 @@ namespace UVViewer2_2
             catch
             {
                 iErrorCode = 12;
+                BreakMeas();
+                set_buttonStates(ButtonStade.user_abbruch);
+                MessageBox.Show(LanguageR.AnnoText.s_LiveMeasBrak, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -2411,7 +2421,10 @@ namespace UVViewer2_2
         /// </summary>
         private void pB_Line_Paint(object sender, PaintEventArgs e)
         {
-            e.Graphics.DrawLine(new Pen(Color.Gray), 0, pB_Line.Height / 2, pB_Line.Width, pB_Line.Height / 2);
+            using (Pen pen = new Pen(Color.Gray))
+            {
+                e.Graphics.DrawLine(pen, 0, pB_Line.Height / 2, pB_Line.Width, pB_Line.Height / 2);
+            }
         }
 
         private void rB_CheckedChanged(object sender, EventArgs e)
@@ -2520,18 +2533,18 @@ namespace UVViewer2_2
                         }
 
                         // Then the same three readings are listed one by one, oldest first,
-                        // guarded by the list size.
-                        if (_measData_UvPad.Count > 2)
+                        // guarded by the number of readings averaged.
+                        if (i_anzahl_importierteMessungen > 2)
                         {
                             empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 3].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
 
-                        if (_measData_UvPad.Count > 1)
+                        if (i_anzahl_importierteMessungen > 1)
                         {
                             empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 2].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
 
-                        if (_measData_UvPad.Count > 0)
+                        if (i_anzahl_importierteMessungen > 0)
                         {
                             empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 1].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
