@@ -125,7 +125,9 @@ namespace UVViewer2_2
                 {
                     // FileMode.Create truncates an existing file, so overwriting a longer earlier
                     // export leaves none of its rows behind.
-                    FileStream fileStream = new System.IO.FileStream(osfd.FileName, System.IO.FileMode.Create);
+                    // The using declaration closes the file when the try block is left, also
+                    // on an exception.
+                    using FileStream fileStream = new System.IO.FileStream(osfd.FileName, System.IO.FileMode.Create);
                     // The file is written as UTF-8, which is also what the StreamReader in ReadRef
                     // detects or assumes by default when no encoding is given.
                     Encoding encoding = System.Text.Encoding.GetEncoding("utf-8");
@@ -612,11 +614,10 @@ namespace UVViewer2_2
             {
                 foreach (string file in fs.FileNames)
                 {
-                    // Every file is parsed with the same offset, so measurement numbers start
-                    // again at i_MeasNumberOffset for each file. A file that fails or is declined
-                    // returns null and is skipped; its message stays in s_error unless a later
-                    // file sets another one.
-                    List<MeasumentData> aus = ReadRef(file, pi, i_MeasNumberOffset);
+                    // Each file's numbers continue after those of the files before it. A file
+                    // that fails or is declined returns null and is skipped; its message stays in
+                    // s_error unless a later file sets another one.
+                    List<MeasumentData> aus = ReadRef(file, pi, i_MeasNumberOffset + returnList.Count);
                     if(aus != null)
                         foreach(MeasumentData data in aus)
                             returnList.Add(data);
@@ -678,7 +679,8 @@ namespace UVViewer2_2
             }
             try
             {
-                StreamReader reader = new StreamReader(sFileName);
+                // The using declaration closes the reader on every return and exception below.
+                using StreamReader reader = new StreamReader(sFileName);
                 // Line endings are turned into "\n" first, so files with "\r\n" or "\n" endings
                 // split into the same rows.
                 lines = reader.ReadToEnd().Replace("\r\n", "\n").Split('\n');
@@ -953,18 +955,23 @@ namespace UVViewer2_2
                                     else
                                         dataList[i_refCount].mS_MeasurmentOK = MeasumentData.MeasStade.invalid;
 
-                                    // The profile interval is the difference between the
-                                    // first-column values of two adjacent rows at a fixed row
-                                    // index. It is the same for every column of the file.
+                                    // The profile interval is the difference between the values
+                                    // of two adjacent rows at a fixed row index. Each measurement
+                                    // reads its own time column: the nearest column left of
+                                    // MesrefeOfSet whose cell in the first row is empty
+                                    // (MeasExport adds one where the interval changes), else
+                                    // column 0.
+                                    int i_timeColumn = Math.Max(0, Array.LastIndexOf(lines[0].Split(';'), string.Empty, MesrefeOfSet));
                                     dataList[i_refCount].zeitverlauf_intervall =
-                                        Convert.ToDouble(lines[601].Split(';')[0].Replace(",", "."), CultureInfo.InvariantCulture) -
-                                        Convert.ToDouble(lines[600].Split(';')[0].Replace(",", "."), CultureInfo.InvariantCulture);
+                                        Convert.ToDouble(lines[601].Split(';')[i_timeColumn].Replace(",", "."), CultureInfo.InvariantCulture) -
+                                        Convert.ToDouble(lines[600].Split(';')[i_timeColumn].Replace(",", "."), CultureInfo.InvariantCulture);
 
                                     ts_wert = lines[i_data++].Split(';')[MesrefeOfSet];
                                     // The duration row divided by that interval gives the sample
-                                    // count, truncated by the cast: 60 / 0.5 gives 120.
+                                    // count, rounded to the nearest whole count: 60 / 0.5 gives
+                                    // 120.
                                     dataList[i_refCount].l_messdauer_t =
-                                        (long)(Convert.ToDouble(ts_wert.Replace(",", "."), CultureInfo.InvariantCulture) / dataList[i_refCount].zeitverlauf_intervall);
+                                        (long)Math.Round(Convert.ToDouble(ts_wert.Replace(",", "."), CultureInfo.InvariantCulture) / dataList[i_refCount].zeitverlauf_intervall);
 
                                     // When the row contains "Tmax", its value is read and the
                                     // position moves one row on. Otherwise Tmax is -1 and the same
@@ -996,7 +1003,7 @@ namespace UVViewer2_2
                                         ts_wert = lines[i_data++].Split(';')[MesrefeOfSet];
                                         dataList[i_refCount].Mittelung = Convert.ToInt32(ts_wert);
                                         ts_wert = lines[i_data].Split(';')[MesrefeOfSet];
-                                        dataList[i_refCount].Triggerschwelle = Convert.ToSingle(ts_wert);
+                                        dataList[i_refCount].Triggerschwelle = Convert.ToSingle(ts_wert.Replace(",", "."), CultureInfo.InvariantCulture);
 
                                         dataList[i_refCount].b_ShowExtraSettings = true;
                                     }
@@ -1005,11 +1012,12 @@ namespace UVViewer2_2
 
                                     //Spektralen Daten
                                     double[] spectraldaten = new double[512];
-                                    // Reads 512 spectrum cells. Rows with fewer than two cells
-                                    // give 0, and a cell that does not parse also leaves 0,
-                                    // because TryParse writes 0 on failure.
+                                    // Reads 512 spectrum cells, starting two rows below the
+                                    // spectrum label, after the label and the header row. Rows
+                                    // with fewer than two cells give 0, and a cell that does not
+                                    // parse also leaves 0, because TryParse writes 0 on failure.
                                     i_data = i_casesetSpec;
-                                    i_data++;
+                                    i_data += 2;
                                     for (int i = 0; i < 512; i++)
                                     {
                                         tmpLine = lines[i_data++].Split(';');
