@@ -74,10 +74,10 @@ namespace UVViewer2_2
         public int t_Zeilverlauf_max { get { if (bLesBites == true) return 6216 + 134; else return 13896 + 2630; } }
 
         /// <summary>
-        /// When bLesBites is true this is the literal 635, not base-plus-amount. When it is false
-        /// it is 13896+2632=16528.
+        /// Two bytes after t_Zeilverlauf_max in both layouts: 6216+136=6352 when bLesBites is true,
+        /// 13896+2632=16528 when it is false.
         /// </summary>
-        public int Auswahl_WF { get { if (bLesBites == true) return 635; else return 13896 + 2632; } }
+        public int Auswahl_WF { get { if (bLesBites == true) return 6216 + 136; else return 13896 + 2632; } }
 
         /// <summary>
         /// PeakLamda through HWBLamda return 0 when bLesBites is true, which is Timestamp's offset.

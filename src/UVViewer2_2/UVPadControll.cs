@@ -424,8 +424,8 @@ namespace UVViewer2_2
             byte[] holdBytes = new byte[6000];
  
             // Data can arrive just as a command helper closes the port, so the handler quits
-            // before reading from a closed port.
-            if (!mSerialPortPad.IsOpen) return;
+            // before reading from a closed port, clearing the busy flag the helpers spin on.
+            if (!mSerialPortPad.IsOpen) { dataResive = false; return; }
             // Reads exactly what is buffered now; a long reply arrives across many calls, each one
             // appending the next chunk.
             _tempCountBytesReceived = mSerialPortPad.BytesToRead;
@@ -585,16 +585,16 @@ namespace UVViewer2_2
             SGlobals.IS_PAD_2_0 = returninfo.geraeteVersion.Split('.')[0][0] >= '2';
 
             Console.WriteLine(returninfo.geraeteVersion.Split('.')[0][0].ToString());
-            if (returninfo.geraeteName.Contains("UVpadE"))
-                SGlobals.IS_PAD_E_2_0 = true;
+            SGlobals.IS_PAD_E_2_0 = returninfo.geraeteName.Contains("UVpadE");
 
             //---------------------------------------------------------------------------------------------------------------
             // Byte pro Einzel Messung
             //---------------------------------------------------------------------------------------------------------------
             SGlobals.bytesProMessung = 6350;
-            // Record sizes are reset on every header read, so a newly connected device of another
-            // generation does not inherit the previous one's sizes.
+            // Record sizes and the 3.x flags are reset on every header read, so a newly connected
+            // device of another generation does not inherit the previous one's layout.
             SGlobals.bytesProZeitMessung = 480;
+            SGlobals.IS_PAD_3_X = SGlobals.IS_PAD_3_2_3 = SGlobals.IS_PAD_3_3 = false;
             // Generation 2 and later always add the extra bytes. Only firmware for which
             // versionspruefung accepts 3.3.0 also adds SGlobals.iMoreBytes and switches to 1800
             // time samples per curve.
@@ -703,6 +703,7 @@ namespace UVViewer2_2
             // Retries the whole delete sequence for up to 100 s of total time, reconnecting on
             // each attempt.
             Stopwatch swDeleteAllMeas = new Stopwatch();
+            bool temp = false;
             resetBuffer();
             // The delete command is the same byte repeated 502 times in one write; commandBuffer
             // stays 502 bytes long until another method replaces it.
@@ -745,6 +746,7 @@ namespace UVViewer2_2
                 if (answerBuffer[0] == 255 && answerBuffer[1] == 255)
                 {
                     NumberOfMeas = 0;
+                    temp = true;
                     break;
                 }
                 else { Disconnect(); }
@@ -752,7 +754,6 @@ namespace UVViewer2_2
             }
             Disconnect();
             swDeleteAllMeas.Stop();
-            bool temp = NumberOfMeas == 0;
             return temp;
         }
 
@@ -771,8 +772,9 @@ namespace UVViewer2_2
 
         public void BreakLiveMeas()
         {
-            // Sends the raw-mode stop byte to the device; it does not by itself end a running
-            // HandelComande_GetLiveMeasByte loop.
+            // Sets the abort flag, so a running HandelComande_GetLiveMeasByte loop returns -1, then
+            // sends the raw-mode stop byte to the device.
+            b_breakLiveMeas = true;
             HandelComandeSet(PadCommands.TX_liveMessungStop_RAW);
         }
 
@@ -895,7 +897,9 @@ namespace UVViewer2_2
         private int HandelComande_GetLiveMeasByte(int maxWait, bool raw)
         {
             // Collects live records of SGlobals.bytesProLiveMessung bytes into 103 slots, stopping
-            // after i_importmeascount records, after maxWait ms, or when the port closes.
+            // after i_importmeascount records, after maxWait ms, when the port closes or when
+            // BreakLiveMeas sets the abort flag; a flag left from an earlier stop is cleared here.
+            b_breakLiveMeas = false;
             resetBuffer();
             aktuelleAntwort = "";
             if (Settings.Default.b_isEnglish)
@@ -1010,7 +1014,7 @@ namespace UVViewer2_2
             Array.Copy(measValueBuffer[number], holdBytes, SGlobals.bytesProMessung);
 
             // A space character in the divisor byte means no scaling, so the divisor is 1; any
-            // other byte value, including 0, becomes the divisor itself.
+            // other byte value becomes the divisor itself, and 0 is caught before the time curves.
             if (holdBytes[pos.FIX100] == ' ') // Divisionsfaktor für Float
             {
                 returnMD.teiler_messwerte = 1;
@@ -1018,12 +1022,11 @@ namespace UVViewer2_2
             }
             else  // Divisionsfaktor für Float
             {
-                // A zero divisor is not caught until the peak section further down.
                 returnMD.teiler_messwerte = holdBytes[pos.FIX100];
             }
             
             // 0,1 Ints für Jahr
-            int iYear = Convert.ToInt32(holdBytes[0].ToString("x") + holdBytes[1].ToString("x"));
+            int iYear = Convert.ToInt32(holdBytes[0].ToString("x") + holdBytes[1].ToString("x2"));
             // 2 Int für Monat
             int iMonth = Convert.ToInt32(holdBytes[2].ToString("x"));
             // 3 Int für Tag
@@ -1035,7 +1038,7 @@ namespace UVViewer2_2
             // 6 Int für Sekunden
             int iSecond = Convert.ToInt32(holdBytes[6].ToString("x"));
             // Each date byte is printed as hex and that text is read as a decimal number, so the
-            // byte 0x11 gives month 11 and bytes 0x12, 0x34 give year 1234. A year of 0 leaves the
+            // byte 0x11 gives month 11 and bytes 0x20, 0x09 give year 2009. A year of 0 leaves the
             // default time stamp in place.
             if (iYear != 0)
                 returnMD.dt_TimeStamp = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond);
@@ -1143,6 +1146,13 @@ namespace UVViewer2_2
             //------------------------------------------------------------------------
             // Zeitverlauf-daten holen
             //------------------------------------------------------------------------ 
+            // A zero divisor becomes 1 and marks the record notOK before the time curves and the
+            // peak values are divided by it.
+            if (returnMD.teiler_messwerte <= 0)
+            {
+                returnMD.teiler_messwerte = 1;
+                returnMD.mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
+            }
 
             returnMD.d_timeChart_array_UVA = getTimeArrayForWL(returnMD, holdBytes, pos.Verlauf_A);
             // All four curves use the divisor and factor chosen above, so their order here does
@@ -1171,13 +1181,6 @@ namespace UVViewer2_2
             //------------------------------------------------------------------------ 
             intvar = 0;
             returnMD.d_values_MaxBes_MaxDosis = new double[8];
-            // This guard only protects the peak values below; the time curves were already divided
-            // by the earlier divisor.
-            if (returnMD.teiler_messwerte <= 0)
-            {
-                returnMD.teiler_messwerte = 1;
-                returnMD.mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
-            }
             // Eight 4-byte values follow from pos.Max: four irradiance peaks, then four dose
             // peaks, each divided by the divisor. Example: a raw 12345 with divisor 100 gives
             // 123.45.
@@ -1333,11 +1336,11 @@ namespace UVViewer2_2
                 && !pi.geraeteName.Contains("optoSPECE")
                 && pi.versionspruefung(pi.geraeteVersion, "1.3.3"))       //Wenn Pad-Software >= 1.3.3 und kein UVpad-E und kein optoSpecE
             {
-                // Older eligible firmware reads the same two bytes individually and combines them
-                // into the peak time.
+                // Older eligible firmware stores the same two bytes high byte first, and they are
+                // combined into the sample index for the peak time.
                 long tMaxBH = (long)holdBytes[pos.t_Zeilverlauf_max];
                 long tMaxBL = (long)holdBytes[pos.t_Zeilverlauf_max + 1];
-                returnMD.t_zeitverlauf_Emax = Convert.ToDouble(tMaxBH + tMaxBL) * returnMD.zeitverlauf_intervall;
+                returnMD.t_zeitverlauf_Emax = Convert.ToDouble((tMaxBH << 8) | tMaxBL) * returnMD.zeitverlauf_intervall;
             }
             // For firmware that versionspruefung accepts against 1.3.3, and whose name contains
             // neither excluded device string, the weighting name comes from the header list
@@ -1697,7 +1700,7 @@ namespace UVViewer2_2
         private string HandelComandeGetString(byte commandNum)
         {
             // Waits up to 300 ms for the first reply byte, then returns whatever has arrived as
-            // ASCII, possibly nothing.
+            // Latin-1 text, one character per byte, possibly nothing.
             resetBuffer();
             if (!Connect()) return "";
             commandBuffer[0] = commandNum;
@@ -1710,7 +1713,7 @@ namespace UVViewer2_2
             { }                                                 //Wartet bis Daten fertig vom empfangen chip übergeben worden sind
             while (dataResive);
 
-            aktuelleAntwort += System.Text.Encoding.ASCII.GetString(answerBuffer, 0, countBytesReceived); //Daten werden von answerBuffer nach aktuelleAntwort kopiert
+            aktuelleAntwort += System.Text.Encoding.GetEncoding(28591).GetString(answerBuffer, 0, countBytesReceived); //Daten werden von answerBuffer nach aktuelleAntwort kopiert
 
             Disconnect();
 
@@ -1870,7 +1873,7 @@ namespace UVViewer2_2
         {
             // Selects setup A.AnlagenIndex on the device, then reads each field. A select reply
             // containing "ERROR" returns with A unchanged, and any exception later leaves the
-            // fields read so far in place.
+            // fields read so far in place and shows an error box.
             int aktAnlage = A.AnlagenIndex;
 
             //------------------------------------------------------------------------
@@ -1926,9 +1929,13 @@ namespace UVViewer2_2
                 // Divided by ten and formatted with one decimal: 125 gives "12.5", while a
                 // rejected reply of -1 gives "-0.1".
                 decimal dSchwelle = (decimal)thout / 10;
-                A.Triggerschwelle = dSchwelle.ToString("F1");
+                A.Triggerschwelle = dSchwelle.ToString("F1", CultureInfo.InvariantCulture);
             }
-            catch { }
+            catch
+            {
+                // A reply that cannot be parsed leaves the fields read so far; the user is told.
+                System.Windows.Forms.MessageBox.Show(ConfigToolText.Fehler8, ConfigToolText.s_Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+            }
         }
 
         private int ExtractIntIfAnlageMatches(byte[] data, int byteCount, int aktAnlage)
@@ -1967,7 +1974,7 @@ namespace UVViewer2_2
                 }
                 // The value is the character code of the first character after the colon. Example:
                 // a byte 5 gives 5. Any parse or index error returns -1.
-                return Convert.ToInt32(Encoding.ASCII.GetBytes(holdhold[1])[0]);
+                return Convert.ToInt32(holdhold[1][0]);
             }
             catch
             {
@@ -2055,7 +2062,7 @@ namespace UVViewer2_2
                     System.Text.RegularExpressions.Regex rgx = new System.Text.RegularExpressions.Regex(@"^\d{1,5}\.\d$");
                     // The threshold must be 1 to 5 digits, a dot and one digit, within 0 to
                     // 99999.9; anything else is replaced by "0.0" both in A and on the wire.
-                    if (!rgx.IsMatch(A.Triggerschwelle) || !decimal.TryParse(A.Triggerschwelle, out decimal d_schwelle) || d_schwelle < 0 || d_schwelle > 99999.9M)
+                    if (!rgx.IsMatch(A.Triggerschwelle) || !decimal.TryParse(A.Triggerschwelle, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal d_schwelle) || d_schwelle < 0 || d_schwelle > 99999.9M)
                     {
                         A.Triggerschwelle = "0.0";
                         d_schwelle = 0.0M;

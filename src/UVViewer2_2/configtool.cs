@@ -679,6 +679,7 @@ namespace UVViewer2_2
                 {
                     C_Mittelung.DropDownWidth = (int)size.Width;
                 }
+                localFont.Dispose();
                 // The flag is cleared only after a full pass, and the variant-dependent columns
                 // are hidden again in case layout made them visible.
                 b_resizeDGV = false;
@@ -770,7 +771,7 @@ namespace UVViewer2_2
                         {
                             _UVPadAnlagen[e.RowIndex].Triggerschwelle = "0.0";
                             dGV_Anlagen[8, e.RowIndex].Value = "0.0";
-                            _UVPadAnlagen[e.RowIndex].Empfindlichkeit = 3;
+                            _UVPadAnlagen[e.RowIndex].Empfindlichkeit = 4;
                             dGV_Anlagen[2, e.RowIndex].Value = C_Empf.Items[3];
                         }
 
@@ -791,11 +792,12 @@ namespace UVViewer2_2
 
                     case 8:
                         // The threshold is kept as text. Outside trigger mode it is always
-                        // overwritten with "N/A". In trigger mode, text that parses in the current
-                        // culture is clamped to 0–9999.9, rounded to one decimal away from zero
-                        // and written back with a dot: "-5" gives "0.0", "42" gives "42.0" and
-                        // "15000" gives "9999.9". Unparseable text gives "0.0".
-                        _UVPadAnlagen[e.RowIndex].Triggerschwelle = (string)dGV_Anlagen[8, e.RowIndex].Value;
+                        // overwritten with "N/A". In trigger mode, text that parses with a dot or a
+                        // comma as decimal mark is clamped to 0–9999.9, rounded to one decimal away
+                        // from zero and written back with a dot: "-5" gives "0.0", "42" gives
+                        // "42.0", "12,5" gives "12.5" and "15000" gives "9999.9". Unparseable or
+                        // emptied text gives "0.0".
+                        _UVPadAnlagen[e.RowIndex].Triggerschwelle = Convert.ToString(dGV_Anlagen[8, e.RowIndex].Value);
                         if (_UVPadAnlagen[e.RowIndex].Band_Modus == 0)
                         {
                             _UVPadAnlagen[e.RowIndex].Triggerschwelle = "N/A";
@@ -808,7 +810,7 @@ namespace UVViewer2_2
                             System.Globalization.CultureInfo dotCulture = System.Globalization.CultureInfo.InvariantCulture;
 
                             decimal num;
-                            if (decimal.TryParse(ts, out num))
+                            if (decimal.TryParse(ts.Replace(',', '.'), System.Globalization.NumberStyles.Number, dotCulture, out num))
                             {
                                 // min 0, max 9999.9, 1 Nachkommastelle
                                 num = Math.Max(0m, Math.Min(9999.9m, num));
@@ -822,7 +824,7 @@ namespace UVViewer2_2
                                 _UVPadAnlagen[e.RowIndex].Triggerschwelle = "0.0";
                                 dGV_Anlagen[8, e.RowIndex].Value = "0.0";
                             }
-                            _UVPadAnlagen[e.RowIndex].Empfindlichkeit = 3;
+                            _UVPadAnlagen[e.RowIndex].Empfindlichkeit = 4;
                             dGV_Anlagen[2, e.RowIndex].Value = C_Empf.Items[3];
                         }
 
@@ -975,7 +977,7 @@ namespace UVViewer2_2
 
                 //Empfindlichkeit
                 //Fehlerabfang...
-                if (pA_Anlage.Empfindlichkeit < 0 || pA_Anlage.Empfindlichkeit > C_Empf.Items.Count)
+                if (pA_Anlage.Empfindlichkeit < 1 || pA_Anlage.Empfindlichkeit > C_Empf.Items.Count)
                 {
                     dGV_Anlagen[2, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -985,7 +987,7 @@ namespace UVViewer2_2
                 }
                 //Integrationszeit
                 //Fehlerabfang...
-                if (pA_Anlage.Tint < 0 || pA_Anlage.Tint > C_Tint.Items.Count)
+                if (pA_Anlage.Tint < 0 || pA_Anlage.Tint >= C_Tint.Items.Count)
                 {
                     dGV_Anlagen[3, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -1007,7 +1009,7 @@ namespace UVViewer2_2
                 }
                 //Verzögerungszeit
                 //Fehlerabfang...
-                if (pA_Anlage.Delay < 0 || pA_Anlage.Delay > C_Delay.Items.Count)
+                if (pA_Anlage.Delay < 0 || pA_Anlage.Delay >= C_Delay.Items.Count)
                 {
                     dGV_Anlagen[5, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -1018,7 +1020,7 @@ namespace UVViewer2_2
 
                 //Messmodus
                 //Fehlerabfang...
-                if (pA_Anlage.Band_Modus < 0 || pA_Anlage.Band_Modus > C_Band_Modus.Items.Count)
+                if (pA_Anlage.Band_Modus < 0 || pA_Anlage.Band_Modus >= C_Band_Modus.Items.Count)
                 {
                     dGV_Anlagen[6, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -1029,7 +1031,7 @@ namespace UVViewer2_2
 
                 //Mittelung
                 //Fehlerabfang...
-                if (pA_Anlage.Mittelung < 0 || pA_Anlage.Mittelung > C_Mittelung.Items.Count)
+                if (pA_Anlage.Mittelung < 0 || pA_Anlage.Mittelung >= C_Mittelung.Items.Count)
                 {
                     dGV_Anlagen[7, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -1072,7 +1074,7 @@ namespace UVViewer2_2
                         dGV_Anlagen.Rows[pA_Anlage.AnlagenIndex - 1].Cells[dGV_Anlagen.Columns["C_Mittelung"].Index].Style.ForeColor = System.Drawing.Color.LightGray;
 
                         dGV_Anlagen["C_Empf", pA_Anlage.AnlagenIndex - 1].ReadOnly = true;
-                        _UVPadAnlagen[pA_Anlage.AnlagenIndex - 1].Empfindlichkeit = 1;
+                        _UVPadAnlagen[pA_Anlage.AnlagenIndex - 1].Empfindlichkeit = 4;
                         dGV_Anlagen["C_Empf", pA_Anlage.AnlagenIndex - 1].Value = C_Empf.Items[3];
                         dGV_Anlagen.Rows[pA_Anlage.AnlagenIndex - 1].Cells[dGV_Anlagen.Columns["C_Empf"].Index].Style.ForeColor = System.Drawing.Color.LightGray;
                     }
@@ -1093,7 +1095,7 @@ namespace UVViewer2_2
                 }
                 //Gain
                 //Fehlerabfang...
-                if (pA_Anlage.Gain < 0 || pA_Anlage.Gain > C_Gain.Items.Count)
+                if (pA_Anlage.Gain < 0 || pA_Anlage.Gain >= C_Gain.Items.Count)
                 {
                     dGV_Anlagen[10, pA_Anlage.AnlagenIndex - 1].ErrorText = LanguageR.ConfigToolText.Fehler9;
                 }
@@ -1232,7 +1234,7 @@ namespace UVViewer2_2
 
             //Texte dynamisch ändern: Integrationszeitwerte (TINT)
             val = LanguageR.ConfigToolText.s_TintValues.Split(';');
-            C_Tint.HeaderText = (val[0]);
+            C_Tint.HeaderText = (LanguageR.ConfigToolText.s_Itime.Replace("- ", ""));
             C_Tint.ToolTipText = C_Tint.HeaderText;
             for (int i = 0; i < val.Length; i++)
             {
@@ -1261,7 +1263,7 @@ namespace UVViewer2_2
             C_WF.Items.Clear();
             for (int i = 0; i < _PadInfos.anzahlVorhandeneWirkfunktionen; i++)
             {
-                C_WF.Items.Add(_PadInfos.wirkfunktionALLE[i + 1]);
+                C_WF.Items.Add(_PadInfos.wirkfunktionALLE[i]);
             }
             C_WF.MaxDropDownItems = _PadInfos.anzahlVorhandeneWirkfunktionen;
 
@@ -1283,12 +1285,12 @@ namespace UVViewer2_2
 
             //Messd
             val = AnlageString.Split(';');
-            C_Messd.HeaderText = (val[0]);
+            C_Messd.HeaderText = (LanguageR.ConfigToolText.s_RecTime.Replace("- ", ""));
             C_Messd.ToolTipText = C_Messd.HeaderText;
 
-            for (int i = 0; i < val.Length - 1; i++)
+            for (int i = 0; i < val.Length; i++)
             {
-                C_Messd.Items[i] = (val[i + 1]);
+                C_Messd.Items[i] = (val[i]);
             }
 
             C_Messd.MaxDropDownItems = val.Length;
@@ -1310,13 +1312,13 @@ namespace UVViewer2_2
 
                     dGV_Anlagen[3, foo].Value = (C_Tint.Items[pA_Anlage.Tint]);
 
-                    dGV_Anlagen[4, foo].Value = _PadInfos.wirkfunktionALLE[pA_Anlage.Wirkfunktion];
+                    dGV_Anlagen[4, foo].Value = _PadInfos.wirkfunktionALLE[pA_Anlage.Wirkfunktion - 1];
 
                     dGV_Anlagen[5, foo].Value = (C_Delay.Items[pA_Anlage.Delay]);
 
-                    dGV_Anlagen[6, foo].Value = AnlageString.Split(';')[pA_Anlage.Messdauer];
+                    dGV_Anlagen[9, foo].Value = AnlageString.Split(';')[pA_Anlage.Messdauer - 1];
 
-                    dGV_Anlagen[7, foo].Value = LanguageR.ConfigToolText.s_GainValue.Split(';')[pA_Anlage.Gain];
+                    dGV_Anlagen[10, foo].Value = LanguageR.ConfigToolText.s_GainValue.Split(';')[pA_Anlage.Gain];
                 }
             }
             setTollTip();
@@ -1470,13 +1472,13 @@ namespace UVViewer2_2
 
         /// <summary>
         /// Only combo box editors get the key filter attached; the grid reuses its editing controls
-        /// between edits.
+        /// between edits, so the filter is removed before it is attached and is held once.
         /// </summary>
         private void dGV_Anlagen_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             if (e.Control.GetType() == typeof(DataGridViewComboBoxEditingControl))
             {
-                ((DataGridViewComboBoxEditingControl)e.Control).KeyPress += new KeyPressEventHandler(dataGridViewTextBox_KeyPress);
+                ((DataGridViewComboBoxEditingControl)e.Control).KeyPress -= new KeyPressEventHandler(dataGridViewTextBox_KeyPress);
                 e.Control.KeyPress += new KeyPressEventHandler(dataGridViewTextBox_KeyPress);
             }
         }
