@@ -54,7 +54,7 @@ namespace UVpadViewer2_0
       this._uVPadControll.TriggerNewMeasDataRecive = this.TriggerNewMesData;
       // When the transfer finishes, the polling worker is cancelled so its wait loop can exit.
       this._uVPadControll.GetMeasDataFin = this.EndNewMesData;
-      this.splitContainer1.Panel2.Controls.Add(this._measumentDisplayAkt as Control);
+      this.splitContainer1.Panel2.Controls.Add(this._measumentDisplayAkt);
       this._measumentDisplayAkt.Dock = DockStyle.Fill;
       this._uVPadControll.ReportEvent += new EventHandler<ReportEventArgs>(this._uVPadControll_ReportEvent);
       this._measumentDisplayAkt.ReportEvent += new EventHandler<ReportEventArgs>(this._uVPadControll_ReportEvent);
@@ -592,27 +592,27 @@ namespace UVpadViewer2_0
       // Spreads the width left of the row headers over the columns by FillWeight. For example, 800
       // px over a weight sum of 1600 gives 0.5 px per weight, so a column of weight 30 gets 15 px.
       int mW = this.dGV_MeasSelection.Size.Width - this.dGV_MeasSelection.RowHeadersWidth;
-      double x = 0.0;
-      double num1 = 0.0;
-      double num2 = 0.0;
+      double usedWidth = 0.0;
+      double widthPerWeight = 0.0;
+      double weightSum = 0.0;
 
       for (int index = 0; index < dGV_MeasSelection.Columns.Count; ++index)
-        num2 += dGV_MeasSelection.Columns[index].FillWeight;
+        weightSum += dGV_MeasSelection.Columns[index].FillWeight;
 
-      num1 = (double)mW / num2;
+      widthPerWeight = mW / weightSum;
 
       for (int index = 0; index < dGV_MeasSelection.Columns.Count - 1; ++index)
       {
         // AutoSizeMode None is required for the Width assignment to hold; Fill mode would
         // recompute the width.
         dGV_MeasSelection.Columns[index].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-        dGV_MeasSelection.Columns[index].Width = (int)((double)dGV_MeasSelection.Columns[index].FillWeight * num1);
-        x += (double)dGV_MeasSelection.Columns[index].Width;
+        dGV_MeasSelection.Columns[index].Width = (int)(dGV_MeasSelection.Columns[index].FillWeight * widthPerWeight);
+        usedWidth += dGV_MeasSelection.Columns[index].Width;
       }
 
       // The last column takes the remainder, so the truncation losses of the other columns still
       // add up to the full width.
-      this.dGV_MeasSelection.Columns[this.dGV_MeasSelection.Columns.Count - 1].Width = (int)((double)mW - x);
+      this.dGV_MeasSelection.Columns[this.dGV_MeasSelection.Columns.Count - 1].Width = (int)(mW - usedWidth);
 
     } // DGVResize End
 
@@ -633,65 +633,64 @@ namespace UVpadViewer2_0
     private void setzeToolTipTexte(int i_Row)
     {
       MeasumentData md;
-      int index1;
+      int columnIndex;
       this.dGV_MeasSelection.ShowCellToolTips = true;
       DataGridViewRow r = this.dGV_MeasSelection.Rows[i_Row];
       md = (MeasumentData)r.Tag;
-      index1 = this.dGVTB_Aussteuerung.Index;
-      if (r.Cells[index1].Value != null)
+      columnIndex = this.dGVTB_Aussteuerung.Index;
+      if (r.Cells[columnIndex].Value != null)
       {
-        r.Cells[index1].Value.ToString();
-        if (r.Cells[index1].Value.ToString().Contains("D"))
+        if (r.Cells[columnIndex].Value.ToString().Contains("D"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_IrradOKDoseNot;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_IrradOKDoseNot;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("!!!"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("!!!"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_noValidMeas;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_noValidMeas;
         }
         else
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_MeasOK;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_MeasOK;
         }
       }
-      index1 = this.dGVTB_Integrationszeit.Index;
-      if (r.Cells[index1].Value != null)
+      columnIndex = this.dGVTB_Integrationszeit.Index;
+      if (r.Cells[columnIndex].Value != null)
       {
-        if (r.Cells[index1].Value.ToString().Contains("(n)"))
+        if (r.Cells[columnIndex].Value.ToString().Contains("(n)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensLow;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensLow;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("(a)"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("(a)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensAuto;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensAuto;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("(h)"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("(h)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensHigh;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensHigh;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("(f-)"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("(f-)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensFixLow;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensFixLow;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("(f+)"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("(f+)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensFixHigh;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensFixHigh;
         }
-        else if (r.Cells[index1].Value.ToString().Contains("(PD)"))
+        else if (r.Cells[columnIndex].Value.ToString().Contains("(PD)"))
         {
-          r.Cells[index1].ToolTipText = GUITexte.tt_SensPhoto;
+          r.Cells[columnIndex].ToolTipText = GUITexte.tt_SensPhoto;
         }
         else
         {
-          r.Cells[index1].ToolTipText = "";
+          r.Cells[columnIndex].ToolTipText = "";
         }
       }
-      index1 = this.dGVTB_Messung.Index;
+      columnIndex = this.dGVTB_Messung.Index;
       // The Tmax tooltip appears only when versionspruefung passes for the firmware version
       // against "1.3.3".
-      if (r.Cells[index1].Value != null && this._padInfos.versionspruefung(this._padInfos.geraeteVersion, "1.3.3"))
+      if (r.Cells[columnIndex].Value != null && this._padInfos.versionspruefung(this._padInfos.geraeteVersion, "1.3.3"))
       {
-        r.Cells[index1].ToolTipText = "Tmax: " + md.t_zeitverlauf_Emax.ToString() + " s";
+        r.Cells[columnIndex].ToolTipText = "Tmax: " + md.t_zeitverlauf_Emax.ToString() + " s";
       }
     }
 
@@ -847,38 +846,38 @@ namespace UVpadViewer2_0
 
     /// <summary>
     /// Rebuilds the chart from the marked rows, in grid order. The chart is cleared even when there
-    /// is no data. flag turns false if any marked measurement's irradiance unit differs from the
+    /// is no data. sameUnit turns false if any marked measurement's irradiance unit differs from the
     /// first device measurement's unit, or from the first reference's when the device list is
     /// empty.
     /// </summary>
     public void setMeasGrafChannels()
     {
-      int num1 = 0;
-      int index1 = 0;
+      int markedCount = 0;
+      int heldIndex = 0;
       this._measumentDisplayAkt.ClearAll();
-      bool flag = true;
+      bool sameUnit = true;
       double max = -8388608.0;
       double min = 8388608.0;
-      double num3 = 0.0;
+      double duration = 0.0;
       if (this._dataLists.mD_UvPad.Count <= 0 && this._dataLists.mD_RefMeas.Count <= 0)
         return;
-      string str1 = this._dataLists.mD_UvPad.Count > 0 ? this._dataLists.mD_UvPad[0].s_MeasUnitIrradiance : this._dataLists.mD_RefMeas[0].s_MeasUnitIrradiance;
-      for (int index2 = 0; index2 < this.dGV_MeasSelection.Rows.Count; ++index2)
+      string firstUnit = this._dataLists.mD_UvPad.Count > 0 ? this._dataLists.mD_UvPad[0].s_MeasUnitIrradiance : this._dataLists.mD_RefMeas[0].s_MeasUnitIrradiance;
+      for (int rowIndex = 0; rowIndex < this.dGV_MeasSelection.Rows.Count; ++rowIndex)
       {
-        if (Convert.ToBoolean(this.dGV_MeasSelection[this.Export_Marker.Index, index2].Value))
-          ++num1;
+        if (Convert.ToBoolean(this.dGV_MeasSelection[this.Export_Marker.Index, rowIndex].Value))
+          ++markedCount;
       }
-      // The array is sized to the number of marked rows, so index1 runs from 0 to num1 - 1.
-      this._dataLists.mDHoldSelected = new MeasumentData[num1];
-      for (int index2 = 0; index2 < this.dGV_MeasSelection.Rows.Count; ++index2)
+      // The array is sized to the number of marked rows, so heldIndex runs from 0 to markedCount - 1.
+      this._dataLists.mDHoldSelected = new MeasumentData[markedCount];
+      for (int rowIndex = 0; rowIndex < this.dGV_MeasSelection.Rows.Count; ++rowIndex)
       {
-        if (Convert.ToBoolean(this.dGV_MeasSelection[this.Export_Marker.Index, index2].Value))
+        if (Convert.ToBoolean(this.dGV_MeasSelection[this.Export_Marker.Index, rowIndex].Value))
         {
-          if ((MeasumentData)this.dGV_MeasSelection.Rows[index2].Tag != null)
-            this._dataLists.mDHoldSelected[index1] = (MeasumentData)this.dGV_MeasSelection.Rows[index2].Tag;
-          if (this._dataLists.mDHoldSelected[index1].s_MeasUnitIrradiance != str1)
-            flag = false;
-          ++index1;
+          if ((MeasumentData)this.dGV_MeasSelection.Rows[rowIndex].Tag != null)
+            this._dataLists.mDHoldSelected[heldIndex] = (MeasumentData)this.dGV_MeasSelection.Rows[rowIndex].Tag;
+          if (this._dataLists.mDHoldSelected[heldIndex].s_MeasUnitIrradiance != firstUnit)
+            sameUnit = false;
+          ++heldIndex;
         }
       }
       this._measumentDisplayAkt.cB_MeasSelectTime.Items.Clear();
@@ -888,8 +887,8 @@ namespace UVpadViewer2_0
       this._measumentDisplayAkt.nUD_Offset.Value = 0.0m;
       if (this._dataLists.mDHoldSelected.Length != 0)
       {
-        this._measumentDisplayAkt.SetAxisLabels(flag, this._dataLists.mDHoldSelected[0].s_MeasUnitIrradiance, this._dataLists.mDHoldSelected[0].s_MeasUnitDose);
-        double num4 = 0.0;
+        this._measumentDisplayAkt.SetAxisLabels(sameUnit, this._dataLists.mDHoldSelected[0].s_MeasUnitIrradiance, this._dataLists.mDHoldSelected[0].s_MeasUnitDose);
+        double maxDuration = 0.0;
         foreach (MeasumentData measumentData in this._dataLists.mDHoldSelected)
         {
           if (measumentData != null && measumentData.s_MeasSeries != null)
@@ -898,25 +897,25 @@ namespace UVpadViewer2_0
             this._measumentDisplayAkt.setSerietuChart(2, measumentData.s_IrradiaceSerie);
             this._measumentDisplayAkt.setSerietuChart(3, measumentData.s_DoseSeries);
             this._measumentDisplayAkt.setSerietuChart(1, measumentData.s_IrradProfileSeries[this._measumentDisplayAkt.specRangeSelect]);
-            num3 = measumentData.l_messdauer_t * measumentData.zeitverlauf_intervall;
-            if (num4 < num3)
-              num4 = num3;
+            duration = measumentData.l_messdauer_t * measumentData.zeitverlauf_intervall;
+            if (maxDuration < duration)
+              maxDuration = duration;
             if (measumentData.d_Max > max)
               max = measumentData.d_Max;
             if (measumentData.d_Min < min)
               min = measumentData.d_Min;
             // With one measurement and spectral curve 0 selected, profile series 1 to 4 are added
             // on top of the selected range.
-            if (num1 <= 1 && this._measumentDisplayAkt.cB_SpectralCurve.SelectedIndex == 0)
+            if (markedCount <= 1 && this._measumentDisplayAkt.cB_SpectralCurve.SelectedIndex == 0)
             {
               this._measumentDisplayAkt.setSerietuChart(1, measumentData.s_IrradProfileSeries[1]);
               this._measumentDisplayAkt.setSerietuChart(1, measumentData.s_IrradProfileSeries[2]);
               this._measumentDisplayAkt.setSerietuChart(1, measumentData.s_IrradProfileSeries[3]);
               this._measumentDisplayAkt.setSerietuChart(1, measumentData.s_IrradProfileSeries[4]);
             }
-            if (num1 <= 1)
+            if (markedCount <= 1)
               this._measumentDisplayAkt.md_ForSingleMeas = measumentData;
-            this._measumentDisplayAkt.b_ModeMultieMeas = num1 > 1;
+            this._measumentDisplayAkt.b_ModeMultieMeas = markedCount > 1;
           }
           if (max <= 0.0)
             max = 0.5;
@@ -1048,18 +1047,18 @@ namespace UVpadViewer2_0
       // s_Info holds ';'-separated labels in display order: name, serial, firmware, software,
       // calibration date, valid-until, count/50, effect functions. While disconnected, only label
       // 3 (software) is used.
-      string[] source = GUITexte.s_Info.Split(';');
-      string str2 = "";
-      int index2 = 0;
-      string text;
-      for (; index2 < this._padInfos.anzahlVorhandeneWirkfunktionen; ++index2)
-        str2 = str2 + this._padInfos.wirkfunktionALLE[index2] + "\n\t\t\t";
-      int index1 = 0;
+      string[] infoLabels = GUITexte.s_Info.Split(';');
+      string effectFunctions = "";
+      int index = 0;
+      string infoText;
+      for (; index < this._padInfos.anzahlVorhandeneWirkfunktionen; ++index)
+        effectFunctions = effectFunctions + this._padInfos.wirkfunktionALLE[index] + "\n\t\t\t";
+      int labelIndex = 0;
       if (this._padInfos.aktConnect)
-        text = "\n" + source[index1++] + "\t\t" + this._padInfos.geraeteName + "\n\n" + source[index1++] + "\t\t" + this._padInfos.uvpad_Serienummer + "\n\n" + source[index1++] + "\t\t" + this._padInfos.geraeteVersion + "\n\n" + source[index1++] + "\t\t" + this.s_AssamblyVerionNumber + "\n\n" + source[index1++] + "\t\t" + this._padInfos.KalibDate.ToString("d") + "\n\n" + source[index1++] + "\t" + this._padInfos.KalibTillDate.ToString("d") + "\n\n" + source[index1++] + "\t" + this._uVPadControll.NumberOfMeas.ToString() + "/50\n\n" + source[index1++] + "\t\t" + str2;
+        infoText = "\n" + infoLabels[labelIndex++] + "\t\t" + this._padInfos.geraeteName + "\n\n" + infoLabels[labelIndex++] + "\t\t" + this._padInfos.uvpad_Serienummer + "\n\n" + infoLabels[labelIndex++] + "\t\t" + this._padInfos.geraeteVersion + "\n\n" + infoLabels[labelIndex++] + "\t\t" + this.s_AssamblyVerionNumber + "\n\n" + infoLabels[labelIndex++] + "\t\t" + this._padInfos.KalibDate.ToString("d") + "\n\n" + infoLabels[labelIndex++] + "\t" + this._padInfos.KalibTillDate.ToString("d") + "\n\n" + infoLabels[labelIndex++] + "\t" + this._uVPadControll.NumberOfMeas.ToString() + "/50\n\n" + infoLabels[labelIndex++] + "\t\t" + effectFunctions;
       else
-        text = "\n" + source[3] + "\t\t" + this.s_AssamblyVerionNumber + "\n\n\n\n\n\n\n\n\n\n";
-      MessageBox.Show(text, UVpadViewer2_0.LanguageR.GUITexte.s_InfoHeader, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        infoText = "\n" + infoLabels[3] + "\t\t" + this.s_AssamblyVerionNumber + "\n\n\n\n\n\n\n\n\n\n";
+      MessageBox.Show(infoText, UVpadViewer2_0.LanguageR.GUITexte.s_InfoHeader, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
     }
 
     // Anlage
@@ -1140,10 +1139,10 @@ namespace UVpadViewer2_0
     private void loadRefMeasToolStripMenuItem_Click(object sender, EventArgs e)
     {
       SaveOndLoad saveOndLoad = new SaveOndLoad();
-      List<MeasumentData> md = saveOndLoad.RefMeasImport(this._padInfos, this._dataLists.mD_RefMeas.Count);
-      if (md.Count > 0)
+      List<MeasumentData> importedMeas = saveOndLoad.RefMeasImport(this._padInfos, this._dataLists.mD_RefMeas.Count);
+      if (importedMeas.Count > 0)
       {
-        foreach (MeasumentData measumentData in md)
+        foreach (MeasumentData measumentData in importedMeas)
         {
           // Entries already in the list, as judged by Contains, are not added again.
           if (!this._dataLists.mD_RefMeas.Contains(measumentData))
@@ -1196,7 +1195,7 @@ namespace UVpadViewer2_0
       SaveOndLoad saveOndLoad = new SaveOndLoad();
       // Both export menu items share this handler. "All" exports the device measurements only, not
       // reference measurements.
-      if (sender == (object)this.markierteMessungSpeicherToolStripMenuItem)
+      if (sender == this.markierteMessungSpeicherToolStripMenuItem)
       {
         for (int index = 0; index < this.dGV_MeasSelection.Rows.Count; ++index)
         {
@@ -1222,7 +1221,7 @@ namespace UVpadViewer2_0
     private void menuStrip1_Resize(object sender, EventArgs e)
     {
       // The spacer box takes 5 % of the strip width, e.g. 40 px of 800.
-      toolStripTextBox1.Size = new Size((int)((double)menuStrip1.Size.Width * 0.05), toolStripTextBox1.Size.Height);
+      toolStripTextBox1.Size = new Size((int)(menuStrip1.Size.Width * 0.05), toolStripTextBox1.Size.Height);
     }
   }
 }

@@ -15,7 +15,7 @@ namespace UVpadViewer2_0
         {
             // Declared outside the try so the finally block can dispose the form even when
             // construction or Run throws.
-            Form1 I = null;
+            Form1 mainForm = null;
 
             try
             {
@@ -57,9 +57,9 @@ namespace UVpadViewer2_0
 
                 // The form is created only after the cultures are set, so its localized resources
                 // load in the chosen language.
-                I = new Form1();
+                mainForm = new Form1();
 
-                Application.Run(I);
+                Application.Run(mainForm);
             }
             catch (Exception ex)
             {
@@ -69,10 +69,10 @@ namespace UVpadViewer2_0
             }
             finally
             {
-                if (I != null)
+                if (mainForm != null)
                 {
-                    I.Dispose();
-                    I = null;
+                    mainForm.Dispose();
+                    mainForm = null;
                 }
                 GC.WaitForPendingFinalizers();
                 GC.Collect();
