@@ -70,10 +70,10 @@ namespace UVpadViewer2_0
             this._padInfos = _PadInfos;
             this._uvPadControll.COMPort = _UVPadControll.COMPort;
             this._uvPadControll.TriggerNewMeasDataRecive = new Action(this.TriggerNewMesData);
-            int num = this._uvPadControll.i_IntegationTime;
+            int deviceIntTime = this._uvPadControll.i_IntegationTime;
             // Clamped to the control range 10 to 12150, e.g. 20000 becomes 12150 and 5 becomes 10.
-            this.nUD_IntTime.Value = num > (int)this.nUD_IntTime.Maximum ? this.nUD_IntTime.Maximum : (num < (int)this.nUD_IntTime.Minimum ? this.nUD_IntTime.Minimum : num);
-            this.i_IntTimelast = num;
+            this.nUD_IntTime.Value = deviceIntTime > (int)this.nUD_IntTime.Maximum ? this.nUD_IntTime.Maximum : (deviceIntTime < (int)this.nUD_IntTime.Minimum ? this.nUD_IntTime.Minimum : deviceIntTime);
+            this.i_IntTimelast = deviceIntTime;
             this._statusStrip = new StatusStrip(_StatusStrip);
             this._statusStrip.Dock = DockStyle.Bottom;
             this._statusStrip.tS_ProgressBar.Visible = false;
@@ -121,7 +121,7 @@ namespace UVpadViewer2_0
         /// </summary>
         private void IniAnnoText()
         {
-            int num = 0;
+            int slot = 0;
             this.c_Live.Annotations.Clear();
             this.annotations.Clear();
             this.annotations.Add(this.tA_Modulation);
@@ -145,16 +145,16 @@ namespace UVpadViewer2_0
                 // Y = 2 + 6 * slot, e.g. slot 3 sits at 20.
                 annotation.X = 98.0;
                 annotation.Width = -100.0;
-                annotation.Y = (double)(2 + num * 6);
+                annotation.Y = 2 + slot * 6;
                 annotation.ForeColor = SystemColors.ControlDark;
                 annotation.Alignment = ContentAlignment.MiddleRight;
                 annotation.AllowTextEditing = true;
                 // Tag holds the label; every later text update is Tag plus the current value.
-                annotation.Tag = (object)LanguageR.GUITexte.s_AnnotationLiveScope.Split(';')[num];
+                annotation.Tag = LanguageR.GUITexte.s_AnnotationLiveScope.Split(';')[slot];
                 annotation.Text = annotation.Tag?.ToString() + "---";
                 annotation.Font = new Font(annotation.Font, FontStyle.Italic);
                 this.c_Live.Annotations.Add(annotation);
-                ++num;
+                ++slot;
             }
             // Marker lines are created only in calibration mode and are shown only while raw mode
             // is checked.
@@ -282,120 +282,120 @@ namespace UVpadViewer2_0
         private void btn_export_measurements_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            string str1 = this.createFile("csv");
-            // Header labels come from one resource string, one label per line. index1 advances
+            string exportPath = this.createFile("csv");
+            // Header labels come from one resource string, one label per line. labelIndex advances
             // once per header row, so skipped rows still have to consume their label.
-            string[] strArray1 = LanguageR.CSVText.s_RowHederLiveAll.Replace("$\r", ";").Split('\n');
-            int index1 = 0;
-            int num = 0;
+            string[] headerLabels = LanguageR.CSVText.s_RowHederLiveAll.Replace("$\r", ";").Split('\n');
+            int labelIndex = 0;
+            int langDE = 0;
             if (SGlobals.ausgewaehlteSprache == "DE")
-                num = 1;
+                langDE = 1;
             // Both export buttons share this handler; only the all-measurements button appends one
             // column per frame.
-            bool flag = (object)sender == this.btn_export_Allmeasurements;
-            if (str1 != string.Empty)
+            bool exportAll = sender == this.btn_export_Allmeasurements;
+            if (exportPath != string.Empty)
             {
                 try
                 {
-                    using (StreamWriter streamWriter = new StreamWriter(File.OpenWrite(str1)))
+                    using (StreamWriter streamWriter = new StreamWriter(File.OpenWrite(exportPath)))
                     {
                         Thread.Sleep(100);
-                        streamWriter.Write(strArray1[index1++] + _padInfos.geraeteName + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _padInfos.geraeteName + Environment.NewLine);
                         Version version = Assembly.GetExecutingAssembly().GetName().Version;
-                        streamWriter.Write(strArray1[index1++] + version.ToString().Remove(version.ToString().LastIndexOf('.')) + Environment.NewLine);
-                        streamWriter.Write(_padInfos.geraeteName + strArray1[index1++] + _padInfos.uvpad_Serienummer + Environment.NewLine);
-                        if (num == 1)
-                            streamWriter.Write(strArray1[index1++] + _padInfos.uvpad_kali_am_de + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + version.ToString().Remove(version.ToString().LastIndexOf('.')) + Environment.NewLine);
+                        streamWriter.Write(_padInfos.geraeteName + headerLabels[labelIndex++] + _padInfos.uvpad_Serienummer + Environment.NewLine);
+                        if (langDE == 1)
+                            streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_am_de + Environment.NewLine);
                         else
-                            streamWriter.Write(strArray1[index1++] + _padInfos.uvpad_kali_am_en + Environment.NewLine);
-                        if (num == 1)
-                            streamWriter.Write(strArray1[index1++] + this._padInfos.uvpad_kali_bis_de + Environment.NewLine + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_am_en + Environment.NewLine);
+                        if (langDE == 1)
+                            streamWriter.Write(headerLabels[labelIndex++] + this._padInfos.uvpad_kali_bis_de + Environment.NewLine + Environment.NewLine);
                         else
-                            streamWriter.Write(strArray1[index1++] + this._padInfos.uvpad_kali_bis_en + Environment.NewLine + Environment.NewLine);
-                        streamWriter.Write(strArray1[index1++] + this._measData_Calc.dt_TimeStamp.ToString("G") + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this._padInfos.uvpad_kali_bis_en + Environment.NewLine + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.dt_TimeStamp.ToString("G") + Environment.NewLine);
                         if (this.rB_highGain.Checked)
-                            streamWriter.Write(strArray1[index1++] + "High gain" + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + "High gain" + Environment.NewLine);
                         else
-                            streamWriter.Write(strArray1[index1++] + "Low gain" + Environment.NewLine);
-                        streamWriter.Write(strArray1[index1++] + this.nUD_Average.Value.ToString() + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + "Low gain" + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + this.nUD_Average.Value.ToString() + Environment.NewLine);
                         if (this.rB_modeKalib.Checked)
-                            streamWriter.Write(strArray1[index1++] + this.rB_modeKalib.Text + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this.rB_modeKalib.Text + Environment.NewLine);
                         else
-                            streamWriter.Write(strArray1[index1++] + this.rB_modeRaw.Text + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this.rB_modeRaw.Text + Environment.NewLine);
                         if (this.rB_dark_auto.Checked)
-                            streamWriter.Write(strArray1[index1++] + this.rB_dark_auto.Text + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this.rB_dark_auto.Text + Environment.NewLine);
                         else if (this.rB_dark_manuell.Checked)
-                            streamWriter.Write(strArray1[index1++] + this.rB_dark_manuell.Text + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this.rB_dark_manuell.Text + Environment.NewLine);
                         else
-                            streamWriter.Write(strArray1[index1++] + this.rB_dark_ohne.Text + Environment.NewLine);
-                        streamWriter.Write(strArray1[index1++] + this._measData_Calc.wirkfunktionInMessung + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this.rB_dark_ohne.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.wirkfunktionInMessung + Environment.NewLine);
                         // Semicolons would split the comment into extra CSV fields, so they are
                         // turned into commas.
-                        streamWriter.Write(strArray1[index1++] + this.textBox_kommentar.Text.Replace(";", ",") + Environment.NewLine + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + this.textBox_kommentar.Text.Replace(";", ",") + Environment.NewLine + Environment.NewLine);
                         if (this.rB_modeKalib.Checked)
                         {
-                            if (num == 1)
+                            if (langDE == 1)
                             {
-                                string str2 = ";" + this._measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
+                                string unitSuffix = ";" + this._measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
 
-                                streamWriter.Write(strArray1[index1++] + Environment.NewLine);
+                                streamWriter.Write(headerLabels[labelIndex++] + Environment.NewLine);
                                 // Written order is total, VIS [3], UVA [0], UVB [1], UVC [2],
                                 // matching the indices set in calculate_UV_ranges.
-                                streamWriter.Write(strArray1[index1++] + this._measData_Calc.d_values_MaxBes_Total.ToString("F2") + str2);
-                                streamWriter.Write(strArray1[index1++] + this._measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + str2);
-                                streamWriter.Write(strArray1[index1++] + this._measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + str2);
-                                streamWriter.Write(strArray1[index1++] + this._measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + str2);
-                                streamWriter.Write(strArray1[index1++] + this._measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + str2);
+                                streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.d_values_MaxBes_Total.ToString("F2") + unitSuffix);
+                                streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + unitSuffix);
+                                streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + unitSuffix);
+                                streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + unitSuffix);
+                                streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + unitSuffix);
                             }
                             streamWriter.Write(Environment.NewLine);
                         }
                         else
-                            index1 += 6;
-                        streamWriter.Write(strArray1[index1++] + this._measData_Calc.l_integrationszeit_t.ToString() + ";[ms]" + Environment.NewLine);
+                            labelIndex += 6;
+                        streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.l_integrationszeit_t.ToString() + ";[ms]" + Environment.NewLine);
                         if (this.rB_dark_manuell.Checked)
-                            streamWriter.Write(strArray1[index1++] + this._measDataDark_Calc.l_integrationszeit_t.ToString() + ";[ms]" + Environment.NewLine + Environment.NewLine);
+                            streamWriter.Write(headerLabels[labelIndex++] + this._measDataDark_Calc.l_integrationszeit_t.ToString() + ";[ms]" + Environment.NewLine + Environment.NewLine);
                         else
-                            ++index1;
-                        streamWriter.Write(Environment.NewLine + strArray1[index1++] + Environment.NewLine);
-                        if (flag)
+                            ++labelIndex;
+                        streamWriter.Write(Environment.NewLine + headerLabels[labelIndex++] + Environment.NewLine);
+                        if (exportAll)
                         {
-                            streamWriter.Write(strArray1[index1++] + ";");
-                            for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
-                                streamWriter.Write(this._measData_UvPad[local0].dt_TimeStamp.ToString("G") + ";");
+                            streamWriter.Write(headerLabels[labelIndex++] + ";");
+                            for (int frame = 0; frame < this.i_anzahl_importierteMessungen; ++frame)
+                                streamWriter.Write(this._measData_UvPad[frame].dt_TimeStamp.ToString("G") + ";");
                             streamWriter.Write(Environment.NewLine);
                         }
                         else
-                            ++index1;
-                        streamWriter.Write(strArray1[index1++] + this._measData_Calc.l_aussteuerungInProzent.ToString() + ";");
-                        if (flag)
+                            ++labelIndex;
+                        streamWriter.Write(headerLabels[labelIndex++] + this._measData_Calc.l_aussteuerungInProzent.ToString() + ";");
+                        if (exportAll)
                         {
-                            for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
-                                streamWriter.Write(this._measData_UvPad[local0].l_aussteuerungInProzent.ToString() + ";");
+                            for (int frame = 0; frame < this.i_anzahl_importierteMessungen; ++frame)
+                                streamWriter.Write(this._measData_UvPad[frame].l_aussteuerungInProzent.ToString() + ";");
                         }
                         streamWriter.Write(Environment.NewLine);
-                        for (int local0 = 0; local0 < this.i_anzahl_importierteMessungen; ++local0)
+                        for (int frame = 0; frame < this.i_anzahl_importierteMessungen; ++frame)
                         {
-                            if (local0 == 0)
+                            if (frame == 0)
                             {
                                 if (this.rB_modeRaw.Checked)
-                                    streamWriter.Write(strArray1[index1++].Replace(';', ' ') + "[Pixel];" + strArray1[index1++].Replace(';', ' ') + " [Counts];");
+                                    streamWriter.Write(headerLabels[labelIndex++].Replace(';', ' ') + "[Pixel];" + headerLabels[labelIndex++].Replace(';', ' ') + " [Counts];");
                                 else
-                                    streamWriter.Write(strArray1[index1++].Replace(';', ' ') + "[nm];" + strArray1[index1++].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                    streamWriter.Write(headerLabels[labelIndex++].Replace(';', ' ') + "[nm];" + headerLabels[labelIndex++].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
                             }
-                            if (flag)
+                            if (exportAll)
                             {
                                 if (this.rB_modeRaw.Checked)
                                 {
-                                    // The same label is reused for every frame column; index1 is
+                                    // The same label is reused for every frame column; labelIndex is
                                     // not advanced here.
-                                    streamWriter.Write(strArray1[index1].Replace(';', ' ') + " #" + (object)(local0 + 1) + " [Counts];");
-                                    if (local0 + 1 == this.i_anzahl_importierteMessungen)
+                                    streamWriter.Write(headerLabels[labelIndex].Replace(';', ' ') + " #" + (frame + 1) + " [Counts];");
+                                    if (frame + 1 == this.i_anzahl_importierteMessungen)
                                         streamWriter.Write(Environment.NewLine);
                                 }
                                 else
                                 {
-                                    streamWriter.Write("Spek #" + (object)(local0 + 1) + " [" + this._measData_UvPad[local0].s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
-                                    if (local0 + 1 == this.i_anzahl_importierteMessungen)
+                                    streamWriter.Write("Spek #" + (frame + 1) + " [" + this._measData_UvPad[frame].s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                    if (frame + 1 == this.i_anzahl_importierteMessungen)
                                         streamWriter.Write(Environment.NewLine);
                                 }
                             }
@@ -405,28 +405,28 @@ namespace UVpadViewer2_0
                                 break;
                             }
                         }
-                        long[] numArray = this._uvPadControll.l_Wirkfunktion;
+                        long[] wLValues = this._uvPadControll.l_Wirkfunktion;
                         // One row per pixel: wavelength (or pixel index), averaged value, then
                         // per-frame values when exporting all.
-                        for (int local0 = 0; local0 < 512; ++local0)
+                        for (int pixel = 0; pixel < 512; ++pixel)
                         {
-                            streamWriter.Write(this.wellenlaenge[local0].ToString("F1") + ";" + this._measData_Calc.s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
-                            if (flag)
+                            streamWriter.Write(this.wellenlaenge[pixel].ToString("F1") + ";" + this._measData_Calc.s_MeasSeries.Points[pixel].YValues[0].ToString() + ";");
+                            if (exportAll)
                             {
-                                for (int local1 = 0; local1 < this.i_anzahl_importierteMessungen; ++local1)
+                                for (int frame = 0; frame < this.i_anzahl_importierteMessungen; ++frame)
                                 {
                                     // Calibrated with manual dark: per-frame values are dark
                                     // subtracted and weighted like the average. Raw with manual
                                     // dark: only subtracted. Each frame takes the dark frame of
                                     // the same number; when the dark run had fewer frames, the
                                     // frames beyond them take the averaged dark spectrum.
-                                    MeasumentData dark = local1 < this._measDataDark_UvPad.Count ? this._measDataDark_UvPad[local1] : this._measDataDark_Calc;
+                                    MeasumentData dark = frame < this._measDataDark_UvPad.Count ? this._measDataDark_UvPad[frame] : this._measDataDark_Calc;
                                     if (this.rB_modeKalib.Checked && this.rB_dark_manuell.Checked)
-                                        streamWriter.Write(((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - dark.s_MeasSeries.Points[local0].YValues[0]) * (double)numArray[local0]).ToString() + ";");
+                                        streamWriter.Write(((this._measData_UvPad[frame].s_MeasSeries.Points[pixel].YValues[0] - dark.s_MeasSeries.Points[pixel].YValues[0]) * wLValues[pixel]).ToString() + ";");
                                     else if (this.rB_modeRaw.Checked && this.rB_dark_manuell.Checked)
-                                        streamWriter.Write((this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0] - dark.s_MeasSeries.Points[local0].YValues[0]).ToString() + ";");
+                                        streamWriter.Write((this._measData_UvPad[frame].s_MeasSeries.Points[pixel].YValues[0] - dark.s_MeasSeries.Points[pixel].YValues[0]).ToString() + ";");
                                     else
-                                        streamWriter.Write(this._measData_UvPad[local1].s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
+                                        streamWriter.Write(this._measData_UvPad[frame].s_MeasSeries.Points[pixel].YValues[0].ToString() + ";");
                                 }
                             }
                             streamWriter.Write(Environment.NewLine);
@@ -437,44 +437,44 @@ namespace UVpadViewer2_0
                         // dark frame.
                         if (this.rB_modeRaw.Checked && this.rB_dark_manuell.Checked)
                         {
-                            streamWriter.Write("[" + strArray1[26].TrimEnd(';') + "]" + Environment.NewLine);
-                            if (flag)
+                            streamWriter.Write("[" + headerLabels[26].TrimEnd(';') + "]" + Environment.NewLine);
+                            if (exportAll)
                             {
-                                streamWriter.Write(strArray1[21] + ";");
-                                for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
-                                    streamWriter.Write(this._measDataDark_UvPad[local0].dt_TimeStamp.ToString("G") + ";");
+                                streamWriter.Write(headerLabels[21] + ";");
+                                for (int frame = 0; frame < this._measDataDark_UvPad.Count; ++frame)
+                                    streamWriter.Write(this._measDataDark_UvPad[frame].dt_TimeStamp.ToString("G") + ";");
                                 streamWriter.Write(Environment.NewLine);
                             }
-                            streamWriter.Write(strArray1[22] + this._measDataDark_Calc.l_aussteuerungInProzent.ToString() + ";");
-                            if (flag)
+                            streamWriter.Write(headerLabels[22] + this._measDataDark_Calc.l_aussteuerungInProzent.ToString() + ";");
+                            if (exportAll)
                             {
-                                for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
-                                    streamWriter.Write(this._measDataDark_UvPad[local0].l_aussteuerungInProzent.ToString() + ";");
+                                for (int frame = 0; frame < this._measDataDark_UvPad.Count; ++frame)
+                                    streamWriter.Write(this._measDataDark_UvPad[frame].l_aussteuerungInProzent.ToString() + ";");
                             }
                             streamWriter.Write(Environment.NewLine);
                             this.berechne_wellenlaenge();
-                            for (int local0 = 0; local0 < this._measDataDark_UvPad.Count; ++local0)
+                            for (int frame = 0; frame < this._measDataDark_UvPad.Count; ++frame)
                             {
-                                if (local0 == 0)
+                                if (frame == 0)
                                 {
                                     if (this.rB_modeRaw.Checked)
-                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[Pixel];" + strArray1[24].Replace(';', ' ') + " [Counts];");
+                                        streamWriter.Write(headerLabels[23].Replace(';', ' ') + "[Pixel];" + headerLabels[24].Replace(';', ' ') + " [Counts];");
                                     else
-                                        streamWriter.Write(strArray1[23].Replace(';', ' ') + "[nm];" + strArray1[24].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                        streamWriter.Write(headerLabels[23].Replace(';', ' ') + "[nm];" + headerLabels[24].Replace(';', ' ') + "[" + this._measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
                                 }
-                                if (flag)
+                                if (exportAll)
                                 {
                                     if (this.rB_modeRaw.Checked)
                                     {
-                                        if (local0 + 1 == this._measDataDark_UvPad.Count)
-                                            streamWriter.Write("Dark #" + (object)(local0 + 1) + " [Counts];" + Environment.NewLine);
+                                        if (frame + 1 == this._measDataDark_UvPad.Count)
+                                            streamWriter.Write("Dark #" + (frame + 1) + " [Counts];" + Environment.NewLine);
                                         else
-                                            streamWriter.Write("Dark #" + (object)(local0 + 1) + " [Counts];");
+                                            streamWriter.Write("Dark #" + (frame + 1) + " [Counts];");
                                     }
                                     else
                                     {
-                                        streamWriter.Write("Dark #" + (object)(local0 + 1) + " " + this._measDataDark_UvPad[local0].s_MeasUnitIrradiance.Replace("²", "2") + "/nm;");
-                                        if (local0 + 1 == this._measDataDark_UvPad.Count)
+                                        streamWriter.Write("Dark #" + (frame + 1) + " " + this._measDataDark_UvPad[frame].s_MeasUnitIrradiance.Replace("²", "2") + "/nm;");
+                                        if (frame + 1 == this._measDataDark_UvPad.Count)
                                             streamWriter.Write(Environment.NewLine);
                                     }
                                 }
@@ -484,13 +484,13 @@ namespace UVpadViewer2_0
                                     break;
                                 }
                             }
-                            for (int local0 = 0; local0 < 512; ++local0)
+                            for (int pixel = 0; pixel < 512; ++pixel)
                             {
-                                streamWriter.Write(this.wellenlaenge[local0].ToString("F1") + ";" + this._measDataDark_Calc.s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
-                                if (flag)
+                                streamWriter.Write(this.wellenlaenge[pixel].ToString("F1") + ";" + this._measDataDark_Calc.s_MeasSeries.Points[pixel].YValues[0].ToString() + ";");
+                                if (exportAll)
                                 {
-                                    for (int local1 = 0; local1 < this._measDataDark_UvPad.Count; ++local1)
-                                        streamWriter.Write(this._measDataDark_UvPad[local1].s_MeasSeries.Points[local0].YValues[0].ToString() + ";");
+                                    for (int frame = 0; frame < this._measDataDark_UvPad.Count; ++frame)
+                                        streamWriter.Write(this._measDataDark_UvPad[frame].s_MeasSeries.Points[pixel].YValues[0].ToString() + ";");
                                 }
                                 streamWriter.Write(Environment.NewLine);
                             }
@@ -552,13 +552,13 @@ namespace UVpadViewer2_0
                 if (this.nUD_IntTime.Value % 10.0M > Decimal.Zero)
                     this.nUD_IntTime.Value = Math.Round(this.nUD_IntTime.Value / 10.0M, 0) * 10.0M;
                 this._uvPadControll.i_IntegationTime = (int)this.nUD_IntTime.Value;
-                int num = this._uvPadControll.i_IntegationTime;
+                int deviceIntTime = this._uvPadControll.i_IntegationTime;
                 if (!SGlobals.IS_PAD_2_0)
-                    num /= 100;
-                if ((Decimal)num != this.nUD_IntTime.Value)
+                    deviceIntTime /= 100;
+                if (deviceIntTime != this.nUD_IntTime.Value)
                 {
                     this.SetStipText(UVpadViewer2_0.LanguageR.AnnoText.e_ErrorWihleSet, true);
-                    this.nUD_IntTime.Value = num > (int)this.nUD_IntTime.Maximum ? this.nUD_IntTime.Maximum : (num < (int)this.nUD_IntTime.Minimum ? this.nUD_IntTime.Minimum : num);
+                    this.nUD_IntTime.Value = deviceIntTime > (int)this.nUD_IntTime.Maximum ? this.nUD_IntTime.Maximum : (deviceIntTime < (int)this.nUD_IntTime.Minimum ? this.nUD_IntTime.Minimum : deviceIntTime);
                 }
                 this.i_IntTimelast = (int)this.nUD_IntTime.Value;
             }
@@ -823,7 +823,6 @@ namespace UVpadViewer2_0
             i_anzahl_importierteMessungen = (int)this.nUD_Average.Value;
             // Three extra frames are requested because bW_GetMeasValues discards the first three.
             this._uvPadControll.i_ImportMeasCount = (int)this.nUD_Average.Value + 3;
-            i_anzahl_importierteMessungen = (int)this.nUD_Average.Value;
             this._uvPadControll.i_IntegationTime = (int)this.nUD_IntTime.Value;
             this._uvPadControll.i_WF = this.cLB_WFs.CheckedIndices.Count > 0 ? this.cLB_WFs.CheckedIndices[0] : 0;
 
@@ -896,17 +895,17 @@ namespace UVpadViewer2_0
 
         private void berechne_wellenlaenge()
         {
-            int index1;
+            int pixel;
             if (this.rB_modeRaw.Checked)
             {
-                for (index1 = 0; index1 < 512; ++index1)
-                    this.wellenlaenge[index1] = index1;
+                for (pixel = 0; pixel < 512; ++pixel)
+                    this.wellenlaenge[pixel] = pixel;
             }
             else
             {
-                double num1 = Convert.ToDouble(this._padInfos.uv_offset.Replace(',', '.'), (IFormatProvider)CultureInfo.InvariantCulture);
-                for (int index2 = 511; index2 >= 0; --index2)
-                    this.wellenlaenge[index2] = this.deltaLambda_importiert * (double)index2 + num1;
+                double offset = Convert.ToDouble(this._padInfos.uv_offset.Replace(',', '.'), CultureInfo.InvariantCulture);
+                for (int i = 511; i >= 0; --i)
+                    this.wellenlaenge[i] = this.deltaLambda_importiert * i + offset;
             }
         }
 
@@ -918,7 +917,7 @@ namespace UVpadViewer2_0
         private void bW_GetMeasValues_DoWork(object sender, DoWorkEventArgs e)
         {
             int iMesCounter = 0;
-            int i_MesCounter = 0;
+            int measNumber = 0;
             while (!this.bW_GetMeasValues.CancellationPending)
             {
                 // Busy-waits until the device count passes this frame index; cancellation is
@@ -936,7 +935,7 @@ namespace UVpadViewer2_0
                     // At most frames 3 to 102 are kept, i.e. 100 measurements.
                     if (iMesCounter > 102)
                         break;
-                    i_MesCounter = iMesCounter - 3;
+                    measNumber = iMesCounter - 3;
                     this.i_Gain = this.rB_highGain.Checked ? 1 : 5;
 
                     double d_KalibGainTIntFrakt = 1;
@@ -951,7 +950,7 @@ namespace UVpadViewer2_0
                     MeasumentData md = new MeasumentData();
                     md.d_kalibFactor = d_KalibGainTIntFrakt;
                     md = this._uvPadControll.GetMeasurmentLiveRaw(iMesCounter, md, wellenlaenge, this.c_Live.ChartAreas[0].AxisX.Minimum);
-                    md.i_MesNumber = i_MesCounter;
+                    md.i_MesNumber = measNumber;
                     md.l_integrationszeit_t = this.i_TInt;
                     md.b_isRefMeas = false;
                     md.dt_TimeStamp = DateTime.Now;
@@ -960,7 +959,7 @@ namespace UVpadViewer2_0
                     this._measData_UvPad.Add(md);
                     // The progress percentage carries the 0-based measurement index, not a
                     // percentage.
-                    this.bW_GetMeasValues.ReportProgress(i_MesCounter, md);
+                    this.bW_GetMeasValues.ReportProgress(measNumber, md);
                 }
                 iMesCounter++;
                 if (iMesCounter >= this._uvPadControll.i_ImportMeasCount)
@@ -975,8 +974,8 @@ namespace UVpadViewer2_0
             MeasumentData md = (MeasumentData)e.UserState;
             this.Cursor = Cursors.Default;
             this.lbl_anzahl_importierte_messungen_progressbar.Text = "[" + (iCounter + 1).ToString() + "/" + this.progressBarSimple1.d_MAX.ToString() + "]";
-            if ((double)iCounter <= this.progressBarSimple1.d_MAX)
-                this.progressBarSimple1.d_Value = (double)iCounter;
+            if (iCounter <= this.progressBarSimple1.d_MAX)
+                this.progressBarSimple1.d_Value = iCounter;
             this.progressBarSimple1.Step();
             if (this.c_Live.Series.Count > 0)
                 this.c_Live.Series[0] = md.s_MeasSeries;
@@ -1000,7 +999,7 @@ namespace UVpadViewer2_0
             this.c_Live.Update();
             // The total shown equals the averaging count, because the three skipped frames are
             // subtracted.
-            this.tA_ImportMeas.Text = this.tA_ImportMeas.Tag?.ToString() + (object)(iCounter + 1) + " / " + (object)(this._uvPadControll.i_ImportMeasCount - 3);
+            this.tA_ImportMeas.Text = this.tA_ImportMeas.Tag?.ToString() + (iCounter + 1) + " / " + (this._uvPadControll.i_ImportMeasCount - 3);
             this.tA_Modulation.Text = this.tA_Modulation.Tag?.ToString() + md.l_aussteuerungInProzent.ToString() + " %";
 
         }
@@ -1022,24 +1021,24 @@ namespace UVpadViewer2_0
                 // In auto or no-dark mode the dark list was cleared at start, so this average is
                 // all zeros.
                 double[] AvgMeasValuesDark = this.avg_imported_measurements(this._measDataDark_UvPad);
-                double[] numArray = new double[AvgMeasValues.Length];
+                double[] spektrum = new double[AvgMeasValues.Length];
                 this.berechne_avg_aussteuerung_importierte_messungen(false);
                 if (!this.b_idDarkMeas)
                 {
                     if (this.rB_modeKalib.Checked)
                     {
                         double[] lightSpektrum = this.dunkel_korrektur(AvgMeasValues, AvgMeasValuesDark);
-                        numArray = this.berechne_Spektrum(lightSpektrum, AvgMeasValuesDark);
+                        spektrum = this.berechne_Spektrum(lightSpektrum, AvgMeasValuesDark);
                     }
                     else
-                        numArray = this.berechne_Spektrum(AvgMeasValues, AvgMeasValuesDark);
+                        spektrum = this.berechne_Spektrum(AvgMeasValues, AvgMeasValuesDark);
                     if (this.rB_modeKalib.Checked && !this.b_idDarkMeas)
-                        this.calculate_UV_ranges(numArray);
+                        this.calculate_UV_ranges(spektrum);
                 }
                 else
                 {
                     for (int index = 0; index < 512; ++index)
-                        numArray[index] = AvgMeasValues[index];
+                        spektrum[index] = AvgMeasValues[index];
                 }
                 this.berechne_wellenlaenge();
                 Series series = new Series();
@@ -1055,15 +1054,15 @@ namespace UVpadViewer2_0
                 // Start value high enough that any real sample lowers it. Only pixels with
                 // wavelength >= 200 enter min and max; in raw mode this means pixel index >= 200.
                 this._measData_Calc.d_Min = 1000000000.0;
-                for (int index = 0; index < numArray.Length; ++index)
+                for (int index = 0; index < spektrum.Length; ++index)
                     {
-                        if (index < numArray.Length)
+                        if (index < spektrum.Length)
                         {
-                            series.Points.AddXY(this.wellenlaenge[index], numArray[index]);
-                            if (this._measData_Calc.d_Max < numArray[index] && this.wellenlaenge[index] >= 200.0)
-                                this._measData_Calc.d_Max = numArray[index];
-                            if (this._measData_Calc.d_Min > numArray[index] && wellenlaenge[index] >= 200.0)
-                                this._measData_Calc.d_Min = numArray[index];
+                            series.Points.AddXY(this.wellenlaenge[index], spektrum[index]);
+                            if (this._measData_Calc.d_Max < spektrum[index] && this.wellenlaenge[index] >= 200.0)
+                                this._measData_Calc.d_Max = spektrum[index];
+                            if (this._measData_Calc.d_Min > spektrum[index] && wellenlaenge[index] >= 200.0)
+                                this._measData_Calc.d_Min = spektrum[index];
                         }
                     }
                     this._measData_Calc.s_MeasSeries = series;
@@ -1177,7 +1176,7 @@ namespace UVpadViewer2_0
         /// Integrates the calibrated spectrum per band as sum(value * deltaLambda). For example,
         /// 0.02 at a pixel with deltaLambda 0.5 adds 0.01.
         /// </summary>
-        private void calculate_UV_ranges(double[] array)
+        private void calculate_UV_ranges(double[] spektrum)
         {
             this.berechne_wellenlaenge();
             double total = 0.0, E_vis = 0.0, E_uva = 0.0, E_uvb = 0.0, E_uvc = 0.0;
@@ -1189,19 +1188,19 @@ namespace UVpadViewer2_0
                 // nowhere, including the total.
                 if ((double)wellenlaenge[index] > 240.0 && (double)wellenlaenge[index] <= 280.0)
                 {
-                    E_uvc = E_uvc + array[index] * Convert.ToDouble(deltaLambda_importiert);
+                    E_uvc = E_uvc + spektrum[index] * Convert.ToDouble(deltaLambda_importiert);
                 }
                 else if ((double)wellenlaenge[index] > 280.0 && (double)wellenlaenge[index] <= 315.0)
                 {
-                    E_uvb = E_uvb + array[index] * Convert.ToDouble(deltaLambda_importiert);
+                    E_uvb = E_uvb + spektrum[index] * Convert.ToDouble(deltaLambda_importiert);
                 }
                 else if ((double)wellenlaenge[index] > 315.0 && (double)wellenlaenge[index] <= 400.0)
                 {
-                    E_uva = E_uva + array[index] * Convert.ToDouble(deltaLambda_importiert);
+                    E_uva = E_uva + spektrum[index] * Convert.ToDouble(deltaLambda_importiert);
                 }
                 else if ((double)wellenlaenge[index] > 400.0 && (double)wellenlaenge[index] <= 480.0)
                 {
-                    E_vis = E_vis + array[index] * Convert.ToDouble(deltaLambda_importiert);
+                    E_vis = E_vis + spektrum[index] * Convert.ToDouble(deltaLambda_importiert);
                 }
             }
             total = E_uvc + E_uvb + E_uva + E_vis;
@@ -1246,30 +1245,30 @@ namespace UVpadViewer2_0
         /// </summary>
         public double[] dunkel_korrektur(double[] light_avg_messwerte, double[] dark_avg_messwerte)
         {
-            double[] numArray = new double[512];
+            double[] corrected = new double[512];
             if (this.rB_dark_manuell.Checked)
             {
                 // Pixel 0 is always 0, so the carry starts at pixel 1.
-                numArray[0] = 0.0;
+                corrected[0] = 0.0;
                 for (int index = 1; index < 512; ++index)
                 {
                     // Manual dark mode only: each pixel is light minus dark minus the gain offset
                     // addCounts_ausUVpad / i_TInt * d_Kfactor. For example, 40 counts at 100 ms
                     // with K = 0.5 subtract 0.2.
-                    numArray[index] = light_avg_messwerte[index] - dark_avg_messwerte[index] - (double)Convert.ToInt32(this.addCounts_ausUVpad) / (double)Convert.ToInt32(this.i_TInt) * this.d_Kfactor;
+                    corrected[index] = light_avg_messwerte[index] - dark_avg_messwerte[index] - (double)Convert.ToInt32(this.addCounts_ausUVpad) / (double)Convert.ToInt32(this.i_TInt) * this.d_Kfactor;
                     // A negative previous pixel is set to 0 and its deficit is carried into this
                     // pixel without subtracting the offset again. For example, a previous -0.1 and
                     // a light-dark of 0.3 give 0.2 here.
-                    if (numArray[index - 1] < 0.0)
+                    if (corrected[index - 1] < 0.0)
                     {
-                        numArray[index] = light_avg_messwerte[index] - dark_avg_messwerte[index] + numArray[index - 1];
-                        numArray[index - 1] = 0.0;
+                        corrected[index] = light_avg_messwerte[index] - dark_avg_messwerte[index] + corrected[index - 1];
+                        corrected[index - 1] = 0.0;
                     }
                 }
                 // The last pixel has no successor to take its deficit, so it is clamped directly.
-                if (numArray[511] < 0.0)
-                    numArray[511] = 0.0;
-                return numArray;
+                if (corrected[511] < 0.0)
+                    corrected[511] = 0.0;
+                return corrected;
             }
             // Without manual dark correction the input array itself is returned, not a copy.
             return light_avg_messwerte;
@@ -1280,17 +1279,17 @@ namespace UVpadViewer2_0
         /// </summary>
         private double[] avg_imported_measurements(List<MeasumentData> lmd)
         {
-            double[] avgMeaseredCounstHighGain = new double[512];
-            for (int index1 = 0; index1 < 512; ++index1)
+            double[] avgCounts = new double[512];
+            for (int pixel = 0; pixel < 512; ++pixel)
             {
-                for (int index2 = 0; index2 < lmd.Count; ++index2)
-                    avgMeaseredCounstHighGain[index1] += lmd[index2].s_MeasSeries.Points[index1].YValues[0];
+                for (int frame = 0; frame < lmd.Count; ++frame)
+                    avgCounts[pixel] += lmd[frame].s_MeasSeries.Points[pixel].YValues[0];
                 if (lmd.Count > 0)
-                    avgMeaseredCounstHighGain[index1] = avgMeaseredCounstHighGain[index1] / (double)lmd.Count;
+                    avgCounts[pixel] = avgCounts[pixel] / lmd.Count;
                 else
-                    avgMeaseredCounstHighGain[index1] = 0.0;
+                    avgCounts[pixel] = 0.0;
             }
-            return avgMeaseredCounstHighGain;
+            return avgCounts;
         }
 
         #endregion
