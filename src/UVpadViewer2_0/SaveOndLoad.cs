@@ -69,15 +69,15 @@ namespace UVpadViewer2_0
                     // "2" in the unit cells below.
                     MyStream = new StreamWriter(new FileStream(saveFileDialog1.FileName, FileMode.Create), System.Text.Encoding.Default);
 
-                    int ColumnBreak_year_data_month = 0;
+                    int germanFormat = 0;
                     // A German UI selects German calibration texts and German date format. Every
                     // other language uses the English and invariant forms.
                     if (SGlobals.ausgewaehlteSprache == "DE")
-                        ColumnBreak_year_data_month = 1;
+                        germanFormat = 1;
                     // The row labels come from one '$'-separated resource string. Each label is
-                    // taken in order through x, so the order of writes below must match the order
-                    // of the labels in CSVText.s_RowHederAll.
-                    String[] LANGUAGE = CSVText.s_RowHederAll.Replace("\r\n","").Split(new Char[] { '$' });                     // Split the Strng from HEADER
+                    // taken in order through labelIndex, so the order of writes below must match
+                    // the order of the labels in CSVText.s_RowHederAll.
+                    String[] rowLabels = CSVText.s_RowHederAll.Replace("\r\n","").Split(new Char[] { '$' });                     // Split the Strng from HEADER
 
                     // The first measurement column always follows the label column with a single
                     // separator and shares the first time column.
@@ -100,19 +100,19 @@ namespace UVpadViewer2_0
                         }
                     }
 
-                    int x = 0;
+                    int labelIndex = 0;
                     // The first row holds one serial number per measurement column. The importer
                     // counts the non-empty cells of this row to find how many measurements the
                     // file holds. It also compares cell 1 with the connected device's serial.
-                    MyStream.Write(pi.geraeteName + " " + LANGUAGE[x++]);
+                    MyStream.Write(pi.geraeteName + " " + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments)  {
                         MyStream.Write(md.s_abstandshalter + pi.uvpad_Serienummer);
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++] + " " + pi.geraeteName + ":");
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++] + " " + pi.geraeteName + ":");
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + pi.geraeteVersion);
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
 
                     String GUIvers = Assembly.GetExecutingAssembly().GetName().Version.ToString(); // has A.B.C.D
                     GUIvers = GUIvers.Remove(GUIvers.LastIndexOf('.')); // remove last .X
@@ -120,67 +120,67 @@ namespace UVpadViewer2_0
                         MyStream.Write(md.s_abstandshalter + GUIvers);
                     }
 
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
-                        if (ColumnBreak_year_data_month == 1)
+                        if (germanFormat == 1)
                         { MyStream.Write(md.s_abstandshalter + pi.uvpad_kali_am_de); }
                         else
                         { MyStream.Write(md.s_abstandshalter + pi.uvpad_kali_am_en); }
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
-                        if (ColumnBreak_year_data_month == 1)
+                        if (germanFormat == 1)
                         { MyStream.Write(md.s_abstandshalter + pi.uvpad_kali_bis_de); }
                         else
                         { MyStream.Write(md.s_abstandshalter + pi.uvpad_kali_bis_en); }
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++] + "\r\n");
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++] + "\r\n");
 
                     // action functions
-                    int k = 0;
+                    int wirkfunktionRows = 0;
                     // The label gets an index suffix, for example "...0]:". A single label serves
-                    // all action functions, so x is advanced once after the loop.
+                    // all action functions, so labelIndex is advanced once after the loop.
                     for (int i = 0; i < pi.anzahlVorhandeneWirkfunktionen; i++)
                     {
-                        MyStream.Write(LANGUAGE[x] + i.ToString() + "]:");
+                        MyStream.Write(rowLabels[labelIndex] + i.ToString() + "]:");
                         foreach (MeasumentData md in s_measurments)
                         {
-                            MyStream.Write(md.s_abstandshalter + pi.wirkfunktionALLE[k]);
+                            MyStream.Write(md.s_abstandshalter + pi.wirkfunktionALLE[wirkfunktionRows]);
                         }
                         MyStream.Write("\r\n");
-                        k++;
+                        wirkfunktionRows++;
                     }
 
                     // Pads the action-function block to at least three rows, so the block keeps
                     // the same height when fewer functions exist.
-                    if (k < 3)
+                    if (wirkfunktionRows < 3)
                     {
-                        for (; k < 3; k++)
+                        for (; wirkfunktionRows < 3; wirkfunktionRows++)
                         {
                             MyStream.Write("\r\n");
                         }
                     }
                     MyStream.Write("\r\n");
-                    x++;
+                    labelIndex++;
 
 
                     // The importer finds the per-measurement block by searching for this date row,
                     // "Messdatum:" or "Measurement date:". From here on it reads rows at fixed
                     // offsets, so do not add, drop or reorder rows in this block without matching
                     // ReadRef.
-                    MyStream.Write(LANGUAGE[x++]);
+                    MyStream.Write(rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
-                        if (ColumnBreak_year_data_month == 1)
+                        if (germanFormat == 1)
                         { MyStream.Write(md.s_abstandshalter + md.dt_TimeStamp.ToString("d", CultureInfo.GetCultureInfo("DE"))); } // "dd.MM.yyyy";
                         else {
                             MyStream.Write(md.s_abstandshalter + md.dt_TimeStamp.ToString("d", CultureInfo.InvariantCulture));   // others if english
                         }
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + md.dt_TimeStamp.ToString("T"));
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
 
                     foreach (MeasumentData md in s_measurments) {
                         // Line breaks would split the cell across CSV rows, so they become "| ".
@@ -189,16 +189,16 @@ namespace UVpadViewer2_0
                         MyStream.Write(md.s_abstandshalter + md.s_kommentarINmessung.Replace("\r","").Replace("\n","| ").Replace(";", ","));
                     }
 
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + md.wirkfunktionInMessung.Replace("\r\n", "| "));
                     }
-                    MyStream.Write("\r\n\r\n"+ LANGUAGE[x++]);
+                    MyStream.Write("\r\n\r\n"+ rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         // The importer turns every '2' in this cell back into '²'.
                         MyStream.Write(md.s_abstandshalter + md.s_MeasUnitIrradiance.Replace("²", "2"));
                     }
-                    MyStream.Write("\r\n"+ LANGUAGE[x++]);
+                    MyStream.Write("\r\n"+ rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments)
                     {    MyStream.Write(md.s_abstandshalter + md.d_values_MaxBes_Total.ToString());  }
                     MyStream.Write("\r\n");
@@ -219,11 +219,11 @@ namespace UVpadViewer2_0
                         MyStream.Write("\r\n");
                     }
 
-                    MyStream.Write("\r\n"+ LANGUAGE[x++]);
+                    MyStream.Write("\r\n"+ rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + md.s_MeasUnitDose.Replace("²", "2"));
                     }
-                    MyStream.Write("\r\n"+ LANGUAGE[x++]);
+                    MyStream.Write("\r\n"+ rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments)
                     { MyStream.Write(md.s_abstandshalter + md.d_values_MaxDosis_Total.ToString()); }
                     MyStream.Write("\r\n");
@@ -242,21 +242,21 @@ namespace UVpadViewer2_0
                         MyStream.Write("\r\n");
                     }
 
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments) {
                         MyStream.Write(md.s_abstandshalter + md.l_integrationszeit_t.ToString());
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         // Element 1 holds the readable sensitivity text. The importer rebuilds the
                         // short code in element 0 from it.
                         MyStream.Write(md.s_abstandshalter + md.empfindlichkeit_in_Messung[1]);
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + md.l_aussteuerungInProzent.ToString());
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         if (md.mS_MeasurmentOK == MeasumentData.MeasStade.OK)
                         { MyStream.Write(md.s_abstandshalter + CSVText.s_ok); }
@@ -267,17 +267,17 @@ namespace UVpadViewer2_0
                     }
                     // Measurement duration is the sample count times the interval. For example,
                     // 600 samples at 0.5 s give 300. The importer divides it back by the interval.
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + (md.l_messdauer_t * md.zeitverlauf_intervall).ToString());
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     // Marked "Tmax" in its label, which the importer checks because this row may
                     // be absent in a file.
                     foreach (MeasumentData md in s_measurments){
                         MyStream.Write(md.s_abstandshalter + md.t_zeitverlauf_Emax.ToString());
                     }
-                    MyStream.Write("\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex++]);
                     foreach (MeasumentData md in s_measurments){
                         if (md.saettigung)
                         { MyStream.Write(md.s_abstandshalter + CSVText.s_yes); }
@@ -288,7 +288,7 @@ namespace UVpadViewer2_0
                     // Spectrum table: 512 rows, one per wavelength. The importer finds it by its
                     // "[Spektrum]:" or "[Spectrum]:" title and skips two lines to reach the
                     // values.
-                    MyStream.Write("\r\n\r\n" + LANGUAGE[x++]);
+                    MyStream.Write("\r\n\r\n" + rowLabels[labelIndex++]);
                     MyStream.Write("\r\n"+"[nm]");
                     foreach (MeasumentData md in s_measurments) {
                         if (md.b_newHeader)
@@ -310,7 +310,7 @@ namespace UVpadViewer2_0
                         MyStream.Write("\r\n");
                     }
 
-                    MyStream.Write("\r\n" + LANGUAGE[x]);
+                    MyStream.Write("\r\n" + rowLabels[labelIndex]);
                     MyStream.Write("\r\n" + "[s]");
                     foreach (MeasumentData md in s_measurments){
                         if (md.b_newHeader)
@@ -343,7 +343,7 @@ namespace UVpadViewer2_0
           
   
                     MyStream.Write("\r\n");
-                    x++;
+                    labelIndex++;
 
      
                     // Per-band profiles. Band 0 takes series 4 and the other bands take series i,
@@ -352,7 +352,7 @@ namespace UVpadViewer2_0
                     int wavelengthBandOfferset = 0;
                     for (int i = 0; i < 4; i++)
                     {
-                        MyStream.Write(LANGUAGE[x] + wavelengthBandName[i] + "']" + "\r\n");
+                        MyStream.Write(rowLabels[labelIndex] + wavelengthBandName[i] + "']" + "\r\n");
                         MyStream.Write("[s]");
                         if (i <= 0)
                         { wavelengthBandOfferset = 4; }
@@ -447,7 +447,7 @@ namespace UVpadViewer2_0
             int i_number_of_lines_in_CSV_header = 0; 
             int p;
             int q;
-            int c = -1;
+            int itemIndex = -1;
 
             List<MeasumentData> data = new List<MeasumentData>();
             PupUpForms.SelectImportMeas pop = new PupUpForms.SelectImportMeas();
@@ -544,15 +544,15 @@ namespace UVpadViewer2_0
                 // The selection list is shown only for several measurements. A single measurement
                 // is loaded without asking.
                 if (i_importDataCounter > 1) {
-                    String[] lineSerielNumber = lines[i_number_of_lines_in_CSV_header].Split(new Char[] { ';' });
-                    String[] lineArray3min = lines[i_number_of_lines_in_CSV_header + 1].Split(new Char[] { ';' });
-                    for (int i = 1; i < lineSerielNumber.Length; i++) {
-                        if (lineSerielNumber[i] != String.Empty){
+                    String[] dateCells = lines[i_number_of_lines_in_CSV_header].Split(new Char[] { ';' });
+                    String[] timeCells = lines[i_number_of_lines_in_CSV_header + 1].Split(new Char[] { ';' });
+                    for (int i = 1; i < dateCells.Length; i++) {
+                        if (dateCells[i] != String.Empty){
                             k++;
-                            // One list item per non-empty serial cell, labelled with the cell of
-                            // the row below, the date. Items appear in column order, which the
+                            // One list item per non-empty date cell, labelled with the date and
+                            // the time from the row below. Items appear in column order, which the
                             // loop below depends on.
-                            pop.cLB_Import.Items.Add(CSVText.s_meas + " " + k.ToString() + ": " + lineSerielNumber[i] + " " + lineArray3min[i]);
+                            pop.cLB_Import.Items.Add(CSVText.s_meas + " " + k.ToString() + ": " + dateCells[i] + " " + timeCells[i]);
                         }
                     }
 
@@ -566,13 +566,13 @@ namespace UVpadViewer2_0
                 // get data
                 for (int i = 1; i < numberOfColumnsInTHISfile; i++)
                 {
-                    // c counts the non-empty measurement columns, so c is the index of the
-                    // matching list item. k counts only the imported measurements.
+                    // itemIndex counts the non-empty measurement columns, so itemIndex is the
+                    // index of the matching list item. k counts only the imported measurements.
                     if (lines[0].Split(new Char[] { ';' })[i] != String.Empty)
                     {
                         p = i;
-                        c++;
-                        if (i_importDataCounter <= 1 || pop.cLB_Import.CheckedItems.Contains(pop.cLB_Import.Items[c]))
+                        itemIndex++;
+                        if (i_importDataCounter <= 1 || pop.cLB_Import.CheckedItems.Contains(pop.cLB_Import.Items[itemIndex]))
                         {
 
                             q = i_number_of_lines_in_CSV_header;
@@ -693,8 +693,8 @@ namespace UVpadViewer2_0
                             // measurement reads its own time column: the nearest column left of p
                             // whose cell in line 0 is empty (MeasExport adds one where the interval
                             // changes), else column 0.
-                            int t = Math.Max(0, Array.LastIndexOf(firstLineArray, String.Empty, p));
-                            data[k].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[t].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[t].Replace(",", "."), CultureInfo.InvariantCulture);
+                            int timeColumn = Math.Max(0, Array.LastIndexOf(firstLineArray, String.Empty, p));
+                            data[k].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture);
 
                             sTemp = lines[q++].Split(new Char[] { ';' })[p];     // Messdauer
                             // Converts the exported duration back to a sample count. For example,
@@ -750,8 +750,8 @@ namespace UVpadViewer2_0
                                 }
                             }
 
-                            int lineWaiter = q;
-                            double[] arr = new double[480];
+                            int blockStart = q;
+                            double[] bandValues = new double[480];
                             data[k].d_timeChart_array_VIS = new double[480];
                             data[k].d_timeChart_array_UVA = new double[480];
                             data[k].d_timeChart_array_UVB = new double[480];
@@ -763,29 +763,29 @@ namespace UVpadViewer2_0
                                 // The title therefore sits two lines above the first data row.
                                 q += 3;
 
-                                lineWaiter = q;
+                                blockStart = q;
                                 for (int v = 0; v < 480; v++)
                                 {
                                     arrActualLine = lines[q++].Split(new Char[] { ';' });
                                     if (arrActualLine.Length >= 2)
                                     {
                                         sTemp = arrActualLine[p];
-                                        arr[v] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                                        bandValues[v] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
                                     }
                                     else
-                                    { arr[v] = 0; }
+                                    { bandValues[v] = 0; }
                                 }
 
                                 // Assigns the block by its title, so the file's band order does
                                 // not matter. A title without VIS, UVA or UVB goes to UVC.
-                                if (lines[lineWaiter - 2  ].Contains("VIS"))
-                                {arr.CopyTo(data[k].d_timeChart_array_VIS, 0); }
-                                else if (lines[lineWaiter - 2].Contains("UVA"))
-                                {arr.CopyTo(data[k].d_timeChart_array_UVA, 0); }
-                                else if (lines[lineWaiter - 2].Contains("UVB"))
-                                {arr.CopyTo(data[k].d_timeChart_array_UVB, 0); }
+                                if (lines[blockStart - 2  ].Contains("VIS"))
+                                {bandValues.CopyTo(data[k].d_timeChart_array_VIS, 0); }
+                                else if (lines[blockStart - 2].Contains("UVA"))
+                                {bandValues.CopyTo(data[k].d_timeChart_array_UVA, 0); }
+                                else if (lines[blockStart - 2].Contains("UVB"))
+                                {bandValues.CopyTo(data[k].d_timeChart_array_UVB, 0); }
                                 else
-                                {arr.CopyTo(data[k].d_timeChart_array_UVC, 0); }
+                                {bandValues.CopyTo(data[k].d_timeChart_array_UVC, 0); }
                             }
 
                             // Builds the chart series from the file's wavelengths and spectrum.

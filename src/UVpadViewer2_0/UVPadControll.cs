@@ -119,11 +119,11 @@ namespace UVpadViewer2_0
         {
             get
             {
-                byte[] hB = HandelComandeGetByte(TX_Get_Integrationszeit);
+                byte[] reply = HandelComandeGetByte(TX_Get_Integrationszeit);
                 
                 int t = 1;
-                if (hB.Length >= 4)
-                    t = (int)(BitConverter.ToSingle(hB, 0));
+                if (reply.Length >= 4)
+                    t = (int)(BitConverter.ToSingle(reply, 0));
                 
 
                 
@@ -219,21 +219,21 @@ namespace UVpadViewer2_0
         {
             get
             {
-                long[] lab_wellenlaenge = new long[512];
+                long[] funktionsWerte = new long[512];
                 // Expects 512 little-endian 4-byte values, 2048 bytes in all, and waits up to 10
                 // s. A shorter reply returns null.
-                byte[] tmpB = HandelComandeGetByte(TX_Kalibfunktion, (512 * 4), 10000);
-                if (tmpB.Length < (512 * 4)) return null;
+                byte[] reply = HandelComandeGetByte(TX_Kalibfunktion, (512 * 4), 10000);
+                if (reply.Length < (512 * 4)) return null;
 
                 int i = 0;
-                int k = 0;
+                int byteOffset = 0;
                 while (i < 512)
                 {
-                    lab_wellenlaenge[i] = getIntFromByte(tmpB, k, k + 3);
+                    funktionsWerte[i] = getIntFromByte(reply, byteOffset, byteOffset + 3);
                     i++;
-                    k += 4;
+                    byteOffset += 4;
                 }
-                return lab_wellenlaenge;
+                return funktionsWerte;
             }
         }
         public void UpdatePadDisplay()
@@ -338,30 +338,30 @@ namespace UVpadViewer2_0
         public PadInfos GetPadInfos()
         {
             PadInfos r = new PadInfos();
-            byte[] tmpB = HandelComandeGetByte(TX_HEADER);
-            if (tmpB.Length < 200) return null;
-            r.uvpad_Serienummer = BtoS(tmpB, 0, 4);
+            byte[] header = HandelComandeGetByte(TX_HEADER);
+            if (header.Length < 200) return null;
+            r.uvpad_Serienummer = BtoS(header, 0, 4);
             // Year is little-endian in bytes 6-7, followed by month and day. For example 0xE8,
             // 0x07 gives 2024.
-            r.KalibDate = new DateTime((tmpB[7] << 8 | tmpB[6]), tmpB[5], tmpB[4]);
+            r.KalibDate = new DateTime((header[7] << 8 | header[6]), header[5], header[4]);
             // A 29 February calibration date would throw for a non-leap expiry year, so the expiry
             // date uses the 28th instead.
-            if (r.KalibDate.Month == 2 && r.KalibDate.Day == 29) r.KalibTillDate = new DateTime((r.KalibDate.Year + tmpB[8]),(r.KalibDate.Month),(r.KalibDate.Day-1));
-            else r.KalibTillDate = new DateTime((r.KalibDate.Year + tmpB[8]), tmpB[5], tmpB[4]);
+            if (r.KalibDate.Month == 2 && r.KalibDate.Day == 29) r.KalibTillDate = new DateTime((r.KalibDate.Year + header[8]),(r.KalibDate.Month),(r.KalibDate.Day-1));
+            else r.KalibTillDate = new DateTime((r.KalibDate.Year + header[8]), header[5], header[4]);
 
-            byte[] heapB = new byte[] { tmpB[9], tmpB[10], tmpB[11], tmpB[12] };
-            r.KalibFaktor_systemFkt = BitConverter.ToSingle(heapB, 0).ToString();
-            r.d_KalibFactor_systemFkt = BitConverter.ToSingle(heapB, 0);
+            byte[] floatBytes = new byte[] { header[9], header[10], header[11], header[12] };
+            r.KalibFaktor_systemFkt = BitConverter.ToSingle(floatBytes, 0).ToString();
+            r.d_KalibFactor_systemFkt = BitConverter.ToSingle(floatBytes, 0);
 
-            heapB = new byte[] { tmpB[13], tmpB[14], tmpB[15], tmpB[16] };
-            r.delta_lambda = BitConverter.ToSingle(heapB, 0).ToString();
+            floatBytes = new byte[] { header[13], header[14], header[15], header[16] };
+            r.delta_lambda = BitConverter.ToSingle(floatBytes, 0).ToString();
             r.delta_lambda = r.delta_lambda.Replace(",", system_trennzeichen);
 
-            r.dunkelkorrektur_addCounts = ((tmpB[18] << 8) | tmpB[17]).ToString();
+            r.dunkelkorrektur_addCounts = ((header[18] << 8) | header[17]).ToString();
 
-            r.gain_Faktor = BtoS(tmpB, 19, 28).Replace(" ", "");
-            r.geraeteName = BtoS(tmpB, 29, 48).Replace(" ", "");
-            r.geraeteVersion = BtoS(tmpB, 49, 68).Replace(" ", "");
+            r.gain_Faktor = BtoS(header, 19, 28).Replace(" ", "");
+            r.geraeteName = BtoS(header, 29, 48).Replace(" ", "");
+            r.geraeteVersion = BtoS(header, 49, 68).Replace(" ", "");
 
             // Only the first character of the major version is compared. "2.1" and "3.0" count as
             // 2.0 devices, "10.0" does not.
@@ -374,14 +374,14 @@ namespace UVpadViewer2_0
             if (SGlobals.IS_PAD_2_0) bytesProMessung += extra_bytesProMessung;
             else if (r.versionspruefung(r.geraeteVersion, "1.3.3") && (!r.geraeteName.Contains("UVpadE")) && (!r.geraeteName.Contains("optoSPECE"))) bytesProMessung += extra_bytesProMessung; 
 
-            r.uv_offset = BtoS(tmpB, 69, 78).Replace(" ", "").Replace(",", system_trennzeichen);
+            r.uv_offset = BtoS(header, 69, 78).Replace(" ", "").Replace(",", system_trennzeichen);
 
             r.anzahlVorhandeneWirkfunktionen = 0;
             // Up to 10 names of 19 bytes each, separated by spaces. Empty pieces are skipped, so
             // the count is the number of names actually present.
-            this.substr = BtoS(tmpB, 79, 79 + (10 * 19)).Split(' ');
+            this.wirkfunktionNamen = BtoS(header, 79, 79 + (10 * 19)).Split(' ');
             int i = 0;
-            foreach (String holdString in substr)
+            foreach (String holdString in wirkfunktionNamen)
             {
                 if (holdString != string.Empty)
                     r.wirkfunktionALLE[i++] = holdString;
@@ -524,7 +524,7 @@ namespace UVpadViewer2_0
             // Lets trailing bytes arrive before the port is closed.
             System.Threading.Tasks.Task.Delay(500).Wait();
 
-            if (k == 0) { this.NumberOfMeas = 0; k = 0; }
+            if (k == 0) { this.NumberOfMeas = 0; }
             Disconnect();
 
             if (this.GetMeasDataFin != null)
@@ -638,7 +638,6 @@ namespace UVpadViewer2_0
 
             byte[] holdeBytesAnswer = new byte[bytesProMessung];
             Array.Copy(this.measValueBuffer[number], holdeBytesAnswer, bytesProMessung);
-            String s = this.BtoS(holdeBytesAnswer, 0, holdeBytesAnswer.Length);
 
             // Byte 6345 is the divisor for the stored values. A space (32) means no divisor.
             if (holdeBytesAnswer[6345] == 32)
@@ -732,18 +731,18 @@ namespace UVpadViewer2_0
             }
             //--------------- MAX BEST  -----------------------------
 
-            int h = 0;
+            int valueIndex = 0;
 
             md.d_values_MaxBes_MaxDosis = new double[8];
 
             // Eight 4-byte values from 6279: maxima for the four bands in 0-3 and doses in 4-7,
             // each divided by teiler_messwerte.
-            int tmpkv = 6279;
-            while (h < 8)
+            int valueOffset = 6279;
+            while (valueIndex < 8)
             {
-                md.d_values_MaxBes_MaxDosis[h] = (double)getIntFromByte(holdeBytesAnswer, tmpkv, tmpkv + 3) / md.teiler_messwerte;
-                h++;
-                tmpkv += 4;
+                md.d_values_MaxBes_MaxDosis[valueIndex] = (double)getIntFromByte(holdeBytesAnswer, valueOffset, valueOffset + 3) / md.teiler_messwerte;
+                valueIndex++;
+                valueOffset += 4;
             }
             md.d_values_MaxBes_Total = md.d_values_MaxBes_MaxDosis[0] + md.d_values_MaxBes_MaxDosis[1] + md.d_values_MaxBes_MaxDosis[2] + md.d_values_MaxBes_MaxDosis[3];
             md.d_values_MaxDosis_Total = md.d_values_MaxBes_MaxDosis[4] + md.d_values_MaxBes_MaxDosis[5] + md.d_values_MaxBes_MaxDosis[6] + md.d_values_MaxBes_MaxDosis[7];
@@ -968,9 +967,9 @@ namespace UVpadViewer2_0
 
             // Bytes 2048-2051 hold a float count out of 4095, shown in percent. For example 2048
             // gives 50.
-            double a = BitConverter.ToSingle(new byte[] { holdeBytesAnswer[2048], holdeBytesAnswer[2049], holdeBytesAnswer[2050], holdeBytesAnswer[2051] }, 0);
-            a = Math.Round(a / 4095 * 100 ,0);
-            MD.l_aussteuerungInProzent = (long)a;
+            double aussteuerung = BitConverter.ToSingle(new byte[] { holdeBytesAnswer[2048], holdeBytesAnswer[2049], holdeBytesAnswer[2050], holdeBytesAnswer[2051] }, 0);
+            aussteuerung = Math.Round(aussteuerung / 4095 * 100 ,0);
+            MD.l_aussteuerungInProzent = (long)aussteuerung;
 
             return MD;
         }
@@ -998,29 +997,29 @@ namespace UVpadViewer2_0
         {
             
             
-            int wl = 0;
+            int sampleIndex = 0;
             double nullpunkt = 0;
-            double[] value = new double[480];
+            double[] values = new double[480];
             int j = start;
 
-            while (wl < 480)
+            while (sampleIndex < 480)
             {
                 // Two-byte values, divided by the record divisor and multiplied by the interval
                 // factor.
-                value[wl] = (getIntFromByte(holdBytes, j, j + 1) / (double)md.teiler_messwerte) * md.faktor_messwerte_y_Zeitverlauf;
+                values[sampleIndex] = (getIntFromByte(holdBytes, j, j + 1) / (double)md.teiler_messwerte) * md.faktor_messwerte_y_Zeitverlauf;
                 
 
-                if (wl == 0 && flag_user_delay_zeitverlauf == "YES") nullpunkt = value[wl];
+                if (sampleIndex == 0 && flag_user_delay_zeitverlauf == "YES") nullpunkt = values[sampleIndex];
 
 
-                if (nullpunkt == value[wl] && value[wl] > 0 && flag_user_delay_zeitverlauf == "YES")   // Hier wird der 100%-Anzeigen-Radioverzug bei den UVpads abgefangen: Bspl: 100 100 100 100 nur der erste wird zur Darstellung genutzt der rest wird auf null gesetzt.
+                if (nullpunkt == values[sampleIndex] && values[sampleIndex] > 0 && flag_user_delay_zeitverlauf == "YES")   // Hier wird der 100%-Anzeigen-Radioverzug bei den UVpads abgefangen: Bspl: 100 100 100 100 nur der erste wird zur Darstellung genutzt der rest wird auf null gesetzt.
                 {
-                    value[wl] = 0;
+                    values[sampleIndex] = 0;
                 }
-                wl++;
+                sampleIndex++;
                 j += 2;
             }
-            return value;
+            return values;
         }
 
         /// <summary>
@@ -1030,49 +1029,49 @@ namespace UVpadViewer2_0
         /// </summary>
         public string getHoleAnlage(UVPadAnlage A)
         {
-            int i = A.AnlagenIndex;
-            String[] tmpStr;
+            int anlagenIndex = A.AnlagenIndex;
+            String[] nameReply;
             char[] charSplitArry = { ':', '\n', '\r' };
-            string tmp = HandelComandeGetString((byte)(TX_com_Index_GET + i), 200);
-            if (tmp.Contains("ERROR")) return tmp;
+            string selectReply = HandelComandeGetString((byte)(TX_com_Index_GET + anlagenIndex), 200);
+            if (selectReply.Contains("ERROR")) return selectReply;
 
             try
             {
-                tmpStr = HandelComandeGetString(TX_A_NAME_GET, 200).Split(charSplitArry);
+                nameReply = HandelComandeGetString(TX_A_NAME_GET, 200).Split(charSplitArry);
 
                 // The reply starts with a label that ends in the profile number. Only its last
                 // character is compared, so this works for indices 1-9.
-                if(Convert.ToInt32(tmpStr[0].Remove(0, tmpStr[0].Length-1))!= i)
+                if(Convert.ToInt32(nameReply[0].Remove(0, nameReply[0].Length-1))!= anlagenIndex)
                     MessageBox.Show(ConfigToolText.Fehler1, ConfigToolText.s_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                A.Name = tmpStr[1];
-                A.Empfindlichkeit = getByteAnswer(HandelComandeGetString(TX_A_sensitivity_GET, 50), i);
-                A.Tint = getByteAnswer(HandelComandeGetString(TX_A_Tint_GET, 50), i);
-                A.Wirkfunktion = getByteAnswer(HandelComandeGetString(TX_A_Wirkfunktion_GET, 50), i);
-                A.Delay = getByteAnswer(HandelComandeGetString(TX_A_Delay_GET, 50), i);
-                A.Messdauer = getByteAnswer(HandelComandeGetString(TX_A_Mesdauer_GET, 50), i);
-                A.Gain = getByteAnswer(HandelComandeGetString(TX_A_Gain_GET, 50), i);
+                A.Name = nameReply[1];
+                A.Empfindlichkeit = getByteAnswer(HandelComandeGetString(TX_A_sensitivity_GET, 50), anlagenIndex);
+                A.Tint = getByteAnswer(HandelComandeGetString(TX_A_Tint_GET, 50), anlagenIndex);
+                A.Wirkfunktion = getByteAnswer(HandelComandeGetString(TX_A_Wirkfunktion_GET, 50), anlagenIndex);
+                A.Delay = getByteAnswer(HandelComandeGetString(TX_A_Delay_GET, 50), anlagenIndex);
+                A.Messdauer = getByteAnswer(HandelComandeGetString(TX_A_Mesdauer_GET, 50), anlagenIndex);
+                A.Gain = getByteAnswer(HandelComandeGetString(TX_A_Gain_GET, 50), anlagenIndex);
             }
             catch
             {
 
             }
-            return tmp;
+            return selectReply;
         }
 
         /// <summary>
         /// Reply format "label&lt;n&gt;:&lt;c&gt;". It returns the character code of c, or -1 if n
         /// is not the expected profile or parsing fails.
         /// </summary>
-        private int getByteAnswer(String A, int aktAnlage)
+        private int getByteAnswer(String reply, int aktAnlage)
         {
             try
             {
-                String[] tmpStr = A.Split(new[] { ':' }, 2);
-                if (Convert.ToInt32(tmpStr[0].Remove(0, tmpStr[0].Length - 1)) != aktAnlage) return (-1);
+                String[] parts = reply.Split(new[] { ':' }, 2);
+                if (Convert.ToInt32(parts[0].Remove(0, parts[0].Length - 1)) != aktAnlage) return (-1);
 
-                byte[] b = System.Text.Encoding.ASCII.GetBytes(tmpStr[1]);
-                return (Convert.ToInt32(b[0]));
+                byte[] replyBytes = System.Text.Encoding.ASCII.GetBytes(parts[1]);
+                return (Convert.ToInt32(replyBytes[0]));
             }
             catch
             {
@@ -1090,8 +1089,8 @@ namespace UVpadViewer2_0
         {
             bool r = true;
             String tmp;
-            int i = A.AnlagenIndex;
-            tmp = HandelComandeGetString((byte)(TX_com_Index_GET + i), 200);
+            int anlagenIndex = A.AnlagenIndex;
+            tmp = HandelComandeGetString((byte)(TX_com_Index_GET + anlagenIndex), 200);
             if (tmp.Contains("ERROR!") || tmp==String.Empty) r = false;
             else
             {
@@ -1099,11 +1098,11 @@ namespace UVpadViewer2_0
                 if (tmp.Contains("ERROR!")) r = false;
                 else
                 {
-                    String s = A.Name;
+                    String paddedName = A.Name;
                     // The name is padded with NUL to at least 13 characters. Longer names are sent
                     // unchanged.
-                    for (; s.Length < 13; s = s + '\0') ;
-                    tmp = this.HandelComandeSet(s);
+                    for (; paddedName.Length < 13; paddedName = paddedName + '\0') ;
+                    tmp = this.HandelComandeSet(paddedName);
                     if (!tmp.Contains(A.Name)) r = false;
                 }
                 // Pause between the name exchange and the settings exchange.
@@ -1211,11 +1210,11 @@ namespace UVpadViewer2_0
             if (!this.Connect()) return "";
             this.commandBuffer = new byte[3];
             this.commandBuffer[0] = command;
-            int intHelper = Convert.ToInt32(Convert.ToInt32(value) / 255);
-            int val2 =0;
-            Math.DivRem(Convert.ToInt32(value),255,out val2);
-            this.commandBuffer[1] = Convert.ToByte(intHelper);
-            this.commandBuffer[2] = Convert.ToByte(val2);
+            int highPart = Convert.ToInt32(Convert.ToInt32(value) / 255);
+            int lowPart =0;
+            Math.DivRem(Convert.ToInt32(value),255,out lowPart);
+            this.commandBuffer[1] = Convert.ToByte(highPart);
+            this.commandBuffer[2] = Convert.ToByte(lowPart);
             this.mSerialPortPad.Write(this.commandBuffer, 0, 1);
             System.Threading.Tasks.Task.Delay(20).Wait();
             this.mSerialPortPad.Write(this.commandBuffer, 1, 1);
@@ -1375,7 +1374,7 @@ namespace UVpadViewer2_0
         {
             for (int i = 0; i < this.answerBuffer.Length; i++)
             {
-                this.answerBuffer[i] = (byte)0;
+                this.answerBuffer[i] = 0;
             }
             this.countBytesReceived = 0;
             this.aktuelleAntwort = string.Empty;
@@ -1398,31 +1397,31 @@ namespace UVpadViewer2_0
 
         private void initDataReceived()
         {
-            mSerialPortPad.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(mSerialPortLEDControl_DataReceived);
+            mSerialPortPad.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(mSerialPortPad_DataReceived);
         }
 
         /// <summary>
         /// Runs on the serial port's own thread. It appends the available bytes at
         /// countBytesReceived and raises dataResive while copying, which the senders spin on.
         /// </summary>
-        private void mSerialPortLEDControl_DataReceived(Object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
+        private void mSerialPortPad_DataReceived(Object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             dataResive = true;
 
-            int i = 0;
+            int bytesAvailable = 0;
             byte[] tmpBuffer = new byte[6000];
 
             if (!mSerialPortPad.IsOpen) { dataResive = false; return; }
 
-            i = mSerialPortPad.BytesToRead;
+            bytesAvailable = mSerialPortPad.BytesToRead;
 
-            tmpBuffer = new byte[i];
+            tmpBuffer = new byte[bytesAvailable];
 
-            if (mSerialPortPad.IsOpen) mSerialPortPad.Read(tmpBuffer, 0, i);
+            if (mSerialPortPad.IsOpen) mSerialPortPad.Read(tmpBuffer, 0, bytesAvailable);
 
-            Array.Copy(tmpBuffer, 0, answerBuffer, countBytesReceived, i);
+            Array.Copy(tmpBuffer, 0, answerBuffer, countBytesReceived, bytesAvailable);
 
-            countBytesReceived += i;
+            countBytesReceived += bytesAvailable;
 
             dataResive = false;
         }
@@ -1432,7 +1431,7 @@ namespace UVpadViewer2_0
 
 
 
-        private String[] substr;
+        private String[] wirkfunktionNamen;
         private volatile bool dataResive;
         private string aktuelleAntwort;
 
