@@ -14,7 +14,7 @@ namespace UVpadViewer2_0
         /// Column index into GuiTexteForm1: 0 is German, 1 is English. It starts at 0 to match
         /// isenglisch = false and is only kept in step through the isEnglisch setter.
         /// </summary>
-        private int isEN;
+        private int sprachIndex;
         public bool isEnglisch
         {
             get { return isenglisch;}
@@ -23,7 +23,7 @@ namespace UVpadViewer2_0
                 isenglisch = value;
                 // Converts true to 1 and false to 0, which is the column used by GuiTexteForm1
                 // lookups.
-                isEN = Convert.ToInt32(value);
+                sprachIndex = Convert.ToInt32(value);
             }
         }
 
@@ -216,7 +216,7 @@ namespace UVpadViewer2_0
                     // Searches the column of the current language and returns the same row in the
                     // other language. The call must therefore happen before isEnglisch is
                     // switched; otherwise no text matches.
-                    if (GuiTexteForm1[i, isEN] == buttontext)
+                    if (GuiTexteForm1[i, sprachIndex] == buttontext)
                     {
                         if (isenglisch) { return GuiTexteForm1[i, 0]; }
                         else { return GuiTexteForm1[i, 1]; }
@@ -236,8 +236,8 @@ namespace UVpadViewer2_0
         /// <returns></returns>
         public string b_ConnectText(bool getConnect)
         {
-            if (getConnect) { return GuiTexteForm1[1, isEN]; }
-            else { return GuiTexteForm1[2, isEN]; }
+            if (getConnect) { return GuiTexteForm1[1, sprachIndex]; }
+            else { return GuiTexteForm1[2, sprachIndex]; }
         }
 
 

@@ -32,7 +32,7 @@ namespace UVpadViewer2_0
         string s_antw = "";
         byte[] aktuelleAntwortB = new byte[500];
         char[] splitChar = new char[] { ':', '\n','\r' };
-        string[] substring;
+        string[] toolTipLines;
         string s_ToolTipStatusText = "";
 
 
@@ -285,7 +285,7 @@ namespace UVpadViewer2_0
         {
             if (this.Visible ==  true)
             {
-                int unten = 0;
+                int rowCount = 0;
                 int sizeY = 0;
 
               // Splits the grid height, less 2 %, over the rows plus the header, then clamps to
@@ -304,12 +304,12 @@ namespace UVpadViewer2_0
 
                 // Only affects rows added later; the loop below sizes the existing rows.
                 dGV_Anlagen.RowTemplate.Resizable = DataGridViewTriState.True;
-                unten = 0;
-                foreach (DataGridViewRow finfo in dGV_Anlagen.Rows)
+                rowCount = 0;
+                foreach (DataGridViewRow row in dGV_Anlagen.Rows)
                 {
-                    finfo.MinimumHeight = sizeY;
-                    finfo.Height = sizeY;
-                    unten++;
+                    row.MinimumHeight = sizeY;
+                    row.Height = sizeY;
+                    rowCount++;
                 }
 
                 dGV_Anlagen.ColumnHeadersHeight = sizeY + (int)(dGV_Anlagen.Size.Height * 0.02);
@@ -331,7 +331,6 @@ namespace UVpadViewer2_0
             if (b_resizeDGV)
             {
                 SizeF sf;
-                sf = new SizeF();
                 sf = e.Graphics.MeasureString(_AnlageSettings.Anlage, dGV_Anlagen.Font);
                 if (sf.Width < C_Index.Width)
                 {
@@ -544,15 +543,15 @@ namespace UVpadViewer2_0
             s_ToolTipStatusText = s_ToolTipStatusText + System.DateTime.Now.ToString() + ": " + text + Environment.NewLine;  //2019.02.19 11:19:24
             toolTipStatus.SetToolTip(statusStrip1, s_ToolTipStatusText);
 
-            substring = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            toolTipLines = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
             // Zeile raus wenn mehr als 20 
-            if (substring.Length > 20)
+            if (toolTipLines.Length > 20)
             {
                 s_ToolTipStatusText = "";
-                for (int i = 1; i < substring.Length - 1; i++)
+                for (int i = 1; i < toolTipLines.Length - 1; i++)
                 {
-                    s_ToolTipStatusText = s_ToolTipStatusText + substring[i] + Environment.NewLine;
+                    s_ToolTipStatusText = s_ToolTipStatusText + toolTipLines[i] + Environment.NewLine;
                 }
 
             }
@@ -581,15 +580,15 @@ namespace UVpadViewer2_0
             s_ToolTipStatusText = s_ToolTipStatusText + System.DateTime.Now.ToString() + ": " + text + Environment.NewLine;  //2019.02.19 11:19:24
             toolTipStatus.SetToolTip(statusStrip1, s_ToolTipStatusText);
 
-            substring = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            toolTipLines = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
             // Zeile raus wenn mehr als 20 
-            if (substring.Length > 20)
+            if (toolTipLines.Length > 20)
             {
                 s_ToolTipStatusText = "";
-                for (int i = 1; i < substring.Length - 1; i++)
+                for (int i = 1; i < toolTipLines.Length - 1; i++)
                 {
-                    s_ToolTipStatusText = s_ToolTipStatusText + substring[i] + Environment.NewLine;
+                    s_ToolTipStatusText = s_ToolTipStatusText + toolTipLines[i] + Environment.NewLine;
                 }
 
             }
@@ -850,13 +849,13 @@ namespace UVpadViewer2_0
                 // index must lie within its list.
                 foreach (var UVAnlage in _UVPadAnlagen)
                 {
-                    int ird = UVAnlage.AnlagenIndex - 1;
-                    dGV_Anlagen[2, ird].Value = _AnlageSettings.Empfindlichkeit[UVAnlage.Empfindlichkeit];
-                    dGV_Anlagen[3, ird].Value = C_Tint.Items[UVAnlage.Tint];
-                    dGV_Anlagen[4, ird].Value = _PadInfos.wirkfunktionALLE[UVAnlage.Wirkfunktion - 1];
-                    dGV_Anlagen[5, ird].Value = C_Delay.Items[UVAnlage.Delay];
-                    dGV_Anlagen[6, ird].Value = _AnlageSettings.Messdauer[UVAnlage.Messdauer];
-                    dGV_Anlagen[7, ird].Value = _AnlageSettings.Gain[UVAnlage.Gain + 1];
+                    int rowIndex = UVAnlage.AnlagenIndex - 1;
+                    dGV_Anlagen[2, rowIndex].Value = _AnlageSettings.Empfindlichkeit[UVAnlage.Empfindlichkeit];
+                    dGV_Anlagen[3, rowIndex].Value = C_Tint.Items[UVAnlage.Tint];
+                    dGV_Anlagen[4, rowIndex].Value = _PadInfos.wirkfunktionALLE[UVAnlage.Wirkfunktion - 1];
+                    dGV_Anlagen[5, rowIndex].Value = C_Delay.Items[UVAnlage.Delay];
+                    dGV_Anlagen[6, rowIndex].Value = _AnlageSettings.Messdauer[UVAnlage.Messdauer];
+                    dGV_Anlagen[7, rowIndex].Value = _AnlageSettings.Gain[UVAnlage.Gain + 1];
                 }
             }
 
@@ -870,16 +869,16 @@ namespace UVpadViewer2_0
         /// </summary>
         private void changeLText(Control c)
         {
-            foreach (Control cc in c.Controls)
+            foreach (Control childControl in c.Controls)
             {
-                if (cc.GetType() == typeof(Button) || cc.GetType() == typeof(Label) || cc.GetType() == typeof(ToolStripStatusLabel))
+                if (childControl.GetType() == typeof(Button) || childControl.GetType() == typeof(Label) || childControl.GetType() == typeof(ToolStripStatusLabel))
                 {
-                    _AnlageSettings.TextchangeLanguageF = cc.Text;
-                    if (_AnlageSettings.TextchangeLanguageF != "?ERRORTEXT?") { cc.Text = _AnlageSettings.TextchangeLanguageF; }
+                    _AnlageSettings.TextchangeLanguageF = childControl.Text;
+                    if (_AnlageSettings.TextchangeLanguageF != "?ERRORTEXT?") { childControl.Text = _AnlageSettings.TextchangeLanguageF; }
                 }
                 else
                 {
-                    changeLText(cc);
+                    changeLText(childControl);
                 }
 
             }
@@ -902,11 +901,11 @@ namespace UVpadViewer2_0
         /// </summary>
         private void lockTable()
         {
-            string EmpfKonfokal = _AnlageSettings.Empfindlichkeit[4];
+            string empfFest = _AnlageSettings.Empfindlichkeit[4];
 
             for (int i = 0; i < dGV_Anlagen.RowCount; i++)
             {
-                if (dGV_Anlagen["C_Empf", i].Value.ToString() != EmpfKonfokal)
+                if (dGV_Anlagen["C_Empf", i].Value.ToString() != empfFest)
                 {
                     dGV_Anlagen["C_Gain", i].ReadOnly = true;
                     dGV_Anlagen.Rows[i].Cells[dGV_Anlagen.Columns["C_Gain"].Index].Style.ForeColor = Color.LightGray;

@@ -135,7 +135,7 @@ namespace UVpadViewer2_0
         {
             DataPoints dps = new DataPoints();
 
-            Series s = new Series();
+            Series spectrumSeries = new Series();
 
             double x = 0;
 
@@ -143,7 +143,7 @@ namespace UVpadViewer2_0
 
             int color_count = 0;
 
-            Color ss = Color.Black;
+            Color seriesColor = Color.Black;
 
             // Max and Min throw on an empty md array.
             d_Max = md.Max();
@@ -163,9 +163,9 @@ namespace UVpadViewer2_0
                     color_count = color_count - SGlobals.RefColor.Count;
                 }
 
-                this.c_ColorScope = this.c_ColorScope = SGlobals.RefColor[color_count];
+                this.c_ColorScope = SGlobals.RefColor[color_count];
 
-                ss = this.c_ColorScope;
+                seriesColor = this.c_ColorScope;
             }
             else
             {
@@ -178,15 +178,15 @@ namespace UVpadViewer2_0
                     color_count = color_count - SGlobals.SumColor.Count;
                 }
 
-                this.c_ColorScope = this.c_ColorScope = SGlobals.SumColor[color_count];
+                this.c_ColorScope = SGlobals.SumColor[color_count];
 
-                ss = this.c_ColorScope;
+                seriesColor = this.c_ColorScope;
             }
 
-            s = new Series
+            spectrumSeries = new Series
             {
                 Name = s_name,
-                Color = ss,
+                Color = seriesColor,
                 BorderWidth = 2,
                 IsVisibleInLegend = true,
                 IsXValueIndexed = false,
@@ -202,7 +202,7 @@ namespace UVpadViewer2_0
             {
                 if (i < md.Length)
                 {
-                    s.Points.AddXY(wl[i], md[i]);
+                    spectrumSeries.Points.AddXY(wl[i], md[i]);
                 }
                 // When several pixels equal the maximum, the last one wins.
                 if (md[i] == d_Max)
@@ -210,19 +210,19 @@ namespace UVpadViewer2_0
                     this.i_posMax = i;
                 }
             }
-            this.s_MeasSeries = s;
+            this.s_MeasSeries = spectrumSeries;
 
             //Irradianceverlauf
 
             s_IrradProfileSeries = new Series[5];
 
-            this.seriencolor = ss;
+            this.seriencolor = seriesColor;
 
             this.serienname = s_name;
 
             // The wrapped index from the twelve-colour palette is passed on, so channel colours
             // are picked from the wrapped value and not from the raw measurement number.
-            IniIrradProfileSeries(s_name, ss, this.i_MesNumber + 1, color_count, this.b_isRefMeas);
+            IniIrradProfileSeries(s_name, seriesColor, this.i_MesNumber + 1, color_count, this.b_isRefMeas);
 
             // Ratio of the stored total dose to the dose summed over the time course, intensity
             // times interval; a course of zeros divides by zero and gives Infinity or NaN with no
@@ -268,7 +268,7 @@ namespace UVpadViewer2_0
             Series irradiance = new Series
             {
                 Name = s_name,
-                Color = ss,
+                Color = seriesColor,
                 ChartType = SeriesChartType.Column,
                 YValueType = ChartValueType.Double,
                 Tag = 0,
@@ -302,7 +302,7 @@ namespace UVpadViewer2_0
             Series dose = new Series
             {
                 Name = s_name,
-                Color = ss,
+                Color = seriesColor,
                 ChartType = SeriesChartType.Column,
                 YValueType = ChartValueType.Double,
                 Tag = 0,
@@ -366,11 +366,11 @@ namespace UVpadViewer2_0
         /// Fills the five time-course series in a fixed order: 0 total, 1 UVA, 2 UVB, 3 UVC, 4 VIS;
         /// the Tag of the band series holds that index.
         /// </summary>
-        private void IniIrradProfileSeries(string name, Color c, int mn, int colcorNumber, bool isRefMeas)
+        private void IniIrradProfileSeries(string name, Color c, int messNummer, int colcorNumber, bool isRefMeas)
         {
-            int t = 0;
+            int seriesIndex = 0;
 
-            int k = 0;
+            int colorIndex = 0;
 
             string s_name = "M. ";
 
@@ -380,7 +380,7 @@ namespace UVpadViewer2_0
             // same palette entry.
             Color correctionColor = System.Drawing.Color.FromArgb(40, 50, 30);
 
-            s_IrradProfileSeries[t] = new Series
+            s_IrradProfileSeries[seriesIndex] = new Series
               {
                   Name = name,
                   Color = c,
@@ -390,61 +390,61 @@ namespace UVpadViewer2_0
                   YValueType = ChartValueType.Double,
                   Tag = 0, //Tag reserviert für den ggfls zur histgramm Summe addierten Wert oder Rell. Zeit
               };
-            t++;
+            seriesIndex++;
 
-            k = GetColorCount(colcorNumber, SGlobals.CH1Color.Count);
+            colorIndex = GetColorCount(colcorNumber, SGlobals.CH1Color.Count);
 
-            s_IrradProfileSeries[t] = new Series
+            s_IrradProfileSeries[seriesIndex] = new Series
             {
-                Name = s_name + mn.ToString("00") + ": UVA",
-                Color = isRefMeas ? ColorAddition(SGlobals.CH1Color[k], correctionColor) : SGlobals.CH1Color[k],
+                Name = s_name + messNummer.ToString("00") + ": UVA",
+                Color = isRefMeas ? ColorAddition(SGlobals.CH1Color[colorIndex], correctionColor) : SGlobals.CH1Color[colorIndex],
                 BorderWidth = 2,
                 IsVisibleInLegend = true,
                 ChartType = SeriesChartType.Line,
                 YValueType = ChartValueType.Double,
-                Tag = t,
+                Tag = seriesIndex,
             };
-            t++;
+            seriesIndex++;
 
-            k = GetColorCount(colcorNumber, SGlobals.CH2Color.Count);
+            colorIndex = GetColorCount(colcorNumber, SGlobals.CH2Color.Count);
 
-            s_IrradProfileSeries[t] = new Series
+            s_IrradProfileSeries[seriesIndex] = new Series
             {
-                Name = s_name + mn.ToString("00") + ": UVB",
-                Color = isRefMeas ? ColorAddition(SGlobals.CH2Color[k], correctionColor) : SGlobals.CH2Color[k],
+                Name = s_name + messNummer.ToString("00") + ": UVB",
+                Color = isRefMeas ? ColorAddition(SGlobals.CH2Color[colorIndex], correctionColor) : SGlobals.CH2Color[colorIndex],
                 BorderWidth = 2,
                 IsVisibleInLegend = true,
                 ChartType = SeriesChartType.Line,
                 YValueType = ChartValueType.Double,
-                Tag = t,
+                Tag = seriesIndex,
             };
-            t++;
+            seriesIndex++;
 
-            k = GetColorCount(colcorNumber, SGlobals.CH3Color.Count);
+            colorIndex = GetColorCount(colcorNumber, SGlobals.CH3Color.Count);
 
-            s_IrradProfileSeries[t] = new Series
+            s_IrradProfileSeries[seriesIndex] = new Series
             {
-                Name = s_name + mn.ToString("00") + ": UVC",
-                Color = isRefMeas ? ColorAddition(SGlobals.CH3Color[k], correctionColor) : SGlobals.CH3Color[k],
+                Name = s_name + messNummer.ToString("00") + ": UVC",
+                Color = isRefMeas ? ColorAddition(SGlobals.CH3Color[colorIndex], correctionColor) : SGlobals.CH3Color[colorIndex],
                 BorderWidth = 2,
                 IsVisibleInLegend = true,
                 ChartType = SeriesChartType.Line,
                 YValueType = ChartValueType.Double,
-                Tag = t,
+                Tag = seriesIndex,
             };
 
-            t++;
-            k = GetColorCount(colcorNumber, SGlobals.CH4Color.Count);
+            seriesIndex++;
+            colorIndex = GetColorCount(colcorNumber, SGlobals.CH4Color.Count);
 
-            s_IrradProfileSeries[t] = new Series
+            s_IrradProfileSeries[seriesIndex] = new Series
             {
-                Name = s_name + mn.ToString("00") + ": VIS",
-                Color = isRefMeas ? ColorAddition(SGlobals.CH4Color[k], correctionColor) : SGlobals.CH4Color[k],
+                Name = s_name + messNummer.ToString("00") + ": VIS",
+                Color = isRefMeas ? ColorAddition(SGlobals.CH4Color[colorIndex], correctionColor) : SGlobals.CH4Color[colorIndex],
                 BorderWidth = 2,
                 IsVisibleInLegend = true,
                 ChartType = SeriesChartType.Line,
                 YValueType = ChartValueType.Double,
-                Tag = t,
+                Tag = seriesIndex,
             };
         }
 

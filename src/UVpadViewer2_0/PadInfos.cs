@@ -43,11 +43,11 @@ namespace UVpadViewer2_0
 
             // System.Version throws on text that is not two to four dot-separated numbers, so an
             // empty geraeteVersion while connected raises an exception here.
-            System.Version gv = new System.Version(geraeteVersion);
-            System.Version grenzv = new System.Version(versionsGrenze);
+            System.Version istVersion = new System.Version(geraeteVersion);
+            System.Version grenzVersion = new System.Version(versionsGrenze);
 
             // Unset parts count as lower, so "1.2" compares below "1.2.0".
-            int result = gv.CompareTo(grenzv);
+            int result = istVersion.CompareTo(grenzVersion);
             if (result > 0)
             { return true; }
             if (result < 0)
