@@ -432,16 +432,16 @@ namespace UVViewer2_2
             _padInfos = _PadInfos;
             _uvPadControll.COMPort = _UVPadControll.COMPort;
             _uvPadControll.TriggerNewMeasDataRecive = TriggerNewMesData;
-            int num = _uvPadControll.i_IntegationTime;
+            int deviceIntTime = _uvPadControll.i_IntegationTime;
             if (!SGlobals.IS_PAD_2_0)
             {
-                num /= 100;
+                deviceIntTime /= 100;
             }
 
             // Clamps into the spinner's 10 to 10000 range, because assigning an out-of-range Value
             // to a NumericUpDown throws. For example 3 becomes 10 and 20000 becomes 10000.
-            nUD_IntTime.Value = ((num > (int)nUD_IntTime.Maximum) ? nUD_IntTime.Maximum : ((num < (int)nUD_IntTime.Minimum) ? nUD_IntTime.Minimum : num));
-            i_IntTimelast = num;
+            nUD_IntTime.Value = ((deviceIntTime > (int)nUD_IntTime.Maximum) ? nUD_IntTime.Maximum : ((deviceIntTime < (int)nUD_IntTime.Minimum) ? nUD_IntTime.Minimum : deviceIntTime));
+            i_IntTimelast = deviceIntTime;
             // The new strip is built from the caller's strip and docked at the bottom of this
             // form. Its progress bar is hidden and its language menu disabled while this form
             // exists.
@@ -560,7 +560,7 @@ namespace UVViewer2_2
         /// </summary>
         private void IniAnnoText()
         {
-            int num = 0;
+            int annotationIndex = 0;
             c_Live.Annotations.Clear();
             annotations.Clear();
             annotations.Add(tA_Modulation);
@@ -582,15 +582,15 @@ namespace UVViewer2_2
             {
                 annotation.X = 98.0;
                 annotation.Width = -100.0;
-                annotation.Y = 2 + num * 6;
+                annotation.Y = 2 + annotationIndex * 6;
                 annotation.ForeColor = SystemColors.ControlDark;
                 annotation.Alignment = ContentAlignment.MiddleRight;
                 annotation.AllowTextEditing = true;
-                annotation.Tag = LanguageR.GUITexte.s_AnnotationLiveScope.Split(';')[num];
+                annotation.Tag = LanguageR.GUITexte.s_AnnotationLiveScope.Split(';')[annotationIndex];
                 annotation.Text = annotation.Tag?.ToString() + "---";
                 annotation.Font = new Font(annotation.Font, FontStyle.Italic);
                 c_Live.Annotations.Add(annotation);
-                num++;
+                annotationIndex++;
             }
 
             // The lines are anchored in axis units and clipped to the plot area, and IsInfinitive
@@ -725,30 +725,30 @@ namespace UVViewer2_2
         }
 
         /// <summary>
-        /// Writes one semicolon-separated CSV for both export buttons; flag2 is true for the "all"
+        /// Writes one semicolon-separated CSV for both export buttons; exportAll is true for the "all"
         /// button. Header labels come from the localized row-header resource and are consumed in
-        /// order through the running index num. Then follow the settings, the band results, the
-        /// averaged spectrum and, with flag2, every single reading's timestamp, modulation and
-        /// spectrum. Branches that write no line still advance num so later labels stay aligned.
+        /// order through the running index labelIndex. Then follow the settings, the band results, the
+        /// averaged spectrum and, with exportAll, every single reading's timestamp, modulation and
+        /// spectrum. Branches that write no line still advance labelIndex so later labels stay aligned.
         /// </summary>
         private void btn_export_measurements_Click(object sender, EventArgs e)
         {
             base.Cursor = Cursors.WaitCursor;
-            string text = createFile("csv");
+            string filePath = createFile("csv");
             // Each resource line ends with '$' before the CR. That pair becomes a field separator,
             // and splitting on LF then yields one label per entry.
-            string[] array = LanguageR.CSVText.s_RowHederLiveAll.Replace("$\r", ";").Split('\n');
-            int num = 0;
-            bool flag = false;
+            string[] headerLabels = LanguageR.CSVText.s_RowHederLiveAll.Replace("$\r", ";").Split('\n');
+            int labelIndex = 0;
+            bool isGerman = false;
             // A German UI selects the German calibration date strings below.
             if (SGlobals.ausgewaehlteSprache == "DE")
             {
-                flag = true;
+                isGerman = true;
             }
 
-            bool flag2 = sender == btn_export_Allmeasurements;
+            bool exportAll = sender == btn_export_Allmeasurements;
             // An empty path means the dialog was cancelled or the file could not be created.
-            if (!(text != string.Empty))
+            if (!(filePath != string.Empty))
             {
                 ShowMessageBox(LanguageR.AnnoText.e_ExportFailed, MessageBoxIcon.Hand);
                 base.Cursor = Cursors.Default;
@@ -757,104 +757,104 @@ namespace UVViewer2_2
 
             try
             {
-                using (StreamWriter streamWriter = new StreamWriter(File.OpenWrite(text)))
+                using (StreamWriter streamWriter = new StreamWriter(File.OpenWrite(filePath)))
                 {
                     System.Threading.Thread.Sleep(100);
-                    streamWriter.Write(array[num++] + _padInfos.geraeteName + Environment.NewLine);
-                    string text2 = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                    streamWriter.Write(array[num++] + text2.Remove(text2.LastIndexOf('.')) + Environment.NewLine);
-                    streamWriter.Write(_padInfos.geraeteName + array[num++] + _padInfos.uvpad_Serienummer + Environment.NewLine);
-                    if (flag)
+                    streamWriter.Write(headerLabels[labelIndex++] + _padInfos.geraeteName + Environment.NewLine);
+                    string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                    streamWriter.Write(headerLabels[labelIndex++] + version.Remove(version.LastIndexOf('.')) + Environment.NewLine);
+                    streamWriter.Write(_padInfos.geraeteName + headerLabels[labelIndex++] + _padInfos.uvpad_Serienummer + Environment.NewLine);
+                    if (isGerman)
                     {
-                        streamWriter.Write(array[num++] + _padInfos.uvpad_kali_am_de + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_am_de + Environment.NewLine);
                     }
                     else
                     {
-                        streamWriter.Write(array[num++] + _padInfos.uvpad_kali_am_en + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_am_en + Environment.NewLine);
                     }
 
-                    if (flag)
+                    if (isGerman)
                     {
-                        streamWriter.Write(array[num++] + _padInfos.uvpad_kali_bis_de + Environment.NewLine + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_bis_de + Environment.NewLine + Environment.NewLine);
                     }
                     else
                     {
-                        streamWriter.Write(array[num++] + _padInfos.uvpad_kali_bis_en + Environment.NewLine + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _padInfos.uvpad_kali_bis_en + Environment.NewLine + Environment.NewLine);
                     }
 
-                    streamWriter.Write(array[num++] + _measData_Calc.dt_TimeStamp.ToString("G") + Environment.NewLine);
+                    streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.dt_TimeStamp.ToString("G") + Environment.NewLine);
                     if (rB_highGain.Checked)
                     {
-                        streamWriter.Write(array[num++] + "High gain" + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + "High gain" + Environment.NewLine);
                     }
                     else
                     {
-                        streamWriter.Write(array[num++] + "Low gain" + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + "Low gain" + Environment.NewLine);
                     }
 
-                    streamWriter.Write(array[num++] + nUD_Average.Value.ToString() + Environment.NewLine);
+                    streamWriter.Write(headerLabels[labelIndex++] + nUD_Average.Value.ToString() + Environment.NewLine);
                     if (rB_modeKalib.Checked)
                     {
-                        streamWriter.Write(array[num++] + rB_modeKalib.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + rB_modeKalib.Text + Environment.NewLine);
                     }
                     else
                     {
-                        streamWriter.Write(array[num++] + rB_modeRaw.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + rB_modeRaw.Text + Environment.NewLine);
                     }
 
                     if (rB_dark_auto.Checked)
                     {
-                        streamWriter.Write(array[num++] + rB_dark_auto.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + rB_dark_auto.Text + Environment.NewLine);
                     }
                     else if (rB_dark_manuell.Checked)
                     {
-                        streamWriter.Write(array[num++] + rB_dark_manuell.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + rB_dark_manuell.Text + Environment.NewLine);
                     }
                     else
                     {
-                        streamWriter.Write(array[num++] + rB_dark_ohne.Text + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + rB_dark_ohne.Text + Environment.NewLine);
                     }
 
-                    streamWriter.Write(array[num++] + _measData_Calc.wirkfunktionInMessung + Environment.NewLine);
-                    streamWriter.Write(array[num++] + textBox_kommentar.Text.Replace(";", ",") + Environment.NewLine + Environment.NewLine);
+                    streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.wirkfunktionInMessung + Environment.NewLine);
+                    streamWriter.Write(headerLabels[labelIndex++] + textBox_kommentar.Text.Replace(";", ",") + Environment.NewLine + Environment.NewLine);
                     // For a calibrated export, six labels are written: a heading, then total,
                     // VIS, UVA, UVB and UVC. These take band indexes 3, 0, 1 and 2, because
                     // calculate_UV_ranges stores UVA, UVB, UVC, VIS. In raw mode the six labels
                     // are skipped by adding 6.
                     if (rB_modeKalib.Checked)
                     {
-                        string text3 = ";" + _measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
-                        streamWriter.Write(array[num++] + Environment.NewLine);
-                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_Total.ToString("F2") + text3);
-                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + text3);
-                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + text3);
-                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + text3);
-                        streamWriter.Write(array[num++] + _measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + text3);
+                        string unitSuffix = ";" + _measData_Calc.s_MeasUnitIrradiance + Environment.NewLine;
+                        streamWriter.Write(headerLabels[labelIndex++] + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.d_values_MaxBes_Total.ToString("F2") + unitSuffix);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.d_values_MaxBes_MaxDosis[3].ToString("F2") + unitSuffix);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.d_values_MaxBes_MaxDosis[0].ToString("F2") + unitSuffix);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.d_values_MaxBes_MaxDosis[1].ToString("F2") + unitSuffix);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.d_values_MaxBes_MaxDosis[2].ToString("F2") + unitSuffix);
                         streamWriter.Write(Environment.NewLine);
                     }
                     else
                     {
-                        num += 6;
+                        labelIndex += 6;
                     }
 
                     // The light integration time is written first. The dark run's time follows
                     // only in manual dark mode; otherwise its label is skipped.
-                    streamWriter.Write(array[num++] + _measData_Calc.l_integrationszeit_t + ";[ms]" + Environment.NewLine);
+                    streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.l_integrationszeit_t + ";[ms]" + Environment.NewLine);
                     if (rB_dark_manuell.Checked)
                     {
-                        streamWriter.Write(array[num++] + _measDataDark_Calc.l_integrationszeit_t + ";[ms]" + Environment.NewLine + Environment.NewLine);
+                        streamWriter.Write(headerLabels[labelIndex++] + _measDataDark_Calc.l_integrationszeit_t + ";[ms]" + Environment.NewLine + Environment.NewLine);
                     }
                     else
                     {
-                        num++;
+                        labelIndex++;
                     }
 
-                    streamWriter.Write(Environment.NewLine + array[num++] + Environment.NewLine);
-                    // With flag2 a timestamp row is written, one column per reading; otherwise its
+                    streamWriter.Write(Environment.NewLine + headerLabels[labelIndex++] + Environment.NewLine);
+                    // With exportAll a timestamp row is written, one column per reading; otherwise its
                     // label is skipped.
-                    if (flag2)
+                    if (exportAll)
                     {
-                        streamWriter.Write(array[num++] + ";");
+                        streamWriter.Write(headerLabels[labelIndex++] + ";");
                         for (int i = 0; i < i_anzahl_importierteMessungen; i++)
                         {
                             streamWriter.Write(_measData_UvPad[i].dt_TimeStamp.ToString("G") + ";");
@@ -864,13 +864,13 @@ namespace UVViewer2_2
                     }
                     else
                     {
-                        num++;
+                        labelIndex++;
                     }
 
                     // Modulation row: the result's value, which is the maximum over readings, then
-                    // each reading's own value with flag2.
-                    streamWriter.Write(array[num++] + _measData_Calc.l_aussteuerungInProzent + ";");
-                    if (flag2)
+                    // each reading's own value with exportAll.
+                    streamWriter.Write(headerLabels[labelIndex++] + _measData_Calc.l_aussteuerungInProzent + ";");
+                    if (exportAll)
                     {
                         for (int j = 0; j < i_anzahl_importierteMessungen; j++)
                         {
@@ -888,15 +888,15 @@ namespace UVViewer2_2
                         {
                             if (rB_modeRaw.Checked)
                             {
-                                streamWriter.Write(array[num++].Replace(';', ' ') + "[Pixel];" + array[num++].Replace(';', ' ') + " [Counts];");
+                                streamWriter.Write(headerLabels[labelIndex++].Replace(';', ' ') + "[Pixel];" + headerLabels[labelIndex++].Replace(';', ' ') + " [Counts];");
                             }
                             else
                             {
-                                streamWriter.Write(array[num++].Replace(';', ' ') + "[nm];" + array[num++].Replace(';', ' ') + "[" + _measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                streamWriter.Write(headerLabels[labelIndex++].Replace(';', ' ') + "[nm];" + headerLabels[labelIndex++].Replace(';', ' ') + "[" + _measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
                             }
                         }
 
-                        if (!flag2)
+                        if (!exportAll)
                         {
                             streamWriter.Write(Environment.NewLine);
                             break;
@@ -904,9 +904,9 @@ namespace UVViewer2_2
 
                         if (rB_modeRaw.Checked)
                         {
-                            // num is not advanced here, so every raw reading column reuses the
+                            // labelIndex is not advanced here, so every raw reading column reuses the
                             // same label with its own number.
-                            streamWriter.Write(array[num].Replace(';', ' ') + " #" + (k + 1) + " [Counts];");
+                            streamWriter.Write(headerLabels[labelIndex].Replace(';', ' ') + " #" + (k + 1) + " [Counts];");
                             if (k + 1 == i_anzahl_importierteMessungen)
                             {
                                 streamWriter.Write(Environment.NewLine);
@@ -926,27 +926,27 @@ namespace UVViewer2_2
                     // single readings in calibrated manual-dark exports.
                     long[] l_Wirkfunktion = _uvPadControll.l_Wirkfunktion;
                     // One row per pixel: the x value with one decimal, the averaged value, then
-                    // each reading with flag2. In manual dark mode, reading m has dark reading m
+                    // each reading with exportAll. In manual dark mode, reading m has dark reading m
                     // subtracted; calibrated exports also multiply that difference by the
                     // weighting value.
-                    for (int l = 0; l < 512; l++)
+                    for (int pixel = 0; pixel < 512; pixel++)
                     {
-                        streamWriter.Write(wellenlaenge[l].ToString("F1") + ";" + _measData_Calc.s_MeasSeries.Points[l].YValues[0] + ";");
-                        if (flag2)
+                        streamWriter.Write(wellenlaenge[pixel].ToString("F1") + ";" + _measData_Calc.s_MeasSeries.Points[pixel].YValues[0] + ";");
+                        if (exportAll)
                         {
                             for (int m = 0; m < i_anzahl_importierteMessungen; m++)
                             {
                                 if (rB_modeKalib.Checked && rB_dark_manuell.Checked)
                                 {
-                                    streamWriter.Write((_measData_UvPad[m].s_MeasSeries.Points[l].YValues[0] - _measDataDark_UvPad[m].s_MeasSeries.Points[l].YValues[0]) * l_Wirkfunktion[l] + ";");
+                                    streamWriter.Write((_measData_UvPad[m].s_MeasSeries.Points[pixel].YValues[0] - _measDataDark_UvPad[m].s_MeasSeries.Points[pixel].YValues[0]) * l_Wirkfunktion[pixel] + ";");
                                 }
                                 else if (rB_modeRaw.Checked && rB_dark_manuell.Checked)
                                 {
-                                    streamWriter.Write(_measData_UvPad[m].s_MeasSeries.Points[l].YValues[0] - _measDataDark_UvPad[m].s_MeasSeries.Points[l].YValues[0] + ";");
+                                    streamWriter.Write(_measData_UvPad[m].s_MeasSeries.Points[pixel].YValues[0] - _measDataDark_UvPad[m].s_MeasSeries.Points[pixel].YValues[0] + ";");
                                 }
                                 else
                                 {
-                                    streamWriter.Write(_measData_UvPad[m].s_MeasSeries.Points[l].YValues[0] + ";");
+                                    streamWriter.Write(_measData_UvPad[m].s_MeasSeries.Points[pixel].YValues[0] + ";");
                                 }
                             }
                         }
@@ -956,14 +956,14 @@ namespace UVViewer2_2
 
                     streamWriter.Write(Environment.NewLine);
                     // Raw manual-dark exports add a dark block. Its labels use the fixed indexes
-                    // 25, 20, 21, 23 and 26 instead of num, so these positions in the resource
+                    // 25, 20, 21, 23 and 26 instead of labelIndex, so these positions in the resource
                     // list must stay stable.
                     if (rB_modeRaw.Checked && rB_dark_manuell.Checked)
                     {
-                        streamWriter.Write("[" + array[25] + "]" + Environment.NewLine);
-                        if (flag2)
+                        streamWriter.Write("[" + headerLabels[25] + "]" + Environment.NewLine);
+                        if (exportAll)
                         {
-                            streamWriter.Write(array[20] + ";");
+                            streamWriter.Write(headerLabels[20] + ";");
                             for (int n = 0; n < i_anzahl_importierteMessungen; n++)
                             {
                                 streamWriter.Write(_measDataDark_UvPad[n].dt_TimeStamp.ToString("G") + ";");
@@ -972,12 +972,12 @@ namespace UVViewer2_2
                             streamWriter.Write(Environment.NewLine);
                         }
 
-                        streamWriter.Write(array[21] + _measDataDark_Calc.l_aussteuerungInProzent + ";");
-                        if (flag2)
+                        streamWriter.Write(headerLabels[21] + _measDataDark_Calc.l_aussteuerungInProzent + ";");
+                        if (exportAll)
                         {
-                            for (int num2 = 0; num2 < i_anzahl_importierteMessungen; num2++)
+                            for (int readingIndex = 0; readingIndex < i_anzahl_importierteMessungen; readingIndex++)
                             {
-                                streamWriter.Write(_measDataDark_UvPad[num2].l_aussteuerungInProzent + ";");
+                                streamWriter.Write(_measDataDark_UvPad[readingIndex].l_aussteuerungInProzent + ";");
                             }
                         }
 
@@ -985,21 +985,21 @@ namespace UVViewer2_2
                         // Recomputes the x values for the current mode before writing the dark
                         // rows.
                         berechne_wellenlaenge();
-                        for (int num3 = 0; num3 < i_anzahl_importierteMessungen; num3++)
+                        for (int readingIndex = 0; readingIndex < i_anzahl_importierteMessungen; readingIndex++)
                         {
-                            if (num3 == 0)
+                            if (readingIndex == 0)
                             {
                                 if (rB_modeRaw.Checked)
                                 {
-                                    streamWriter.Write(array[23].Replace(';', ' ') + "[Pixel];" + array[26].Replace(';', ' ') + " [Counts];");
+                                    streamWriter.Write(headerLabels[23].Replace(';', ' ') + "[Pixel];" + headerLabels[26].Replace(';', ' ') + " [Counts];");
                                 }
                                 else
                                 {
-                                    streamWriter.Write(array[23].Replace(';', ' ') + "[nm];" + array[26].Replace(';', ' ') + "[" + _measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
+                                    streamWriter.Write(headerLabels[23].Replace(';', ' ') + "[nm];" + headerLabels[26].Replace(';', ' ') + "[" + _measData_Calc.s_MeasUnitIrradiance.Replace("²", "2") + "/nm];");
                                 }
                             }
 
-                            if (!flag2)
+                            if (!exportAll)
                             {
                                 streamWriter.Write(Environment.NewLine);
                                 break;
@@ -1007,35 +1007,35 @@ namespace UVViewer2_2
 
                             if (rB_modeRaw.Checked)
                             {
-                                if (num3 + 1 == i_anzahl_importierteMessungen)
+                                if (readingIndex + 1 == i_anzahl_importierteMessungen)
                                 {
-                                    streamWriter.Write("Dark #" + (num3 + 1) + " [Counts];" + Environment.NewLine);
+                                    streamWriter.Write("Dark #" + (readingIndex + 1) + " [Counts];" + Environment.NewLine);
                                 }
                                 else
                                 {
-                                    streamWriter.Write("Dark #" + (num3 + 1) + " [Counts];");
+                                    streamWriter.Write("Dark #" + (readingIndex + 1) + " [Counts];");
                                 }
                             }
                             else
                             {
-                                streamWriter.Write("Dark #" + (num3 + 1) + " " + _measDataDark_UvPad[num3].s_MeasUnitIrradiance.Replace("²", "2") + "/nm;");
-                                if (num3 + 1 == i_anzahl_importierteMessungen)
+                                streamWriter.Write("Dark #" + (readingIndex + 1) + " " + _measDataDark_UvPad[readingIndex].s_MeasUnitIrradiance.Replace("²", "2") + "/nm;");
+                                if (readingIndex + 1 == i_anzahl_importierteMessungen)
                                 {
                                     streamWriter.Write(Environment.NewLine);
                                 }
                             }
                         }
 
-                        for (int num4 = 0; num4 < 512; num4++)
+                        for (int pixel = 0; pixel < 512; pixel++)
                         {
                             // Dark rows use _measDataDark_Calc as the averaged column, then each
-                            // stored dark reading with flag2.
-                            streamWriter.Write(wellenlaenge[num4].ToString("F1") + ";" + _measDataDark_Calc.s_MeasSeries.Points[num4].YValues[0] + ";");
-                            if (flag2)
+                            // stored dark reading with exportAll.
+                            streamWriter.Write(wellenlaenge[pixel].ToString("F1") + ";" + _measDataDark_Calc.s_MeasSeries.Points[pixel].YValues[0] + ";");
+                            if (exportAll)
                             {
-                                for (int num5 = 0; num5 < i_anzahl_importierteMessungen; num5++)
+                                for (int readingIndex = 0; readingIndex < i_anzahl_importierteMessungen; readingIndex++)
                                 {
-                                    streamWriter.Write(_measDataDark_UvPad[num5].s_MeasSeries.Points[num4].YValues[0] + ";");
+                                    streamWriter.Write(_measDataDark_UvPad[readingIndex].s_MeasSeries.Points[pixel].YValues[0] + ";");
                                 }
                             }
 
@@ -1121,18 +1121,18 @@ namespace UVViewer2_2
                 _uvPadControll.i_IntegationTime = (int)nUD_IntTime.Value;
                 i_IntTimelast = (int)nUD_IntTime.Value;
                 _uvPadControll.UpdatePadDisplay();
-                int num = _uvPadControll.i_IntegationTime;
+                int deviceIntTime = _uvPadControll.i_IntegationTime;
                 if (!SGlobals.IS_PAD_2_0)
                 {
-                    num /= 100;
+                    deviceIntTime /= 100;
                 }
 
-                if (num != (int)nUD_IntTime.Value)
+                if (deviceIntTime != (int)nUD_IntTime.Value)
                 {
                     SetStipText(LanguageR.AnnoText.e_ErrorWihleSet, errror: true);
                     // Clamped like in the constructor. The assignment raises ValueChanged, which
                     // clears the displayed results.
-                    nUD_IntTime.Value = ((num > (int)nUD_IntTime.Maximum) ? nUD_IntTime.Maximum : ((num < (int)nUD_IntTime.Minimum) ? nUD_IntTime.Minimum : num));
+                    nUD_IntTime.Value = ((deviceIntTime > (int)nUD_IntTime.Maximum) ? nUD_IntTime.Maximum : ((deviceIntTime < (int)nUD_IntTime.Minimum) ? nUD_IntTime.Minimum : deviceIntTime));
                     return false;
                 }
             }
@@ -1681,25 +1681,25 @@ namespace UVViewer2_2
             }
             else
             {
-                for (int num = 511; num >= 0; num--)
+                for (int i = 511; i >= 0; i--)
                 {
-                    wellenlaenge[num] = deltaLambda_importiert * num + (double)_padInfos.uv_offset;
+                    wellenlaenge[i] = deltaLambda_importiert * i + _padInfos.uv_offset;
                 }
             }
         }
 
         /// <summary>
         /// Turns each new device reading into a MeasumentData record. It waits until NumberOfMeas
-        /// exceeds the index num and skips indexes 0 to 2. For later indexes it builds the record,
-        /// appends it to _measData_UvPad and reports it with reading number num - 3. It stops after
+        /// exceeds the index measIndex and skips indexes 0 to 2. For later indexes it builds the record,
+        /// appends it to _measData_UvPad and reports it with reading number measIndex - 3. It stops after
         /// i_ImportMeasCount indexes, after index 102, or on cancellation. It sets Result to false
         /// when one wait exceeds 60 s.
         /// </summary>
         private void bW_GetMeasValues_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            int num = 0;
-            int num2 = 3;
-            int num3 = 0;
+            int measIndex = 0;
+            int skipCount = 3;
+            int readingNumber = 0;
             Stopwatch stopwatch = new Stopwatch();
             // Result stays true except on the 60 s timeout. The completion handler treats false as
             // a broken run.
@@ -1709,9 +1709,9 @@ namespace UVViewer2_2
                 // The timeout is measured per reading, not per run.
                 stopwatch.Restart();
                 stopwatch.Start();
-                // Waits for reading num to arrive. The loop spins without sleeping and checks
+                // Waits for reading measIndex to arrive. The loop spins without sleeping and checks
                 // cancellation on every pass.
-                while (_uvPadControll.NumberOfMeas <= num && !bW_GetMeasValues.CancellationPending)
+                while (_uvPadControll.NumberOfMeas <= measIndex && !bW_GetMeasValues.CancellationPending)
                 {
                     if (bW_GetMeasValues.CancellationPending)
                     {
@@ -1733,37 +1733,37 @@ namespace UVViewer2_2
                 }
 
                 // The first three readings are fetched by the device but not stored.
-                if (num >= num2)
+                if (measIndex >= skipCount)
                 {
-                    if (num > 102)
+                    if (measIndex > 102)
                     {
                         break;
                     }
 
-                    num3 = num - 3;
+                    readingNumber = measIndex - 3;
                     // Low-gain readings are scaled by 5 relative to high gain.
                     i_Gain = ((!rB_highGain.Checked) ? 5 : 1);
                     // Scale factor per reading: 1 in raw mode. In calibrated mode it is d_Kfactor
                     // * 2 / i_TInt for dark runs, and that times the gain factor for light runs.
                     // For example, factor 0.01 with low gain at 100 ms gives 0.01 * 5 * 2 / 100 =
                     // 0.001.
-                    double num4 = 1.0;
+                    double scaleFactor = 1.0;
                     if (rB_modeKalib.Checked && b_idDarkMeas)
                     {
-                        num4 = d_Kfactor * 2.0 / (double)i_TInt;
+                        scaleFactor = d_Kfactor * 2.0 / i_TInt;
                     }
                     else if (rB_modeKalib.Checked && !b_idDarkMeas)
                     {
-                        num4 = d_Kfactor * (double)i_Gain * 2.0 / (double)i_TInt;
+                        scaleFactor = d_Kfactor * i_Gain * 2.0 / i_TInt;
                     }
 
                     MeasumentData measumentData = new MeasumentData();
-                    measumentData.d_kalibFactor = num4;
+                    measumentData.d_kalibFactor = scaleFactor;
                     // Passes the reading index, the record carrying its factor, the x values and
                     // the chart's x minimum to the controller. The controller returns the filled
                     // record with its series.
-                    measumentData = _uvPadControll.GetMeasurmentLiveRaw(num, measumentData, wellenlaenge, c_Live.ChartAreas[0].AxisX.Minimum);
-                    measumentData.i_MesNumber = num3;
+                    measumentData = _uvPadControll.GetMeasurmentLiveRaw(measIndex, measumentData, wellenlaenge, c_Live.ChartAreas[0].AxisX.Minimum);
+                    measumentData.i_MesNumber = readingNumber;
                     measumentData.l_integrationszeit_t = i_TInt;
                     measumentData.b_isRefMeas = false;
                     measumentData.dt_TimeStamp = DateTime.Now;
@@ -1774,11 +1774,11 @@ namespace UVViewer2_2
                     _measData_UvPad.Add(measumentData);
                     // The progress value is the reading number, not a percent; the handler uses it
                     // as a count.
-                    bW_GetMeasValues.ReportProgress(num3, measumentData);
+                    bW_GetMeasValues.ReportProgress(readingNumber, measumentData);
                 }
 
-                num++;
-                if (num >= _uvPadControll.i_ImportMeasCount)
+                measIndex++;
+                if (measIndex >= _uvPadControll.i_ImportMeasCount)
                 {
                     break;
                 }
@@ -1796,13 +1796,13 @@ namespace UVViewer2_2
         /// </summary>
         private void bW_GetMeasValues_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
-            int percent = e.ProgressPercentage;
+            int readingNumber = e.ProgressPercentage;
             MeasumentData measumentData = (MeasumentData)e.UserState;
             base.Cursor = Cursors.Default;
-            lbl_anzahl_importierte_messungen_progressbar.Text = "[" + (percent + 1) + "/" + progressBarSimple1.d_MAX + "]";
-            if (percent <= progressBarSimple1.d_MAX)
+            lbl_anzahl_importierte_messungen_progressbar.Text = "[" + (readingNumber + 1) + "/" + progressBarSimple1.d_MAX + "]";
+            if (readingNumber <= progressBarSimple1.d_MAX)
             {
-                progressBarSimple1.d_Value = percent;
+                progressBarSimple1.d_Value = readingNumber;
             }
 
             progressBarSimple1.Step();
@@ -1843,7 +1843,7 @@ namespace UVViewer2_2
             }
             else
             {
-                tA_ImportMeas.Text = tA_ImportMeas.Tag?.ToString() + (percent + 1) + " / " + (_uvPadControll.i_ImportMeasCount - 3);
+                tA_ImportMeas.Text = tA_ImportMeas.Tag?.ToString() + (readingNumber + 1) + " / " + (_uvPadControll.i_ImportMeasCount - 3);
             }
 
             // Raw mode shows the peak counts; calibrated mode shows the modulation percentage.
@@ -1906,9 +1906,9 @@ namespace UVViewer2_2
                         _measData_Calc = new MeasumentData();
                         // Per-pixel means. An empty dark list gives zeros, so the subtraction then
                         // changes nothing.
-                        double[] array = avg_imported_measurements(_measData_UvPad);
+                        double[] light_avg_messwerte = avg_imported_measurements(_measData_UvPad);
                         double[] dark_avg_messwerte = avg_imported_measurements(_measDataDark_UvPad);
-                        double[] array2 = new double[array.Length];
+                        double[] spektrum = new double[light_avg_messwerte.Length];
                         berechne_avg_aussteuerung_importierte_messungen(dunkelmessungen: false);
                         if (!b_idDarkMeas)
                         {
@@ -1917,18 +1917,18 @@ namespace UVViewer2_2
                             // subtracts the dark mean itself when manual dark is selected.
                             if (rB_modeKalib.Checked)
                             {
-                                array = dunkel_korrektur(array, dark_avg_messwerte);
-                                array2 = berechne_Spektrum(array, dark_avg_messwerte);
+                                light_avg_messwerte = dunkel_korrektur(light_avg_messwerte, dark_avg_messwerte);
+                                spektrum = berechne_Spektrum(light_avg_messwerte, dark_avg_messwerte);
                             }
                             else
                             {
-                                array2 = berechne_Spektrum(array, dark_avg_messwerte);
+                                spektrum = berechne_Spektrum(light_avg_messwerte, dark_avg_messwerte);
                             }
 
                             iErrorCode = 20;
                             if (rB_modeKalib.Checked && !b_idDarkMeas)
                             {
-                                calculate_UV_ranges(array2);
+                                calculate_UV_ranges(spektrum);
                             }
                         }
                         else
@@ -1936,7 +1936,7 @@ namespace UVViewer2_2
                             // Dark runs keep the unprocessed mean as their result.
                             for (int i = 0; i < 512; i++)
                             {
-                                array2[i] = array[i];
+                                spektrum[i] = light_avg_messwerte[i];
                             }
                         }
 
@@ -1956,35 +1956,35 @@ namespace UVViewer2_2
                         // d_Min starts very high so the first compared value replaces it. d_Max
                         // starts from the new object's initial value.
                         _measData_Calc.d_Min = 1E+09;
-                        for (int j = 0; j < array2.Length; j++)
+                        for (int j = 0; j < spektrum.Length; j++)
                         {
                             if (j < 512)
                             {
-                                series.Points.AddXY(wellenlaenge[j], array2[j]);
+                                series.Points.AddXY(wellenlaenge[j], spektrum[j]);
                                 if (rB_modeRaw.Checked)
                                 {
-                                    if (_measData_Calc.d_Max < array2[j])
+                                    if (_measData_Calc.d_Max < spektrum[j])
                                     {
-                                        _measData_Calc.d_Max = array2[j];
+                                        _measData_Calc.d_Max = spektrum[j];
                                     }
 
-                                    if (_measData_Calc.d_Min > array2[j])
+                                    if (_measData_Calc.d_Min > spektrum[j])
                                     {
-                                        _measData_Calc.d_Min = array2[j];
+                                        _measData_Calc.d_Min = spektrum[j];
                                     }
                                 }
                                 else
                                 {
                                     // In calibrated mode, pixels below 200 nm do not count for the
                                     // extremes.
-                                    if (_measData_Calc.d_Max < array2[j] && wellenlaenge[j] >= 200.0)
+                                    if (_measData_Calc.d_Max < spektrum[j] && wellenlaenge[j] >= 200.0)
                                     {
-                                        _measData_Calc.d_Max = array2[j];
+                                        _measData_Calc.d_Max = spektrum[j];
                                     }
 
-                                    if (_measData_Calc.d_Min > array2[j] && wellenlaenge[j] >= 200.0)
+                                    if (_measData_Calc.d_Min > spektrum[j] && wellenlaenge[j] >= 200.0)
                                     {
-                                        _measData_Calc.d_Min = array2[j];
+                                        _measData_Calc.d_Min = spektrum[j];
                                     }
                                 }
                             }
@@ -2110,7 +2110,7 @@ namespace UVViewer2_2
         /// </summary>
         private double[] berechne_Spektrum(double[] light_data, double[] dark_data)
         {
-            double[] array = new double[512];
+            double[] spektrum = new double[512];
             if (rB_modeKalib.Checked && rB_dark_manuell.Checked)
             {
                 long[] l_Wirkfunktion = _uvPadControll.l_Wirkfunktion;
@@ -2118,7 +2118,7 @@ namespace UVViewer2_2
                 {
                     for (int i = 0; i < 512; i++)
                     {
-                        array[i] = light_data[i] * l_Wirkfunktion[i];
+                        spektrum[i] = light_data[i] * l_Wirkfunktion[i];
                     }
                 }
             }
@@ -2128,22 +2128,22 @@ namespace UVViewer2_2
                 {
                     if (rB_modeKalib.Checked && rB_dark_auto.Checked)
                     {
-                        array[j] = light_data[j];
+                        spektrum[j] = light_data[j];
                     }
                     else if (rB_modeRaw.Checked && rB_dark_manuell.Checked)
                     {
-                        array[j] = light_data[j] - dark_data[j];
+                        spektrum[j] = light_data[j] - dark_data[j];
                     }
                     else if (rB_modeRaw.Checked && rB_dark_ohne.Checked)
                     {
-                        array[j] = light_data[j];
+                        spektrum[j] = light_data[j];
                     }
                 }
 
                 iErrorCode = 13;
             }
 
-            return array;
+            return spektrum;
         }
 
         /// <summary>
@@ -2152,42 +2152,42 @@ namespace UVViewer2_2
         /// pixels outside 240 to 480 nm are ignored. The total is the sum of the four bands. For
         /// example, ten UVA pixels of 0.02 per nm with a 0.5 nm step add 0.1.
         /// </summary>
-        private void calculate_UV_ranges(double[] array)
+        private void calculate_UV_ranges(double[] spektrum)
         {
             // Recomputed so the band limits are compared with the wavelengths of the current mode.
             berechne_wellenlaenge();
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            double num5 = 0.0;
+            double total = 0.0;
+            double vis = 0.0;
+            double uva = 0.0;
+            double uvb = 0.0;
+            double uvc = 0.0;
             for (int i = 0; i < 512; i++)
             {
                 if (wellenlaenge[i] > 240.0 && wellenlaenge[i] <= 280.0)
                 {
-                    num5 += array[i] * Convert.ToDouble(deltaLambda_importiert);
+                    uvc += spektrum[i] * deltaLambda_importiert;
                 }
                 else if (wellenlaenge[i] > 280.0 && wellenlaenge[i] <= 315.0)
                 {
-                    num4 += array[i] * Convert.ToDouble(deltaLambda_importiert);
+                    uvb += spektrum[i] * deltaLambda_importiert;
                 }
                 else if (wellenlaenge[i] > 315.0 && wellenlaenge[i] <= 400.0)
                 {
-                    num3 += array[i] * Convert.ToDouble(deltaLambda_importiert);
+                    uva += spektrum[i] * deltaLambda_importiert;
                 }
                 else if (wellenlaenge[i] > 400.0 && wellenlaenge[i] <= 480.0)
                 {
-                    num2 += array[i] * Convert.ToDouble(deltaLambda_importiert);
+                    vis += spektrum[i] * deltaLambda_importiert;
                 }
             }
 
-            num = num5 + num4 + num3 + num2;
+            total = uvc + uvb + uva + vis;
             _measData_Calc.d_values_MaxBes_MaxDosis = new double[8];
-            _measData_Calc.d_values_MaxBes_MaxDosis[0] = num3;
-            _measData_Calc.d_values_MaxBes_MaxDosis[1] = num4;
-            _measData_Calc.d_values_MaxBes_MaxDosis[2] = num5;
-            _measData_Calc.d_values_MaxBes_MaxDosis[3] = num2;
-            _measData_Calc.d_values_MaxBes_Total = num;
+            _measData_Calc.d_values_MaxBes_MaxDosis[0] = uva;
+            _measData_Calc.d_values_MaxBes_MaxDosis[1] = uvb;
+            _measData_Calc.d_values_MaxBes_MaxDosis[2] = uvc;
+            _measData_Calc.d_values_MaxBes_MaxDosis[3] = vis;
+            _measData_Calc.d_values_MaxBes_Total = total;
         }
 
         /// <summary>
@@ -2238,26 +2238,26 @@ namespace UVViewer2_2
         /// </summary>
         public double[] dunkel_korrektur(double[] light_avg_messwerte, double[] dark_avg_messwerte)
         {
-            double[] array = new double[512];
+            double[] korrigiert = new double[512];
             if (rB_dark_manuell.Checked)
             {
-                array[0] = 0.0;
+                korrigiert[0] = 0.0;
                 for (int i = 1; i < 512; i++)
                 {
-                    array[i] = light_avg_messwerte[i] - dark_avg_messwerte[i] - Convert.ToDouble(addCounts_ausUVpad) / Convert.ToInt32(i_TInt) * d_Kfactor;
-                    if (array[i - 1] < 0.0)
+                    korrigiert[i] = light_avg_messwerte[i] - dark_avg_messwerte[i] - Convert.ToDouble(addCounts_ausUVpad) / i_TInt * d_Kfactor;
+                    if (korrigiert[i - 1] < 0.0)
                     {
-                        array[i] = light_avg_messwerte[i] - dark_avg_messwerte[i] + array[i - 1];
-                        array[i - 1] = 0.0;
+                        korrigiert[i] = light_avg_messwerte[i] - dark_avg_messwerte[i] + korrigiert[i - 1];
+                        korrigiert[i - 1] = 0.0;
                     }
                 }
 
-                if (array[511] < 0.0)
+                if (korrigiert[511] < 0.0)
                 {
-                    array[511] = 0.0;
+                    korrigiert[511] = 0.0;
                 }
 
-                return array;
+                return korrigiert;
             }
 
             return light_avg_messwerte;
@@ -2267,27 +2267,27 @@ namespace UVViewer2_2
         /// Per-pixel mean of the first Y value over all records. An empty list gives 512 zeros, and
         /// each record's series needs at least 512 points.
         /// </summary>
-        private double[] avg_imported_measurements(List<MeasumentData> lmd)
+        private double[] avg_imported_measurements(List<MeasumentData> measurements)
         {
-            double[] array = new double[512];
+            double[] averages = new double[512];
             for (int i = 0; i < 512; i++)
             {
-                for (int j = 0; j < lmd.Count; j++)
+                for (int j = 0; j < measurements.Count; j++)
                 {
-                    array[i] += lmd[j].s_MeasSeries.Points[i].YValues[0];
+                    averages[i] += measurements[j].s_MeasSeries.Points[i].YValues[0];
                 }
 
-                if (lmd.Count > 0)
+                if (measurements.Count > 0)
                 {
-                    array[i] /= lmd.Count;
+                    averages[i] /= measurements.Count;
                 }
                 else
                 {
-                    array[i] = 0.0;
+                    averages[i] = 0.0;
                 }
             }
 
-            return array;
+            return averages;
         }
 
         /// <summary>
@@ -2446,9 +2446,9 @@ namespace UVViewer2_2
         /// </summary>
         private void btn_RAW_export_Click(object sender, EventArgs e)
         {
-            double num = 0.0;
-            int num2 = 0;
-            string text = string.Empty;
+            double sum = 0.0;
+            int summedCount = 0;
+            string filePath = string.Empty;
             if (i_Gain != 1 || i_anzahl_importierteMessungen < 3 || !rB_dark_ohne.Checked || !rB_modeRaw.Checked)
             {
                 if (MessageBox.Show(LanguageR.AnnoText.s_MeasNoCalib.Replace('$', '\n'), LanguageR.GUITexte.s_Note, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
@@ -2459,15 +2459,15 @@ namespace UVViewer2_2
 
             try
             {
-                string value = "";
-                string empty = string.Empty;
+                string fileSuffix = "";
+                string pixelValues = string.Empty;
                 if (sender == b_SaveHell)
                 {
-                    value = "_hell";
+                    fileSuffix = "_hell";
                 }
                 else if (sender == b_SaveDunkel)
                 {
-                    value = "_dunkel";
+                    fileSuffix = "_dunkel";
                 }
                 else if (sender == b_LC5)
                 {
@@ -2479,22 +2479,22 @@ namespace UVViewer2_2
                         return;
                     }
 
-                    value = "_LC5_" + tB_Prozent.Text + "Prozent";
+                    fileSuffix = "_LC5_" + tB_Prozent.Text + "Prozent";
                 }
                 else
                 {
-                    value = "_HgND";
+                    fileSuffix = "_HgND";
                 }
 
-                int result = 0;
-                text = ((!int.TryParse(tB_Modul.Text, out result)) ? (tB_Path.Text + "\\" + tB_Modul.Text + "_t" + i_TInt + value + ".csv") : (((result >= 1000) ? (tB_Path.Text + "\\SN" + tB_Modul.Text) : (tB_Path.Text + "\\M" + tB_Modul.Text)) + "_t" + i_TInt + value + ".csv"));
+                int moduleNumber = 0;
+                filePath = ((!int.TryParse(tB_Modul.Text, out moduleNumber)) ? (tB_Path.Text + "\\" + tB_Modul.Text + "_t" + i_TInt + fileSuffix + ".csv") : (((moduleNumber >= 1000) ? (tB_Path.Text + "\\SN" + tB_Modul.Text) : (tB_Path.Text + "\\M" + tB_Modul.Text)) + "_t" + i_TInt + fileSuffix + ".csv"));
                 // An existing file is overwritten only after the user confirms.
-                if (File.Exists(text) && MessageBox.Show(LanguageR.AnnoText.s_ExportNamePresent.Replace('$', '\n'), LanguageR.GUITexte.s_Note, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                if (File.Exists(filePath) && MessageBox.Show(LanguageR.AnnoText.s_ExportNamePresent.Replace('$', '\n'), LanguageR.GUITexte.s_Note, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 {
                     return;
                 }
 
-                using (StreamWriter streamWriter = new StreamWriter(text))
+                using (StreamWriter streamWriter = new StreamWriter(filePath))
                 {
                     streamWriter.WriteLine("Export RAW-Modus:;");
                     streamWriter.WriteLine("ADC Einstellung:;226");
@@ -2505,62 +2505,62 @@ namespace UVViewer2_2
                     for (int i = 0; i < 512; i++)
                     {
                         streamWriter.Write(i + ";");
-                        empty = string.Empty;
-                        num = 0.0;
-                        num2 = 0;
+                        pixelValues = string.Empty;
+                        sum = 0.0;
+                        summedCount = 0;
                         // Averages the last up to three readings per pixel, stopping at index 0.
                         // With 8 readings it uses indexes 7, 6 and 5.
-                        for (int num3 = i_anzahl_importierteMessungen - 1; num3 > i_anzahl_importierteMessungen - 4; num3--)
+                        for (int readingIndex = i_anzahl_importierteMessungen - 1; readingIndex > i_anzahl_importierteMessungen - 4; readingIndex--)
                         {
-                            if (num3 < 0)
+                            if (readingIndex < 0)
                             {
                                 break;
                             }
 
-                            num += _measData_UvPad[num3].s_MeasSeries.Points[i].YValues[0];
-                            num2++;
+                            sum += _measData_UvPad[readingIndex].s_MeasSeries.Points[i].YValues[0];
+                            summedCount++;
                         }
 
                         // LC5 and HgND files round the mean to whole counts; the others keep two
                         // decimals.
                         if (sender == b_LC5 || sender == b_HgNd)
                         {
-                            empty = Math.Round(num / (double)num2, 0) + ";";
+                            pixelValues = Math.Round(sum / summedCount, 0) + ";";
                         }
                         else
                         {
-                            empty = Math.Round(num / (double)num2, 2) + ";";
+                            pixelValues = Math.Round(sum / summedCount, 2) + ";";
                         }
 
                         // Then the same three readings are listed one by one, oldest first,
                         // guarded by the number of readings averaged.
                         if (i_anzahl_importierteMessungen > 2)
                         {
-                            empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 3].s_MeasSeries.Points[i].YValues[0] + ";";
+                            pixelValues = pixelValues + _measData_UvPad[i_anzahl_importierteMessungen - 3].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
 
                         if (i_anzahl_importierteMessungen > 1)
                         {
-                            empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 2].s_MeasSeries.Points[i].YValues[0] + ";";
+                            pixelValues = pixelValues + _measData_UvPad[i_anzahl_importierteMessungen - 2].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
 
                         if (i_anzahl_importierteMessungen > 0)
                         {
-                            empty = empty + _measData_UvPad[i_anzahl_importierteMessungen - 1].s_MeasSeries.Points[i].YValues[0] + ";";
+                            pixelValues = pixelValues + _measData_UvPad[i_anzahl_importierteMessungen - 1].s_MeasSeries.Points[i].YValues[0] + ";";
                         }
 
-                        streamWriter.Write(empty);
+                        streamWriter.Write(pixelValues);
                         streamWriter.Write(Environment.NewLine);
                     }
 
                     streamWriter.Flush();
                     streamWriter.Close();
-                    _statusStrip.SetEventText(false, text + " gespeichert!");
+                    _statusStrip.SetEventText(false, filePath + " gespeichert!");
                 }
             }
             catch
             {
-                MessageBox.Show(text + " speichern war nicht möglich!", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(filePath + " speichern war nicht möglich!", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -2590,17 +2590,17 @@ namespace UVViewer2_2
         /// units, and y with 2 decimals up to 10, else 1. Outside the chart width the readout is
         /// hidden.
         /// </summary>
-        private void CurserMove(Point mousePoint, int ex)
+        private void CurserMove(Point mousePoint, int mouseX)
         {
             if (c_Live.Series.Count != 0)
             {
-                if (ex >= 0 && ex < c_Live.Width)
+                if (mouseX >= 0 && mouseX < c_Live.Width)
                 {
                     c_Live.ChartAreas[0].CursorX.SetCursorPixelPosition(mousePoint, true);
-                    double num = c_Live.ChartAreas[0].AxisX.PixelPositionToValue(ex);
-                    DataPoint dataPoint = c_Live.Series[0].Points.Select((DataPoint x) => x).Where((DataPoint x) => x.XValue <= num).DefaultIfEmpty(c_Live.Series[0].Points.Last())
+                    double cursorX = c_Live.ChartAreas[0].AxisX.PixelPositionToValue(mouseX);
+                    DataPoint dataPoint = c_Live.Series[0].Points.Select((DataPoint x) => x).Where((DataPoint x) => x.XValue <= cursorX).DefaultIfEmpty(c_Live.Series[0].Points.Last())
                         .Last();
-                    tA_MaxValue.X = num;
+                    tA_MaxValue.X = cursorX;
                     tA_MaxValue.Y = 1.0;
                     tA_MaxValue.Text = tA_MaxValue.Tag?.ToString() + "[" + Math.Round(dataPoint.XValue, 0) + " / " + Math.Round(dataPoint.YValues[0], (!(dataPoint.YValues[0] > 10.0)) ? 2 : 1) + "]";
                     tA_MaxValue.Visible = true;
