@@ -201,7 +201,7 @@ namespace UVViewer2_2
         /// reply to it and return it.
         /// </summary>
         private string aktuelleAntwort;
-        private string[] substr;
+        private string[] wirkfunktionNamen;
         /// <summary>
         /// True only while the receive handler is copying bytes; the spin loops in the command
         /// helpers wait for it to drop.
@@ -420,7 +420,7 @@ namespace UVViewer2_2
         private void mSerialPortLEDControl_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             dataResive = true;
-            int _tempCountBytesReceived = 0;
+            int chunkLength = 0;
             byte[] holdBytes = new byte[6000];
  
             // Data can arrive just as a command helper closes the port, so the handler quits
@@ -428,15 +428,15 @@ namespace UVViewer2_2
             if (!mSerialPortPad.IsOpen) { dataResive = false; return; }
             // Reads exactly what is buffered now; a long reply arrives across many calls, each one
             // appending the next chunk.
-            _tempCountBytesReceived = mSerialPortPad.BytesToRead;
-            holdBytes = new byte[_tempCountBytesReceived];
-            if (mSerialPortPad.IsOpen) mSerialPortPad.Read(holdBytes, 0, _tempCountBytesReceived);
+            chunkLength = mSerialPortPad.BytesToRead;
+            holdBytes = new byte[chunkLength];
+            if (mSerialPortPad.IsOpen) mSerialPortPad.Read(holdBytes, 0, chunkLength);
 
             // Appends at the current count, so chunks end up contiguous from offset 0. A reply
             // longer than answerBuffer would throw here.
-            Array.Copy(holdBytes, 0, answerBuffer, countBytesReceived, _tempCountBytesReceived);
+            Array.Copy(holdBytes, 0, answerBuffer, countBytesReceived, chunkLength);
 
-            countBytesReceived += _tempCountBytesReceived;
+            countBytesReceived += chunkLength;
             dataResive = false;
             // Wakes HandelComandeGetStringAsync if it is waiting; with no pending source this does
             // nothing.
@@ -531,7 +531,7 @@ namespace UVViewer2_2
             //---------------------------------------------------------------------------------------------------------------
             // Kalibrierdatum
             //---------------------------------------------------------------------------------------------------------------
-            returninfo.KalibDate = new DateTime(((int)antw[7] << 8) | (int)antw[6], (int)antw[5], (int)antw[4]);
+            returninfo.KalibDate = new DateTime((antw[7] << 8) | antw[6], antw[5], antw[4]);
             // Bytes 4 to 7 hold day, month and a little-endian 16-bit year. The valid-until date
             // adds antw[8] years, and a 29 February start is first moved to the 28th so the target
             // year need not be a leap year.
@@ -631,26 +631,26 @@ namespace UVViewer2_2
             //---------------------------------------------------------------------------------------------------------------
             // Wirkfunktion Namen ab der 79. stelle ein Array mit: 10 x 19 Buchstaben 
             //---------------------------------------------------------------------------------------------------------------
-            substr = new string[10];
+            wirkfunktionNamen = new string[10];
             for (int i = 0; i < 10; i++)
             {
                 // Ten names of 19 bytes each start at offset 79; the last one ends at 79 + 10 × 19
                 // = 269, exactly the header length checked above.
                 int start = 79 + i * 19;
-                substr[i] = FunctionNameToString(antw, start, 19);
+                wirkfunktionNamen[i] = FunctionNameToString(antw, start, 19);
             }
-            int y = 0;
-            foreach (string s in substr)
+            int nameCount = 0;
+            foreach (string s in wirkfunktionNamen)
             {
                 // Empty names are skipped, and the non-empty ones are packed to the front in
                 // order. Example: names in slots 0, 2 and 5 end up at positions 0, 1 and 2 with a
                 // count of 3.
-                if (!string.IsNullOrEmpty(s) && y < (10) && y < returninfo.wirkfunktionALLE.Length)
+                if (!string.IsNullOrEmpty(s) && nameCount < (10) && nameCount < returninfo.wirkfunktionALLE.Length)
                 {
-                    returninfo.wirkfunktionALLE[y++] = s;
+                    returninfo.wirkfunktionALLE[nameCount++] = s;
                 }
             }
-            returninfo.anzahlVorhandeneWirkfunktionen = y;
+            returninfo.anzahlVorhandeneWirkfunktionen = nameCount;
 
             //---------------------------------------------------------------------------------------------------------------
             // Prüfung ob Anlagen Vorhanden sind
@@ -684,8 +684,7 @@ namespace UVViewer2_2
 
             resetBuffer();
 
-            byte user = PadCommands.TX_USBERKENNUNG;
-            mSerialPortPad.Write(new byte[] { user }, 0, 1);
+            mSerialPortPad.Write(new byte[] { PadCommands.TX_USBERKENNUNG }, 0, 1);
             WaitForAnser(500);
 
             // Only the first four bytes are checked, so extra trailing bytes do not fail the
@@ -703,7 +702,7 @@ namespace UVViewer2_2
             // Retries the whole delete sequence for up to 100 s of total time, reconnecting on
             // each attempt.
             Stopwatch swDeleteAllMeas = new Stopwatch();
-            bool temp = false;
+            bool deleteConfirmed = false;
             resetBuffer();
             // The delete command is the same byte repeated 502 times in one write; commandBuffer
             // stays 502 bytes long until another method replaces it.
@@ -735,9 +734,8 @@ namespace UVViewer2_2
                 }
 
                 resetBuffer();
-                byte user2 = PadCommands.TX_ALLE_MESSUNGEN;
 
-                mSerialPortPad.Write(new byte[] { user2 }, 0, 1);
+                mSerialPortPad.Write(new byte[] { PadCommands.TX_ALLE_MESSUNGEN }, 0, 1);
                 WaitForAnser(500);
 
                 // Deletion counts as confirmed only when the stored-measurement request answers
@@ -746,7 +744,7 @@ namespace UVViewer2_2
                 if (answerBuffer[0] == 255 && answerBuffer[1] == 255)
                 {
                     NumberOfMeas = 0;
-                    temp = true;
+                    deleteConfirmed = true;
                     break;
                 }
                 else { Disconnect(); }
@@ -754,7 +752,7 @@ namespace UVViewer2_2
             }
             Disconnect();
             swDeleteAllMeas.Stop();
-            return temp;
+            return deleteConfirmed;
         }
 
 
@@ -791,7 +789,7 @@ namespace UVViewer2_2
             // after 5 s without new bytes.
             resetBuffer();
             aktuelleAntwort = "";
-            int outby = 0, count = 0;
+            int lastBytesReceived = 0, count = 0;
             bool bbreak = false;
             Stopwatch swtimeout = new Stopwatch();
 
@@ -837,7 +835,7 @@ namespace UVViewer2_2
                     // The stall timer starts when the count has not moved since the last pass and
                     // stops as soon as bytes arrive; 5 s without progress ends the download with a
                     // report.
-                    if (outby == countBytesReceived)
+                    if (lastBytesReceived == countBytesReceived)
                     {
                         if (swTimeoutDataNEW.IsRunning)
                         {
@@ -855,7 +853,7 @@ namespace UVViewer2_2
                         }
                     }
                     else swTimeoutDataNEW.Stop();
-                    outby = countBytesReceived;
+                    lastBytesReceived = countBytesReceived;
 
                     // The overall limit is counted from the moment the request was written.
                     if (swtimeout.ElapsedMilliseconds > maxWait) { bbreak = true; OnRaiseReportEvent(new ReportEventArgs(true, LanguageR.AnnoText.e_TimeToLongGetMeas + " (Take to long!)")); break; }
@@ -879,7 +877,6 @@ namespace UVViewer2_2
             if (count == 0)
             {
                 NumberOfMeas = 0;
-                count = 0;
             }
 
             Disconnect();
@@ -904,7 +901,7 @@ namespace UVViewer2_2
             aktuelleAntwort = "";
             if (Settings.Default.b_isEnglish)
                 Program.SetCurrentCulture("en");
-            int outby = 0;
+            int recordCount = 0;
             bool bbreak = false;
             Stopwatch swtimeout = new Stopwatch();
 
@@ -930,9 +927,9 @@ namespace UVViewer2_2
                 if (!SGlobals.IS_PAD_2_0)
                     System.Threading.Tasks.Task.Delay(100).Wait();      //100 ms warten
 
-                // Busy-waits until the next full record is in the buffer. Example: with outby = 2
+                // Busy-waits until the next full record is in the buffer. Example: with recordCount = 2
                 // it waits for three records' worth of bytes.
-                while (countBytesReceived < SGlobals.bytesProLiveMessung * (outby + 1) && !bbreak)    //Solange Bytes empfangen werden soll die nächste Messung herausgelesen werden
+                while (countBytesReceived < SGlobals.bytesProLiveMessung * (recordCount + 1) && !bbreak)    //Solange Bytes empfangen werden soll die nächste Messung herausgelesen werden
                 {
                     if (!mSerialPortPad.IsOpen) return -1;
                     // The timeout raises a report but still leaves the loop normally, so the port
@@ -949,15 +946,15 @@ namespace UVViewer2_2
                 {
                     // Live records sit back to back in answerBuffer, so record n starts at n ×
                     // SGlobals.bytesProLiveMessung.
-                    Array.Copy(answerBuffer, SGlobals.bytesProLiveMessung * outby, measValueLiveBuffer[outby], 0, SGlobals.bytesProLiveMessung);                 //Es wird die Live messung in das Live Messung bufferarray kopiert
+                    Array.Copy(answerBuffer, SGlobals.bytesProLiveMessung * recordCount, measValueLiveBuffer[recordCount], 0, SGlobals.bytesProLiveMessung);                 //Es wird die Live messung in das Live Messung bufferarray kopiert
                     if (TriggerNewMeasDataRecive != null)
                         TriggerNewMeasDataRecive();
-                    outby++;
+                    recordCount++;
 
-                    NumberOfMeas = outby;
+                    NumberOfMeas = recordCount;
                     // Stops as soon as the requested count is reached. Example: i_importmeascount
                     // = 1 returns after the first record.
-                    if (outby >= i_importmeascount)
+                    if (recordCount >= i_importmeascount)
                     {
                         bbreak = true;
                         break;
@@ -978,8 +975,8 @@ namespace UVViewer2_2
 
             // Stores the number of live slots actually filled so callers know how many they can
             // decode.
-            maximaleAnzahlMessungen = outby;
-            return outby;
+            maximaleAnzahlMessungen = recordCount;
+            return recordCount;
         }
         /// <summary>
         /// Liest die Messungen vom Pad
@@ -1056,22 +1053,22 @@ namespace UVViewer2_2
             array_pos_messwert = 0;
             // 512 spectrum values of four little-endian bytes each, starting at pos.Spektrum.
             double[] spektrum_holdmesswert = new double[512];
-            double holdmesswert1 = 0, holdmesswert2 = 0;
+            double previousValue = 0, currentValue = 0;
             int byt_pos = pos.Spektrum;
             while (array_pos_messwert < 512)
             {
-                holdmesswert2 = getIntFromByte(holdBytes, byt_pos, byt_pos + 3);
+                currentValue = getIntFromByte(holdBytes, byt_pos, byt_pos + 3);
                 if (array_pos_messwert >= 1)
                 {
                     // From the second point on, each value is the mean of the current and the
                     // previous raw value. Example: raw 100, 120, 80 gives 100, 110, 100.
-                    spektrum_holdmesswert[array_pos_messwert] = (holdmesswert1 + holdmesswert2) / 2;                         // Berechnung des Antiwackelwerte
+                    spektrum_holdmesswert[array_pos_messwert] = (previousValue + currentValue) / 2;                         // Berechnung des Antiwackelwerte
                 }
                 else                                       // der erste Wert wird unverändert übernommen
                 {
-                    spektrum_holdmesswert[array_pos_messwert] = holdmesswert2;
+                    spektrum_holdmesswert[array_pos_messwert] = currentValue;
                 }
-                holdmesswert1 = holdmesswert2;
+                previousValue = currentValue;
                 array_pos_messwert++;
                 byt_pos += 4;
 
@@ -1187,7 +1184,7 @@ namespace UVViewer2_2
             int max = pos.Max;
             while (intvar < 8)
             {
-                returnMD.d_values_MaxBes_MaxDosis[intvar] = ((double)getIntFromByte(holdBytes, max, max + 3) / (double)returnMD.teiler_messwerte);
+                returnMD.d_values_MaxBes_MaxDosis[intvar] = ((double)getIntFromByte(holdBytes, max, max + 3) / returnMD.teiler_messwerte);
                 intvar++;
                 max += 4;
             }
@@ -1223,13 +1220,11 @@ namespace UVViewer2_2
             //------------------------------------------------------------------------
             // letzte verwendete Wirkfunktion aus der Messung holen
             //------------------------------------------------------------------------
-            byte[] holdhold;
-            string holdstring = string.Empty;
+            byte[] kalibBytes;
             intvar = pos.Anlagenname;
             // Reads the text field at pos.Anlagenname with spaces removed as a first guess at the
             // weighting name.
-            holdstring = BtoS(holdBytes, intvar, intvar + 9).Replace(" ", "");
-            returnMD.wirkfunktionInMessung = holdstring;                
+            returnMD.wirkfunktionInMessung = BtoS(holdBytes, intvar, intvar + 9).Replace(" ", "");
             if (returnMD.wirkfunktionInMessung != string.Empty)
             {
                 // A first character outside 32 to 125 is treated as binary content rather than a
@@ -1245,9 +1240,9 @@ namespace UVViewer2_2
             intvar = pos.KalibFaktor_export;
             // The record's own calibration factor as a 4-byte float, kept as text and as a number;
             // newer firmware uses it for the spectrum scaling.
-            holdhold = new byte[4] { holdBytes[intvar], holdBytes[intvar + 1], holdBytes[intvar + 2], holdBytes[intvar + 3] };
-            returnMD.kalibFaktorInMessung = (BitConverter.ToSingle(holdhold, 0)).ToString();
-            returnMD.d_kalibFactor = BitConverter.ToSingle(holdhold, 0);
+            kalibBytes = new byte[4] { holdBytes[intvar], holdBytes[intvar + 1], holdBytes[intvar + 2], holdBytes[intvar + 3] };
+            returnMD.kalibFaktorInMessung = (BitConverter.ToSingle(kalibBytes, 0)).ToString();
+            returnMD.d_kalibFactor = BitConverter.ToSingle(kalibBytes, 0);
 
             //------------------------------------------------------------------------
             // Einheit
@@ -1257,27 +1252,27 @@ namespace UVViewer2_2
             // other value falls back to µW/m² and µJ/m².
             switch (holdBytes[intvar])
             {
-                case (byte)0:
+                case 0:
                     returnMD.s_MeasUnitIrradiance = "";
                     returnMD.s_MeasUnitDose = "";
                     break;
-                case (byte)1:
+                case 1:
                     returnMD.s_MeasUnitIrradiance = "[mW/cm²]";
                     returnMD.s_MeasUnitDose = "[mJ/cm²]";
                     break;
-                case (byte)2:
+                case 2:
                     returnMD.s_MeasUnitIrradiance = "[W/m²]";
                     returnMD.s_MeasUnitDose = "[J/m²]";
                     break;
-                case (byte)3:
+                case 3:
                     returnMD.s_MeasUnitIrradiance = "[mW/m²]";
                     returnMD.s_MeasUnitDose = "[mJ/m²]";
                     break;
-                case (byte)4:
+                case 4:
                     returnMD.s_MeasUnitIrradiance = "[W/cm²]";
                     returnMD.s_MeasUnitDose = "[J/cm²]";
                     break;
-                case (byte)5:
+                case 5:
                     returnMD.s_MeasUnitIrradiance = "[µW/cm²]";
                     returnMD.s_MeasUnitDose = "[µJ/cm²]";
                     break;
@@ -1294,27 +1289,27 @@ namespace UVViewer2_2
             // empfindlichkeit_in_Messung already held.
             switch (holdBytes[intvar])
             {
-                case (byte)1:
+                case 1:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(n)");
                     returnMD.empfindlichkeit_in_Messung[1] = (LanguageR.CSVText.s_low);
                     break;
-                case (byte)2:
+                case 2:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(a)");
                     returnMD.empfindlichkeit_in_Messung[1] = (LanguageR.CSVText.s_auto);
                     break;
-                case (byte)3:
+                case 3:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(h)");
                     returnMD.empfindlichkeit_in_Messung[1] = (LanguageR.CSVText.s_high);
                     break;
-                case (byte)40:
+                case 40:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(f-)");
                     returnMD.empfindlichkeit_in_Messung[1] = (LanguageR.CSVText.s_fixLow);
                     break;
-                case (byte)41:
+                case 41:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(f+)");
                     returnMD.empfindlichkeit_in_Messung[1] = (LanguageR.CSVText.s_fixHigh);
                     break;
-                case (byte)0:
+                case 0:
                     break;
                 default:
                     returnMD.empfindlichkeit_in_Messung[0] = ("(PD)");
@@ -1338,8 +1333,8 @@ namespace UVViewer2_2
             {
                 // Older eligible firmware stores the same two bytes high byte first, and they are
                 // combined into the sample index for the peak time.
-                long tMaxBH = (long)holdBytes[pos.t_Zeilverlauf_max];
-                long tMaxBL = (long)holdBytes[pos.t_Zeilverlauf_max + 1];
+                long tMaxBH = holdBytes[pos.t_Zeilverlauf_max];
+                long tMaxBL = holdBytes[pos.t_Zeilverlauf_max + 1];
                 returnMD.t_zeitverlauf_Emax = Convert.ToDouble((tMaxBH << 8) | tMaxBL) * returnMD.zeitverlauf_intervall;
             }
             // For firmware that versionspruefung accepts against 1.3.3, and whose name contains
@@ -1396,10 +1391,10 @@ namespace UVViewer2_2
             // Umrechnung in einzelwerte
             //------------------------------------------------------------------------
 
-            long ILitme=  returnMD.l_integrationszeit_t;
+            long integrationszeit=  returnMD.l_integrationszeit_t;
             // Without an integration time the spectrum stays in raw averaged counts and the record
             // is marked invalid.
-            if (ILitme != 0)
+            if (integrationszeit != 0)
             {
                 for(int i = 0; i < 512; i++)
                 {
@@ -1408,10 +1403,10 @@ namespace UVViewer2_2
                         // Scaled counts = count × calibration factor × 2 / integration time.
                         // Example: 1000 × 0.5 × 2 / 100 = 10. Newer firmware uses the factor
                         // stored in the record; otherwise the header's system factor is used.
-                        spektrum_holdmesswert[i] = (spektrum_holdmesswert[i] * returnMD.d_kalibFactor * 2.0) / ILitme;
+                        spektrum_holdmesswert[i] = (spektrum_holdmesswert[i] * returnMD.d_kalibFactor * 2.0) / integrationszeit;
                     }
                     else
-                        spektrum_holdmesswert[i] = (spektrum_holdmesswert[i] * pi.d_KalibFactor_systemFkt * 2.0) / ILitme;
+                        spektrum_holdmesswert[i] = (spektrum_holdmesswert[i] * pi.d_KalibFactor_systemFkt * 2.0) / integrationszeit;
 
                 }
             }
@@ -1514,12 +1509,12 @@ namespace UVViewer2_2
             // Assembles bytes start to end inclusive, least significant byte first. Example: bytes
             // 0x10, 0x27 with end = start + 1 give 0x2710 = 10000; a four-byte value with the top
             // bit set comes out negative.
-            int temp_int = 0;
+            int result = 0;
             for (int p = end - start; p >= 0; p--)
             {
-                temp_int = temp_int | ((int)holdBytes[p + start] << p * 8);
+                result = result | (holdBytes[p + start] << p * 8);
             }
-            return temp_int;
+            return result;
         }
         /// <summary>
         /// rechnet die Richtigen Zeitausschläge um
@@ -1529,19 +1524,19 @@ namespace UVViewer2_2
             // Reads SGlobals.bytesProZeitMessung samples of two little-endian bytes each from
             // start; every sample is divided by the divisor and multiplied by the y factor.
             // Example: raw 250 with divisor 100 and factor 1 gives 2.5.
-            int intvar = 0;
-            double[] timevar = new double[SGlobals.bytesProZeitMessung];
+            int sampleIndex = 0;
+            double[] timeValues = new double[SGlobals.bytesProZeitMessung];
 
-            int bytvar = start;
-            while (intvar < SGlobals.bytesProZeitMessung)
+            int bytePos = start;
+            while (sampleIndex < SGlobals.bytesProZeitMessung)
             {
-                timevar[intvar] = (((double)getIntFromByte(holdBytes, bytvar, bytvar + 1) / md.teiler_messwerte) * md.faktor_messwerte_y_Zeitverlauf);
-                intvar++;
-                bytvar += 2;
+                timeValues[sampleIndex] = (((double)getIntFromByte(holdBytes, bytePos, bytePos + 1) / md.teiler_messwerte) * md.faktor_messwerte_y_Zeitverlauf);
+                sampleIndex++;
+                bytePos += 2;
             }
             //es werden um 0 Sekunden 2 Werte geliefert => bei 0 ist immer 0 im messverlauf.
-            timevar[0] = 0;
-            return timevar;
+            timeValues[0] = 0;
+            return timeValues;
         }
 
 
@@ -1608,9 +1603,9 @@ namespace UVViewer2_2
             commandBuffer = new byte[3];
             // The value is split into value / 255 and value % 255. Example: 500 gives 1 and 245,
             // sent after the command byte.
-            int zwseri = value / 255;
+            int highPart = value / 255;
             int restByte = value % 255;
-            byte[] bitConversionOutput = new byte[3] { (byte)(command), (byte)zwseri, (byte)restByte };
+            byte[] bitConversionOutput = new byte[3] { command, (byte)highPart, (byte)restByte };
             commandBuffer = bitConversionOutput;
 
             // Firmware flagged 3.x but not 3.2.3 receives the three bytes one at a time, 20 ms
@@ -1625,8 +1620,7 @@ namespace UVViewer2_2
                 mSerialPortPad.Write(bitConversionOutput, 0, bitConversionOutput.Length);
             }
             
-            string sentBits = BitConverter.ToString(commandBuffer);
-            Console.WriteLine("Set: " + sentBits);
+            Console.WriteLine("Set: " + BitConverter.ToString(commandBuffer));
             string returnstring = aktuelleAntwort;
             aktuelleAntwort = "";
             Disconnect();
@@ -1747,7 +1741,7 @@ namespace UVViewer2_2
         {
             // Polls every 100 ms until sollBytecount bytes are in or about maxWait ms have passed,
             // then returns the bytes received so far.
-            int holdint = 0;
+            int pollCount = 0;
             resetBuffer();
             if (!Connect()) return "";
             commandBuffer[0] = commandNum;
@@ -1755,8 +1749,8 @@ namespace UVViewer2_2
             while ((countBytesReceived < sollBytecount))
             {
                 System.Threading.Tasks.Task.Delay(100).Wait();
-                holdint++;
-                if (holdint > maxWait / 100) break;
+                pollCount++;
+                if (pollCount > maxWait / 100) break;
             }
             aktuelleAntwort += System.Text.Encoding.ASCII.GetString(answerBuffer, 0, countBytesReceived);
             Disconnect();
@@ -1837,7 +1831,7 @@ namespace UVViewer2_2
         private byte[] HandelComandeGetByte(byte commandNum, long sollBytecount, int maxWait)
         {
             resetBuffer();
-            int holdint = 0;
+            int pollCount = 0;
             if (!Connect()) return new byte[1];
             // Drops anything still pending in the driver before the request, so the counted reply
             // starts with this command's answer.
@@ -1852,8 +1846,8 @@ namespace UVViewer2_2
             while (countBytesReceived < sollBytecount)
             {
                 System.Threading.Tasks.Task.Delay(100).Wait();
-                holdint++;
-                if (holdint > maxWait / 100) break;
+                pollCount++;
+                if (pollCount > maxWait / 100) break;
             }
             byte[] returnbyte = new byte[countBytesReceived];
             Array.Copy(answerBuffer, returnbyte, countBytesReceived);
@@ -1891,20 +1885,20 @@ namespace UVViewer2_2
             try
             {
 
-                string[] holdstring;
-                char[] splstring = { ':', '\n', '\r' };
+                string[] nameParts;
+                char[] separators = { ':', '\n', '\r' };
                 // The name reply is split on ':', CR and LF; field 0 ends with the setup index and
                 // field 1 is the name.
-                holdstring = HandelComandeGetString(PadCommands.TX_A_NAME_GET).Split(splstring);
+                nameParts = HandelComandeGetString(PadCommands.TX_A_NAME_GET).Split(separators);
 
                 //Check the answer
-                if (Convert.ToInt32(holdstring[0].Remove(0, holdstring[0].Length - 1)) != aktAnlage)
+                if (Convert.ToInt32(nameParts[0].Remove(0, nameParts[0].Length - 1)) != aktAnlage)
                 {
                     // A mismatched index only shows a message box; the name and fields are still
                     // read and stored.
                     System.Windows.Forms.MessageBox.Show(ConfigToolText.Fehler1, ConfigToolText.s_Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 }
-                A.Name = holdstring[1];
+                A.Name = nameParts[1];
                 // Each field is a separate request decoded by getByteAnswer, so a mismatched index
                 // or a bad reply stores -1 in that field.
                 A.Empfindlichkeit = getByteAnswer(HandelComandeGetString(PadCommands.TX_A_sensitivity_GET), aktAnlage);
@@ -1962,19 +1956,19 @@ namespace UVViewer2_2
             return BitConverter.ToInt32(returnbyte, 0);
         }
 
-        private int getByteAnswer(string A, int aktAnlage)
+        private int getByteAnswer(string answer, int aktAnlage)
         {
             try
             {
-                string[] holdhold = A.Split(':');
+                string[] parts = answer.Split(':');
                 // Rejects a reply whose label does not end in the requested index.
-                if (Convert.ToInt32(holdhold[0].Remove(0, holdhold[0].Length - 1)) != aktAnlage)
+                if (Convert.ToInt32(parts[0].Remove(0, parts[0].Length - 1)) != aktAnlage)
                 {
                     return -1;
                 }
                 // The value is the character code of the first character after the colon. Example:
                 // a byte 5 gives 5. Any parse or index error returns -1.
-                return Convert.ToInt32(holdhold[1][0]);
+                return Convert.ToInt32(parts[1][0]);
             }
             catch
             {
@@ -1998,7 +1992,7 @@ namespace UVViewer2_2
                 Program.SetCurrentCulture("en");
             // Selects the target setup; an empty reply or "ERROR!" skips everything and reports
             // failure.
-            returnstring = HandelComandeGetString((byte)((int)PadCommands.TX_com_Index_GET + aktAnlage), 200);
+            returnstring = HandelComandeGetString((byte)(PadCommands.TX_com_Index_GET + aktAnlage), 200);
 
             if (returnstring.Contains("ERROR!") || returnstring == string.Empty)
             {
@@ -2154,7 +2148,7 @@ namespace UVViewer2_2
             bool b_returnvalue = true;
             for (int i = 1; i < 7; i++)
             {
-                if (!HandelComandeGetString((byte)((int)PadCommands.TX_com_Index_GET + i), 200).Contains("Anlage" + i.ToString()))
+                if (!HandelComandeGetString((byte)(PadCommands.TX_com_Index_GET + i), 200).Contains("Anlage" + i.ToString()))
                     b_returnvalue = false;
             }
             return b_returnvalue;

@@ -51,12 +51,12 @@ namespace UVViewer2_2
         /// and cut back once it exceeds 20 lines.
         /// </summary>
         private string s_ToolTipStatusText = "";
-        private string[] substring;
+        private string[] toolTipLines;
         /// <summary>
         /// Semicolon-separated list of duration choices, picked in Form1_Load by device variant; it
         /// feeds C_Messd's items and the Messdauer mapping in getHoleAnlage.
         /// </summary>
-        private string AnlageString = "";
+        private string s_MessdauerValues = "";
 
         /// <summary>
         /// Device description shared with the caller: name, serial number and the list of weighting
@@ -125,20 +125,20 @@ namespace UVViewer2_2
             }
 
             // The duration list has to be chosen here, before Shown calls TabelleSetzeb and
-            // getHoleAnlage, which both split AnlageString.
+            // getHoleAnlage, which both split s_MessdauerValues.
             if (SGlobals.IS_PAD_3_3)
             {
-                AnlageString = LanguageR.ConfigToolText.s_RecTimeValues_3_0;
+                s_MessdauerValues = LanguageR.ConfigToolText.s_RecTimeValues_3_0;
             }
             else
             {
-                AnlageString = LanguageR.ConfigToolText.s_RecTimeValues_2_0;
+                s_MessdauerValues = LanguageR.ConfigToolText.s_RecTimeValues_2_0;
             }
 
         }
         private void ConfigTool_Shown(object sender, EventArgs e)
         {
-            // Shown fires after Load, so the rows and AnlageString are ready, and the form is
+            // Shown fires after Load, so the rows and s_MessdauerValues are ready, and the form is
             // already visible, which lets the progress bar and status text appear while the
             // blocking device reads run.
             this.LoadAnlagen();
@@ -248,11 +248,11 @@ namespace UVViewer2_2
         /// </summary>
         public void TabelleSetzeb()
         {
-            string[] ss;
+            string[] entries;
             #region Tint
 
 
-            ss = LanguageR.ConfigToolText.s_TintValues.Split(';');
+            entries = LanguageR.ConfigToolText.s_TintValues.Split(';');
             // The resource header may hold "- " as a hyphenation point; here it is removed, and
             // dGV_Anlagen_Paint restores it when the column is too narrow.
             C_Tint.HeaderText = (LanguageR.ConfigToolText.s_Itime.Replace("- ", ""));
@@ -261,28 +261,28 @@ namespace UVViewer2_2
             // dropdown: a five-character entry gets three spaces, six gets two, seven gets one,
             // and any other length is added unchanged. CellEndEdit looks values up by these padded
             // strings.
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                if (ss[i].Length == 5)
+                if (entries[i].Length == 5)
                 {
-                    C_Tint.Items.Add("   " + ss[i]);
+                    C_Tint.Items.Add("   " + entries[i]);
                 }
-                else if (ss[i].Length == 6)
+                else if (entries[i].Length == 6)
                 {
-                    C_Tint.Items.Add("  " + ss[i]);
+                    C_Tint.Items.Add("  " + entries[i]);
                 }
-                else if (ss[i].Length == 7)
+                else if (entries[i].Length == 7)
                 {
-                    C_Tint.Items.Add(" " + ss[i]);
+                    C_Tint.Items.Add(" " + entries[i]);
                 }
                 else
                 {
-                    C_Tint.Items.Add(ss[i] ?? "");
+                    C_Tint.Items.Add(entries[i] ?? "");
                 }
             }
 
             // Every entry is shown without a scroll bar.
-            C_Tint.MaxDropDownItems = ss.Length;
+            C_Tint.MaxDropDownItems = entries.Length;
             #endregion Tint
 
             #region Empfindlichkeit
@@ -291,14 +291,14 @@ namespace UVViewer2_2
 
             // Item i stands for a stored sensitivity of i + 1, the one-based mapping used in
             // getHoleAnlage and CellEndEdit.
-            ss = LanguageR.ConfigToolText.s_SensValues.Split(';');
+            entries = LanguageR.ConfigToolText.s_SensValues.Split(';');
 
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                C_Empf.Items.Add(ss[i]);
+                C_Empf.Items.Add(entries[i]);
             }
 
-            C_Empf.MaxDropDownItems = ss.Length;
+            C_Empf.MaxDropDownItems = entries.Length;
 
             #endregion Empfindlichkeit
 
@@ -317,13 +317,13 @@ namespace UVViewer2_2
             #endregion Wirkfunktion
 
             #region Maximale Verzögerung
-            // ss holds 120 steps of 10 seconds, so w runs 0, 10, … 1200 and gives 121 entries,
+            // entries holds 120 steps of 10 seconds, so w runs 0, 10, … 1200 and gives 121 entries,
             // each padded to six characters, for example "   0 s", "  10 s", " 100 s" and "1200
             // s". The stored delay is the zero-based position, so a stored 3 means 30 s.
-            ss = new string[] { "120", "10" };
+            entries = new string[] { "120", "10" };
             C_Delay.HeaderText = (LanguageR.ConfigToolText.s_DelayMax.Replace("- ", ""));
             C_Delay.ToolTipText = C_Delay.HeaderText;
-            for (int w = 0; w <= (Convert.ToInt32(ss[0]) * Convert.ToInt32(ss[1])); w = w + Convert.ToInt32(ss[1]))
+            for (int w = 0; w <= (Convert.ToInt32(entries[0]) * Convert.ToInt32(entries[1])); w = w + Convert.ToInt32(entries[1]))
             {
                 if (w < 10)
                 {
@@ -347,32 +347,32 @@ namespace UVViewer2_2
 
             // Position 0 is the band mode that disables the trigger threshold and position 1 is
             // the trigger mode; CellEndEdit, getHoleAnlage and lockTable all rely on this order.
-            ss = LanguageR.ConfigToolText.s_Band_Modus_Value.Split(';');
+            entries = LanguageR.ConfigToolText.s_Band_Modus_Value.Split(';');
             C_Band_Modus.HeaderText = (LanguageR.ConfigToolText.s_Band_Modus.Replace("- ", ""));
             C_Band_Modus.ToolTipText = C_Band_Modus.HeaderText;
 
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                C_Band_Modus.Items.Add((ss[i]));
+                C_Band_Modus.Items.Add((entries[i]));
             }
-            C_Band_Modus.MaxDropDownItems = ss.Length;
+            C_Band_Modus.MaxDropDownItems = entries.Length;
 
             #endregion Band_Modus
 
             #region Mittelung
 
-            ss = LanguageR.ConfigToolText.s_Mittelung_Values.Split(';');
+            entries = LanguageR.ConfigToolText.s_Mittelung_Values.Split(';');
             C_Mittelung.HeaderText = (LanguageR.ConfigToolText.s_Mitteilung.Replace("- ", ""));
             C_Mittelung.ToolTipText = C_Mittelung.HeaderText;
 
             // Every segment except the last becomes an item, while MaxDropDownItems uses the full
             // segment count.
-            for (int i = 0; i < ss.Length - 1; i++)
+            for (int i = 0; i < entries.Length - 1; i++)
             {
-                C_Mittelung.Items.Add((ss[i]));
+                C_Mittelung.Items.Add((entries[i]));
             }
 
-            C_Mittelung.MaxDropDownItems = ss.Length;
+            C_Mittelung.MaxDropDownItems = entries.Length;
 
             #endregion Mittelung
 
@@ -385,30 +385,30 @@ namespace UVViewer2_2
 
             #region Gain
             // Stored gain is the zero-based position in this list.
-            ss = LanguageR.ConfigToolText.s_GainValue.Split(';');
+            entries = LanguageR.ConfigToolText.s_GainValue.Split(';');
             C_Gain.HeaderText = (LanguageR.ConfigToolText.s_Gain.Replace("- ", ""));
             C_Gain.ToolTipText = C_Gain.HeaderText;
 
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                C_Gain.Items.Add(ss[i]);
+                C_Gain.Items.Add(entries[i]);
             }
-            C_Gain.MaxDropDownItems = ss.Length;
+            C_Gain.MaxDropDownItems = entries.Length;
 
             #endregion Gain
 
             #region Messdauer
             // Duration entries come from the variant list chosen in Form1_Load; stored durations
             // are one-based positions.
-            ss = AnlageString.Split(';');
+            entries = s_MessdauerValues.Split(';');
             C_Messd.HeaderText = (LanguageR.ConfigToolText.s_RecTime.Replace("- ", ""));
             C_Messd.ToolTipText = C_Messd.HeaderText;
 
-            for (int i = 0; i < ss.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                C_Messd.Items.Add(ss[i]);
+                C_Messd.Items.Add(entries[i]);
             }
-            C_Messd.MaxDropDownItems = ss.Length;
+            C_Messd.MaxDropDownItems = entries.Length;
 
 
             #endregion Messdauer
@@ -445,11 +445,11 @@ namespace UVViewer2_2
         /// </summary>
         private void changeTabSize()
         {
-            int foo = 0;
+            int rowCounter = 0;
             if (this.Visible)
             {
                 int sizeHeigt = 0;
-                sizeHeigt = (int)((dGV_Anlagen.Size.Height - (int)(dGV_Anlagen.Size.Height * 0.02)) / (dGV_Anlagen.Rows.Count + 1));
+                sizeHeigt = (dGV_Anlagen.Size.Height - (int)(dGV_Anlagen.Size.Height * 0.02)) / (dGV_Anlagen.Rows.Count + 1);
 
                 if (sizeHeigt < 30)
                 {
@@ -461,12 +461,12 @@ namespace UVViewer2_2
                 }
 
                 dGV_Anlagen.RowTemplate.Resizable = DataGridViewTriState.True;
-                foo = 0;
+                rowCounter = 0;
                 foreach (DataGridViewRow rW in dGV_Anlagen.Rows)
                 {
                     rW.MinimumHeight = sizeHeigt;
                     rW.Height = sizeHeigt;
-                    foo++;
+                    rowCounter++;
                 }
                 dGV_Anlagen.ColumnHeadersHeight = sizeHeigt + (int)(dGV_Anlagen.Size.Height * 0.02);
 
@@ -490,7 +490,6 @@ namespace UVViewer2_2
 
                 dGV_Anlagen.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Itime, dGV_Anlagen.Font);
                 if (size.Width < C_Tint.Width)
                 {
@@ -503,7 +502,6 @@ namespace UVViewer2_2
                     C_Tint.HeaderText = (LanguageR.ConfigToolText.s_Itime);
                 }
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Sensitivity, dGV_Anlagen.Font);
                 if (size.Width < C_Empf.Width)
                 {
@@ -517,7 +515,6 @@ namespace UVViewer2_2
                 }
 
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_RecTime, dGV_Anlagen.Font);
                 if (size.Width < C_Messd.Width)
                 {
@@ -533,7 +530,6 @@ namespace UVViewer2_2
 
 
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_DelayMax, dGV_Anlagen.Font);
                 if (size.Width < C_Delay.Width)
                 {
@@ -548,7 +544,6 @@ namespace UVViewer2_2
 
 
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Band_Modus, dGV_Anlagen.Font);
                 if (size.Width < C_Band_Modus.Width)
                 {
@@ -561,7 +556,6 @@ namespace UVViewer2_2
                     C_Band_Modus.HeaderText = (LanguageR.ConfigToolText.s_Band_Modus);
                 }
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Mitteilung, dGV_Anlagen.Font);
                 if (size.Width < C_Mittelung.Width)
                 {
@@ -575,7 +569,6 @@ namespace UVViewer2_2
                 }
 
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Trigger, dGV_Anlagen.Font);
                 if (size.Width < C_Triggerschwelle.Width)
                 {
@@ -589,7 +582,6 @@ namespace UVViewer2_2
                 }
 
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Name, dGV_Anlagen.Font);
                 if (size.Width < C_Name.Width)
                 {
@@ -602,7 +594,6 @@ namespace UVViewer2_2
                     C_Name.HeaderText = (LanguageR.ConfigToolText.s_Name);
                 }
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_MeasModeWF, dGV_Anlagen.Font);
                 if (size.Width < C_WF.Width)
                 {
@@ -615,7 +606,6 @@ namespace UVViewer2_2
                     C_WF.HeaderText = (LanguageR.ConfigToolText.s_MeasModeWF);
                 }
 
-                size = new SizeF();
                 size = e.Graphics.MeasureString(LanguageR.ConfigToolText.s_Gain, dGV_Anlagen.Font);
                 if (size.Width < C_Gain.Width)
                 {
@@ -809,13 +799,13 @@ namespace UVViewer2_2
                             string format = "F1";
                             System.Globalization.CultureInfo dotCulture = System.Globalization.CultureInfo.InvariantCulture;
 
-                            decimal num;
-                            if (decimal.TryParse(ts.Replace(',', '.'), System.Globalization.NumberStyles.Number, dotCulture, out num))
+                            decimal threshold;
+                            if (decimal.TryParse(ts.Replace(',', '.'), System.Globalization.NumberStyles.Number, dotCulture, out threshold))
                             {
                                 // min 0, max 9999.9, 1 Nachkommastelle
-                                num = Math.Max(0m, Math.Min(9999.9m, num));
-                                num = Math.Round(num, 1, MidpointRounding.AwayFromZero);
-                                ts = num.ToString(format, dotCulture);
+                                threshold = Math.Max(0m, Math.Min(9999.9m, threshold));
+                                threshold = Math.Round(threshold, 1, MidpointRounding.AwayFromZero);
+                                ts = threshold.ToString(format, dotCulture);
                                 _UVPadAnlagen[e.RowIndex].Triggerschwelle = ts;
                                 dGV_Anlagen[8, e.RowIndex].Value = ts;
                             }
@@ -891,15 +881,15 @@ namespace UVViewer2_2
             //Text in die Tooltipmeldung schreiben
             s_ToolTipStatusText += System.DateTime.Now.ToString() + ": " + text + Environment.NewLine;
             toolTipStatus.SetToolTip(statusStrip1, s_ToolTipStatusText);
-            substring = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            toolTipLines = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
             //Nur letzten 20 Einträge anzeigen
-            if (substring.Length > 20)
+            if (toolTipLines.Length > 20)
             {
                 s_ToolTipStatusText = "";
-                for (int i = 1; i < substring.Length - 1; i++)
+                for (int i = 1; i < toolTipLines.Length - 1; i++)
                 {
-                    s_ToolTipStatusText += substring[i] + Environment.NewLine;
+                    s_ToolTipStatusText += toolTipLines[i] + Environment.NewLine;
                 }
             }
 
@@ -922,16 +912,16 @@ namespace UVViewer2_2
             }
             s_ToolTipStatusText += DateTime.Now.ToString() + ": " + text + Environment.NewLine;
             toolTipStatus.SetToolTip(statusStrip1, s_ToolTipStatusText);
-            substring = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            toolTipLines = s_ToolTipStatusText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
 
 
             //Nur letzten 20 Einträge anzeigen
-            if (substring.Length > 20)
+            if (toolTipLines.Length > 20)
             {
                 s_ToolTipStatusText = "";
-                for (int i = 1; i < substring.Length - 1; i++)
+                for (int i = 1; i < toolTipLines.Length - 1; i++)
                 {
-                    s_ToolTipStatusText += substring[i] + Environment.NewLine;
+                    s_ToolTipStatusText += toolTipLines[i] + Environment.NewLine;
                 }
             }
         }
@@ -1091,7 +1081,7 @@ namespace UVViewer2_2
                 else
                 {
                     // The stored duration is one-based into the variant list chosen in Form1_Load.
-                    dGV_Anlagen[9, pA_Anlage.AnlagenIndex - 1].Value = AnlageString.Split(';')[pA_Anlage.Messdauer - 1];
+                    dGV_Anlagen[9, pA_Anlage.AnlagenIndex - 1].Value = s_MessdauerValues.Split(';')[pA_Anlage.Messdauer - 1];
                 }
                 //Gain
                 //Fehlerabfang...
@@ -1146,18 +1136,18 @@ namespace UVViewer2_2
             panel2.Enabled = false;
 
             Cursor = Cursors.WaitCursor;
-            int i = 0;
+            int changedCount = 0;
             
             foreach (UVPadAnlage pA_Anlage in _UVPadAnlagen)
             {
                 if (pA_Anlage.isChanged)
                 {
-                    i = i + 1;
+                    changedCount = changedCount + 1;
                 }
             }
             this.tSPB_Load.Visible = true;
             this.tSPB_Load.Style = ProgressBarStyle.Blocks;
-            this.tSPB_Load.Maximum = i + 1;
+            this.tSPB_Load.Maximum = changedCount + 1;
             this.tSPB_Load.Value = 1;
 
             foreach (UVPadAnlage pA_Anlage in _UVPadAnlagen)
@@ -1284,7 +1274,7 @@ namespace UVViewer2_2
             C_Gain.MaxDropDownItems = val.Length;
 
             //Messd
-            val = AnlageString.Split(';');
+            val = s_MessdauerValues.Split(';');
             C_Messd.HeaderText = (LanguageR.ConfigToolText.s_RecTime.Replace("- ", ""));
             C_Messd.ToolTipText = C_Messd.HeaderText;
 
@@ -1306,19 +1296,19 @@ namespace UVViewer2_2
             {
                 foreach (var pA_Anlage in _UVPadAnlagen)
                 {
-                    int foo = pA_Anlage.AnlagenIndex - 1;
+                    int rowIndex = pA_Anlage.AnlagenIndex - 1;
 
-                    dGV_Anlagen[2, foo].Value = LanguageR.ConfigToolText.s_SensValues.Split(';')[pA_Anlage.Empfindlichkeit - 1];
+                    dGV_Anlagen[2, rowIndex].Value = LanguageR.ConfigToolText.s_SensValues.Split(';')[pA_Anlage.Empfindlichkeit - 1];
 
-                    dGV_Anlagen[3, foo].Value = (C_Tint.Items[pA_Anlage.Tint]);
+                    dGV_Anlagen[3, rowIndex].Value = (C_Tint.Items[pA_Anlage.Tint]);
 
-                    dGV_Anlagen[4, foo].Value = _PadInfos.wirkfunktionALLE[pA_Anlage.Wirkfunktion - 1];
+                    dGV_Anlagen[4, rowIndex].Value = _PadInfos.wirkfunktionALLE[pA_Anlage.Wirkfunktion - 1];
 
-                    dGV_Anlagen[5, foo].Value = (C_Delay.Items[pA_Anlage.Delay]);
+                    dGV_Anlagen[5, rowIndex].Value = (C_Delay.Items[pA_Anlage.Delay]);
 
-                    dGV_Anlagen[9, foo].Value = AnlageString.Split(';')[pA_Anlage.Messdauer - 1];
+                    dGV_Anlagen[9, rowIndex].Value = s_MessdauerValues.Split(';')[pA_Anlage.Messdauer - 1];
 
-                    dGV_Anlagen[10, foo].Value = LanguageR.ConfigToolText.s_GainValue.Split(';')[pA_Anlage.Gain];
+                    dGV_Anlagen[10, rowIndex].Value = LanguageR.ConfigToolText.s_GainValue.Split(';')[pA_Anlage.Gain];
                 }
             }
             setTollTip();
@@ -1362,11 +1352,11 @@ namespace UVViewer2_2
         /// </summary>
         private void lockTable()
         {
-            string foo = LanguageR.ConfigToolText.s_SensValues.Split(';')[3];
+            string unlockText = LanguageR.ConfigToolText.s_SensValues.Split(';')[3];
 
             for (int i = 0; i < dGV_Anlagen.RowCount; i++)
             {
-                if (dGV_Anlagen["C_Empf", i].Value.ToString() != foo)
+                if (dGV_Anlagen["C_Empf", i].Value.ToString() != unlockText)
                 {
 
                     dGV_Anlagen["C_Gain", i].ReadOnly = true;
@@ -1384,12 +1374,12 @@ namespace UVViewer2_2
                     dGV_Anlagen.Rows[i].Cells[dGV_Anlagen.Columns["C_Tint"].Index].Style.ForeColor = System.Drawing.SystemColors.WindowText;
                 }
             }
-            foo = LanguageR.ConfigToolText.s_Band_Modus_Value.Split(';')[1];
+            unlockText = LanguageR.ConfigToolText.s_Band_Modus_Value.Split(';')[1];
             if (SGlobals.IS_PAD_3_3 || SGlobals.IS_PAD_3_2_3)
             {
                 for (int i = 0; i < dGV_Anlagen.RowCount; i++)
                 {
-                    if (dGV_Anlagen["C_Band_Modus", i].Value.ToString() != foo)
+                    if (dGV_Anlagen["C_Band_Modus", i].Value.ToString() != unlockText)
                     {
                         dGV_Anlagen["C_Triggerschwelle", i].ReadOnly = true;
                         dGV_Anlagen.Rows[i].Cells[dGV_Anlagen.Columns["C_Triggerschwelle"].Index].Style.ForeColor = System.Drawing.Color.LightGray;
