@@ -88,12 +88,12 @@ public class MeasumentData
   public int Mittelung;
   public float Triggerschwelle;
   public bool b_ShowExtraSettings;
-  public double[] spektrum_array_pos_messwerte = new double[512 /*0x0200*/];
+  public double[] spektrum_array_pos_messwerte = new double[512];
   private string _FWversion = string.Empty;
   private string serienname = string.Empty;
   private Color seriencolor = Color.Black;
 
-  public int i_nof_measuringPoints => 512 /*0x0200*/;
+  public int i_nof_measuringPoints => 512;
 
   public string FWversion
   {
@@ -112,13 +112,13 @@ public class MeasumentData
     get
     {
       PadInfos padInfos = new PadInfos();
-      int length = 3 * 160 /*0xA0*/;
-      bool flag = false;
+      int pointCount = 3 * 160;
+      bool majorAtLeast2 = false;
       if (!string.IsNullOrEmpty(this._FWversion))
-        flag = this._FWversion.Split('.')[0][0] >= '2';
-      if (flag && padInfos.versionspruefung(this._FWversion, "3.3.0"))
-        length = 3 * 600;
-      return length;
+        majorAtLeast2 = this._FWversion.Split('.')[0][0] >= '2';
+      if (majorAtLeast2 && padInfos.versionspruefung(this._FWversion, "3.3.0"))
+        pointCount = 3 * 600;
+      return pointCount;
     }
   }
 
@@ -138,14 +138,14 @@ public class MeasumentData
   public void SetMeasdataSeries(double[] wl, double[] md)
   {
     DataPoints dataPoints = new DataPoints();
-    this.d_Max = ((IEnumerable<double>) md).Max();
-    this.d_Min = ((IEnumerable<double>) md).Min();
-    string str;
+    this.d_Max = md.Max();
+    this.d_Min = md.Min();
+    string seriesName;
     Color color;
     int colorIndex;
     if (this.b_isRefMeas)
     {
-      str = "R" + (this.i_MesNumber + 1).ToString() + ": " + this.dt_TimeStamp.ToString("d") + " - " + this.dt_TimeStamp.ToString("T") + " " + this.s_MeasUnitIrradiance;
+      seriesName = "R" + (this.i_MesNumber + 1).ToString() + ": " + this.dt_TimeStamp.ToString("d") + " - " + this.dt_TimeStamp.ToString("T") + " " + this.s_MeasUnitIrradiance;
       // Wraps by repeated subtraction: measurement 14 with 12 colours gives index 2 and the name
       // R15.
       for (colorIndex = this.i_MesNumber; colorIndex >= SGlobals.RefColor.Count; colorIndex -= SGlobals.RefColor.Count)
@@ -156,16 +156,16 @@ public class MeasumentData
     }
     else
     {
-      str = "M" + (this.i_MesNumber + 1).ToString() + ": " + this.dt_TimeStamp.ToString("d") + " - " + this.dt_TimeStamp.ToString("T") + " " + this.s_MeasUnitIrradiance;
+      seriesName = "M" + (this.i_MesNumber + 1).ToString() + ": " + this.dt_TimeStamp.ToString("d") + " - " + this.dt_TimeStamp.ToString("T") + " " + this.s_MeasUnitIrradiance;
       for (colorIndex = this.i_MesNumber; colorIndex >= SGlobals.SumColor.Count; colorIndex -= SGlobals.SumColor.Count)
       {
       }
       this.c_ColorScope = SGlobals.SumColor[colorIndex];
       color = this.c_ColorScope;
     }
-    Series series1 = new Series()
+    Series spectrumSeries = new Series()
     {
-      Name = str,
+      Name = seriesName,
       Color = color,
       BorderWidth = 2,
       IsVisibleInLegend = true,
@@ -173,22 +173,22 @@ public class MeasumentData
       XValueType = ChartValueType.Double,
       ChartType = SeriesChartType.Spline,
       MarkerStep = 5,
-      Tag = (object) 0
+      Tag = 0
     };
     for (int index = 0; index < md.Length; ++index)
     {
       if (index < md.Length)
-        series1.Points.AddXY(wl[index], md[index]);
+        spectrumSeries.Points.AddXY(wl[index], md[index]);
       if (md[index] == this.d_Max)
         this.i_posMax = index;
     }
-    this.s_MeasSeries = series1;
+    this.s_MeasSeries = spectrumSeries;
     // Five slots in the fixed order Total, UVA, UVB, UVC, VIS. The loop below fills them in the
     // same order.
     this.s_IrradProfileSeries = new Series[5];
     this.seriencolor = color;
-    this.serienname = str;
-    this.IniIrradProfileSeries(str, color, this.i_MesNumber + 1, colorIndex, this.b_isRefMeas);
+    this.serienname = seriesName;
+    this.IniIrradProfileSeries(seriesName, color, this.i_MesNumber + 1, colorIndex, this.b_isRefMeas);
     // Integrates the whole total profile as rectangles of width zeitverlauf_intervall, then
     // divides the reported total dose by that integral. Example: interval 0.5 with values summing
     // to 40 gives 20, and a total dose of 100 then gives 5. A zero integral falls back to 1.
@@ -199,63 +199,63 @@ public class MeasumentData
       this.d_facAbwDose = this.d_values_MaxDosis_Total / this.d_facAbwDose;
     else
       this.d_facAbwDose = 1.0;
-    this.s_IrradProfileSeries[0].Tag = (object) this.d_facAbwDose;
-    double num = 0.0;
+    this.s_IrradProfileSeries[0].Tag = this.d_facAbwDose;
+    double time = 0.0;
     // The condition re-reads bytesProZeitMessung on every pass, and each read builds a PadInfos
     // and parses versions. The break fires after point i once i exceeds l_messdauer_t, so
     // l_messdauer_t 3 yields points 0 to 4. With an interval of 0 it never fires.
     for (int index = 0; index < this.bytesProZeitMessung; ++index)
     {
-      this.s_IrradProfileSeries[0].Points.AddXY(num, this.d_timeChart_array_Total[index]);
-      this.s_IrradProfileSeries[1].Points.AddXY(num, this.d_timeChart_array_UVA[index]);
-      this.s_IrradProfileSeries[2].Points.AddXY(num, this.d_timeChart_array_UVB[index]);
-      this.s_IrradProfileSeries[3].Points.AddXY(num, this.d_timeChart_array_UVC[index]);
-      this.s_IrradProfileSeries[4].Points.AddXY(num, this.d_timeChart_array_VIS[index]);
-      num += this.zeitverlauf_intervall;
-      if (num - this.zeitverlauf_intervall > (double) this.l_messdauer_t * this.zeitverlauf_intervall)
+      this.s_IrradProfileSeries[0].Points.AddXY(time, this.d_timeChart_array_Total[index]);
+      this.s_IrradProfileSeries[1].Points.AddXY(time, this.d_timeChart_array_UVA[index]);
+      this.s_IrradProfileSeries[2].Points.AddXY(time, this.d_timeChart_array_UVB[index]);
+      this.s_IrradProfileSeries[3].Points.AddXY(time, this.d_timeChart_array_UVC[index]);
+      this.s_IrradProfileSeries[4].Points.AddXY(time, this.d_timeChart_array_VIS[index]);
+      time += this.zeitverlauf_intervall;
+      if (time - this.zeitverlauf_intervall > this.l_messdauer_t * this.zeitverlauf_intervall)
         break;
     }
-    Series series2 = new Series()
+    Series irradianceSeries = new Series()
     {
-      Name = str,
+      Name = seriesName,
       Color = color,
       ChartType = SeriesChartType.Column,
       YValueType = ChartValueType.Double,
-      Tag = (object) 0
+      Tag = 0
     };
     // Bars at x 1 to 5: the four-band sum, then VIS, UVA, UVB and UVC. Convert.ToInt32 rounds
     // halves to even, so 2.5 becomes 2 and 3.5 becomes 4.
-    dataPoints.mess1_Ges_Staerke.SetValueXY((object) 1.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[0] + this.d_values_MaxBes_MaxDosis[1] + this.d_values_MaxBes_MaxDosis[2] + this.d_values_MaxBes_MaxDosis[3]));
-    dataPoints.mess1_VIS_Staerke.SetValueXY((object) 2.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[0]));
-    dataPoints.mess1_UVA_Staerke.SetValueXY((object) 3.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[1]));
-    dataPoints.mess1_UVB_Staerke.SetValueXY((object) 4.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[2]));
-    dataPoints.mess1_UVC_Staerke.SetValueXY((object) 5.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[3]));
-    series2.Points.Add(dataPoints.mess1_Ges_Staerke);
-    series2.Points.Add(dataPoints.mess1_VIS_Staerke);
-    series2.Points.Add(dataPoints.mess1_UVA_Staerke);
-    series2.Points.Add(dataPoints.mess1_UVB_Staerke);
-    series2.Points.Add(dataPoints.mess1_UVC_Staerke);
-    this.s_IrradiaceSerie = series2;
-    Series series3 = new Series()
+    dataPoints.mess1_Ges_Staerke.SetValueXY(1.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[0] + this.d_values_MaxBes_MaxDosis[1] + this.d_values_MaxBes_MaxDosis[2] + this.d_values_MaxBes_MaxDosis[3]));
+    dataPoints.mess1_VIS_Staerke.SetValueXY(2.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[0]));
+    dataPoints.mess1_UVA_Staerke.SetValueXY(3.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[1]));
+    dataPoints.mess1_UVB_Staerke.SetValueXY(4.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[2]));
+    dataPoints.mess1_UVC_Staerke.SetValueXY(5.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[3]));
+    irradianceSeries.Points.Add(dataPoints.mess1_Ges_Staerke);
+    irradianceSeries.Points.Add(dataPoints.mess1_VIS_Staerke);
+    irradianceSeries.Points.Add(dataPoints.mess1_UVA_Staerke);
+    irradianceSeries.Points.Add(dataPoints.mess1_UVB_Staerke);
+    irradianceSeries.Points.Add(dataPoints.mess1_UVC_Staerke);
+    this.s_IrradiaceSerie = irradianceSeries;
+    Series doseSeries = new Series()
     {
-      Name = str,
+      Name = seriesName,
       Color = color,
       ChartType = SeriesChartType.Column,
       YValueType = ChartValueType.Double,
-      Tag = (object) 0
+      Tag = 0
     };
     // Same layout, using the doses in entries 4 to 7.
-    dataPoints.mess1_Ges_Dosis.SetValueXY((object) 1.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[4] + this.d_values_MaxBes_MaxDosis[5] + this.d_values_MaxBes_MaxDosis[6] + this.d_values_MaxBes_MaxDosis[7]));
-    dataPoints.mess1_VIS_Dosis.SetValueXY((object) 2.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[4]));
-    dataPoints.mess1_UVA_Dosis.SetValueXY((object) 3.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[5]));
-    dataPoints.mess1_UVB_Dosis.SetValueXY((object) 4.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[6]));
-    dataPoints.mess1_UVC_Dosis.SetValueXY((object) 5.0, (object) Convert.ToInt32(this.d_values_MaxBes_MaxDosis[7]));
-    series3.Points.Add(dataPoints.mess1_Ges_Dosis);
-    series3.Points.Add(dataPoints.mess1_VIS_Dosis);
-    series3.Points.Add(dataPoints.mess1_UVA_Dosis);
-    series3.Points.Add(dataPoints.mess1_UVB_Dosis);
-    series3.Points.Add(dataPoints.mess1_UVC_Dosis);
-    this.s_DoseSeries = series3;
+    dataPoints.mess1_Ges_Dosis.SetValueXY(1.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[4] + this.d_values_MaxBes_MaxDosis[5] + this.d_values_MaxBes_MaxDosis[6] + this.d_values_MaxBes_MaxDosis[7]));
+    dataPoints.mess1_VIS_Dosis.SetValueXY(2.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[4]));
+    dataPoints.mess1_UVA_Dosis.SetValueXY(3.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[5]));
+    dataPoints.mess1_UVB_Dosis.SetValueXY(4.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[6]));
+    dataPoints.mess1_UVC_Dosis.SetValueXY(5.0, Convert.ToInt32(this.d_values_MaxBes_MaxDosis[7]));
+    doseSeries.Points.Add(dataPoints.mess1_Ges_Dosis);
+    doseSeries.Points.Add(dataPoints.mess1_VIS_Dosis);
+    doseSeries.Points.Add(dataPoints.mess1_UVA_Dosis);
+    doseSeries.Points.Add(dataPoints.mess1_UVB_Dosis);
+    doseSeries.Points.Add(dataPoints.mess1_UVC_Dosis);
+    this.s_DoseSeries = doseSeries;
   }
 
   /// <summary>
@@ -264,12 +264,12 @@ public class MeasumentData
   /// </summary>
   private int GetColorCount(int i_colorcount, int i_max)
   {
-    int parameter = i_colorcount;
+    int remainder = i_colorcount;
     Stopwatch stopwatch = new Stopwatch();
     stopwatch.Start();
-    while (parameter >= i_max)
+    while (remainder >= i_max)
     {
-      parameter -= i_max;
+      remainder -= i_max;
       if (stopwatch.ElapsedMilliseconds > 1000L)
       {
         stopwatch.Stop();
@@ -277,7 +277,7 @@ public class MeasumentData
       }
     }
     stopwatch.Stop();
-    return parameter;
+    return remainder;
   }
 
   /// <summary>
@@ -288,10 +288,10 @@ public class MeasumentData
   private void IniIrradProfileSeries(string name, Color c, int mn, int colcorNumber, bool isRefMeas)
   {
     int index = 0;
-    string str = "M. ";
+    string namePrefix = "M. ";
     if (isRefMeas)
-      str = "Ref.";
-    Color color = Color.FromArgb(40, 50, 30);
+      namePrefix = "Ref.";
+    Color correctionColor = Color.FromArgb(40, 50, 30);
     this.s_IrradProfileSeries[index] = new Series()
     {
       Name = name,
@@ -300,55 +300,55 @@ public class MeasumentData
       IsVisibleInLegend = true,
       ChartType = SeriesChartType.FastLine,
       YValueType = ChartValueType.Double,
-      Tag = (object) 0
+      Tag = 0
     };
     ++index;
-    int parameter1 = this.GetColorCount(colcorNumber, SGlobals.CH1Color.Count);
+    int uvaColorIndex = this.GetColorCount(colcorNumber, SGlobals.CH1Color.Count);
     this.s_IrradProfileSeries[index] = new Series()
     {
-      Name = str + mn.ToString("00") + ": UVA",
-      Color = !isRefMeas ? SGlobals.CH1Color[parameter1] : this.ColorAddition(SGlobals.CH1Color[parameter1], color),
+      Name = namePrefix + mn.ToString("00") + ": UVA",
+      Color = !isRefMeas ? SGlobals.CH1Color[uvaColorIndex] : this.ColorAddition(SGlobals.CH1Color[uvaColorIndex], correctionColor),
       BorderWidth = 2,
       IsVisibleInLegend = true,
       ChartType = SeriesChartType.Line,
       YValueType = ChartValueType.Double,
-      Tag = (object) index
+      Tag = index
     };
     ++index;
-    int parameter2 = this.GetColorCount(colcorNumber, SGlobals.CH2Color.Count);
+    int uvbColorIndex = this.GetColorCount(colcorNumber, SGlobals.CH2Color.Count);
     this.s_IrradProfileSeries[index] = new Series()
     {
-      Name = str + mn.ToString("00") + ": UVB",
-      Color = !isRefMeas ? SGlobals.CH2Color[parameter2] : this.ColorAddition(SGlobals.CH2Color[parameter2], color),
+      Name = namePrefix + mn.ToString("00") + ": UVB",
+      Color = !isRefMeas ? SGlobals.CH2Color[uvbColorIndex] : this.ColorAddition(SGlobals.CH2Color[uvbColorIndex], correctionColor),
       BorderWidth = 2,
       IsVisibleInLegend = true,
       ChartType = SeriesChartType.Line,
       YValueType = ChartValueType.Double,
-      Tag = (object) index
+      Tag = index
     };
     ++index;
-    int parameter3 = this.GetColorCount(colcorNumber, SGlobals.CH3Color.Count);
+    int uvcColorIndex = this.GetColorCount(colcorNumber, SGlobals.CH3Color.Count);
     this.s_IrradProfileSeries[index] = new Series()
     {
-      Name = str + mn.ToString("00") + ": UVC",
-      Color = !isRefMeas ? SGlobals.CH3Color[parameter3] : this.ColorAddition(SGlobals.CH3Color[parameter3], color),
+      Name = namePrefix + mn.ToString("00") + ": UVC",
+      Color = !isRefMeas ? SGlobals.CH3Color[uvcColorIndex] : this.ColorAddition(SGlobals.CH3Color[uvcColorIndex], correctionColor),
       BorderWidth = 2,
       IsVisibleInLegend = true,
       ChartType = SeriesChartType.Line,
       YValueType = ChartValueType.Double,
-      Tag = (object) index
+      Tag = index
     };
     ++index;
-    int parameter4 = this.GetColorCount(colcorNumber, SGlobals.CH4Color.Count);
+    int visColorIndex = this.GetColorCount(colcorNumber, SGlobals.CH4Color.Count);
     this.s_IrradProfileSeries[index] = new Series()
     {
-      Name = str + mn.ToString("00") + ": VIS",
-      Color = !isRefMeas ? SGlobals.CH4Color[parameter4] : this.ColorAddition(SGlobals.CH4Color[parameter4], color),
+      Name = namePrefix + mn.ToString("00") + ": VIS",
+      Color = !isRefMeas ? SGlobals.CH4Color[visColorIndex] : this.ColorAddition(SGlobals.CH4Color[visColorIndex], correctionColor),
       BorderWidth = 2,
       IsVisibleInLegend = true,
       ChartType = SeriesChartType.Line,
       YValueType = ChartValueType.Double,
-      Tag = (object) index
+      Tag = index
     };
   }
 
@@ -359,7 +359,7 @@ public class MeasumentData
   /// </summary>
   private Color ColorAddition(Color c1, Color c2)
   {
-    return Color.FromArgb(c1.R + c2.R <= (int) byte.MaxValue ? c1.R + c2.R : (c1.R - c2.R >= 0 ? c1.R - c2.R : 0), c1.G + c2.G <= (int) byte.MaxValue ? c1.G + c2.G : (c1.G - c2.G >= 0 ? c1.G - c2.G : 0), c1.B + c2.B <= (int) byte.MaxValue ? c1.B + c2.B : (c1.B - c2.B >= 0 ? c1.B - c2.B : 0));
+    return Color.FromArgb(c1.R + c2.R <= byte.MaxValue ? c1.R + c2.R : (c1.R - c2.R >= 0 ? c1.R - c2.R : 0), c1.G + c2.G <= byte.MaxValue ? c1.G + c2.G : (c1.G - c2.G >= 0 ? c1.G - c2.G : 0), c1.B + c2.B <= byte.MaxValue ? c1.B + c2.B : (c1.B - c2.B >= 0 ? c1.B - c2.B : 0));
   }
 
   public enum MeasStade

@@ -41,7 +41,7 @@ public class PadInfos
   /// </summary>
   public string uvpad_kali_am_de
   {
-    get => this.KalibDate.ToString("d", (IFormatProvider) CultureInfo.GetCultureInfo("DE"));
+    get => this.KalibDate.ToString("d", CultureInfo.GetCultureInfo("DE"));
   }
 
   /// <summary>
@@ -49,17 +49,17 @@ public class PadInfos
   /// </summary>
   public string uvpad_kali_am_en
   {
-    get => this.KalibDate.ToString("d", (IFormatProvider) CultureInfo.InvariantCulture);
+    get => this.KalibDate.ToString("d", CultureInfo.InvariantCulture);
   }
 
   public string uvpad_kali_bis_de
   {
-    get => this.KalibTillDate.ToString("d", (IFormatProvider) CultureInfo.GetCultureInfo("DE"));
+    get => this.KalibTillDate.ToString("d", CultureInfo.GetCultureInfo("DE"));
   }
 
   public string uvpad_kali_bis_en
   {
-    get => this.KalibTillDate.ToString("d", (IFormatProvider) CultureInfo.InvariantCulture);
+    get => this.KalibTillDate.ToString("d", CultureInfo.InvariantCulture);
   }
 
   /// <summary>
@@ -69,21 +69,20 @@ public class PadInfos
   /// </summary>
   public bool versionspruefung(string geraeteVersion, string versionsGrenze)
   {
-    string input1 = geraeteVersion?.Replace("x", "10");
-    Version version1;
-    if (!PadInfos.TryExtractVersion(input1, out version1))
+    string deviceVersionText = geraeteVersion?.Replace("x", "10");
+    Version deviceVersion;
+    if (!PadInfos.TryExtractVersion(deviceVersionText, out deviceVersion))
     {
-      int num1 = (int) MessageBox.Show("Ungültige Geräteversion: '" + input1 + "'", "Versionsfehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+      MessageBox.Show("Ungültige Geräteversion: '" + deviceVersionText + "'", "Versionsfehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       return false;
     }
-    string input2 = versionsGrenze;
-    Version version2;
-    if (!PadInfos.TryExtractVersion(input2, out version2))
+    Version limitVersion;
+    if (!PadInfos.TryExtractVersion(versionsGrenze, out limitVersion))
     {
-      int num2 = (int) MessageBox.Show("Ungültige Vergleichsversion: '" + input2 + "'", "Versionsfehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+      MessageBox.Show("Ungültige Vergleichsversion: '" + versionsGrenze + "'", "Versionsfehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       return false;
     }
-    return ((IComparable<Version>) version1).CompareTo(version2) >= 0;
+    return ((IComparable<Version>) deviceVersion).CompareTo(limitVersion) >= 0;
   }
 
   /// <summary>
@@ -93,28 +92,27 @@ public class PadInfos
   /// </summary>
   private static bool TryExtractVersion(string input, out Version version)
   {
-    version = (Version) null;
+    version = null;
     if (string.IsNullOrWhiteSpace(input))
       return false;
-    string str = input.Trim();
-    if (str.StartsWith("v", StringComparison.OrdinalIgnoreCase))
-      str = str.Substring(1);
-    int length = str.IndexOfAny(new char[4]
+    string versionText = input.Trim();
+    if (versionText.StartsWith("v", StringComparison.OrdinalIgnoreCase))
+      versionText = versionText.Substring(1);
+    int cutIndex = versionText.IndexOfAny(new char[4]
     {
       '-',
       '+',
       ' ',
       '_'
     });
-    if (length >= 0)
-      str = str.Substring(0, length);
-    string input1 = str.Replace(',', '.');
-    Match match = Regex.Match(input1, "\\d+(?:\\.\\d+){1,3}");
+    if (cutIndex >= 0)
+      versionText = versionText.Substring(0, cutIndex);
+    Match match = Regex.Match(versionText.Replace(',', '.'), "\\d+(?:\\.\\d+){1,3}");
     if (!match.Success)
       return false;
-    foreach (string str1 in match.Value.Split('.'))
+    foreach (string part in match.Value.Split('.'))
     {
-      if (str1.Length == 0)
+      if (part.Length == 0)
         return false;
     }
     return Version.TryParse(match.Value, out version);
@@ -125,7 +123,7 @@ public class PadInfos
   /// </summary>
   public void berechneWellenlaenge()
   {
-    for (int index = 0; index < 512 /*0x0200*/; ++index)
-      this.wellenlaenge[index] = this.delta_lambda * (double) index + this.uv_offset;
+    for (int index = 0; index < 512; ++index)
+      this.wellenlaenge[index] = this.delta_lambda * index + this.uv_offset;
   }
 }

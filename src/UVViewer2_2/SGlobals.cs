@@ -26,7 +26,7 @@ internal static class SGlobals
   /// Evaluates to 2052 (4 × 512 + 4). 512 matches the spectrum point count used in PadInfos and
   /// MeasumentData.
   /// </summary>
-  public static int bytesProLiveMessung = 4 * 512 /*0x0200*/ + 4;
+  public static int bytesProLiveMessung = 4 * 512 + 4;
   /// <summary>
   /// Fixed at 1800. MeasumentData has its own bytesProZeitMessung property, which picks 480 or 1800
   /// from the firmware version and does not read this field.

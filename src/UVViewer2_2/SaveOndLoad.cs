@@ -42,9 +42,9 @@ namespace UVViewer2_2
             // a second read right after returns an empty string and each error is shown only once.
             get
             {
-                string b = (string)this.s_error.Clone();
+                string lastError = (string)this.s_error.Clone();
                 this.s_error = string.Empty;
-                return b;
+                return lastError;
             }
         }
 
@@ -90,7 +90,7 @@ namespace UVViewer2_2
             // Result is true after a complete write and also when the user cancels the dialog. It
             // stays false only when the probe below fails or an IOException occurs, and s_error
             // then holds the reason.
-            bool b = false;
+            bool success = false;
             SaveFileDialog osfd = new SaveFileDialog();
 
             if (s_measurments.Count <= 1)
@@ -132,12 +132,12 @@ namespace UVViewer2_2
                     // detects or assumes by default when no encoding is given.
                     Encoding encoding = System.Text.Encoding.GetEncoding("utf-8");
                     System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(fileStream, encoding);
-                    // v becomes 1 only when the selected language is "DE"; it picks the German
+                    // german becomes 1 only when the selected language is "DE"; it picks the German
                     // calibration texts and the German short-date format below.
-                    int v = 0;
+                    int german = 0;
 
                     if (SGlobals.ausgewaehlteSprache == "DE")
-                        v = 1;
+                        german = 1;
                     string[] s;
                     // The row labels come from one resource string per device family, split at
                     // '$'. Each s[lineCount++] below takes the next label, so the order of writes
@@ -208,16 +208,16 @@ namespace UVViewer2_2
                     streamWriter.Write(Environment.NewLine);
 
                     // Calibration date rows use the German or English text from PadInfos, chosen
-                    // by v.
+                    // by german.
                     streamWriter.Write(s[lineCount++]);
                     foreach (MeasumentData data in s_measurments)
-                        if (v == 1) streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_am_de);
+                        if (german == 1) streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_am_de);
                         else streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_am_en);
      
                       streamWriter.Write(Environment.NewLine);
                       streamWriter.Write(s[lineCount++]);
                     foreach (MeasumentData data in s_measurments)
-                        if (v == 1) streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_bis_de);
+                        if (german == 1) streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_bis_de);
                         else streamWriter.Write(data.s_abstandshalter + pi.uvpad_kali_bis_en);
 
 
@@ -247,12 +247,12 @@ namespace UVViewer2_2
                     streamWriter.Write(Environment.NewLine);
                     // Skips the function label that the loop above reused for every row.
                     lineCount++;
-                    // The date is written in German short format when v is 1, otherwise in
+                    // The date is written in German short format when german is 1, otherwise in
                     // invariant short format. ReadRef parses the date with the invariant culture
                     // when the cell contains '/' and with the German culture otherwise.
                     streamWriter.Write(s[lineCount++]);
                     foreach (MeasumentData data in s_measurments)
-                        if (v == 1) streamWriter.Write(data.s_abstandshalter + data.dt_TimeStamp.ToString("d", CultureInfo.GetCultureInfo("DE")));
+                        if (german == 1) streamWriter.Write(data.s_abstandshalter + data.dt_TimeStamp.ToString("d", CultureInfo.GetCultureInfo("DE")));
                         else streamWriter.Write(data.s_abstandshalter + data.dt_TimeStamp.ToString("d", CultureInfo.InvariantCulture));
                     streamWriter.Write(Environment.NewLine);
                     // Time uses the current culture's long time pattern; ReadRef joins it to the
@@ -577,7 +577,7 @@ namespace UVViewer2_2
                     // Closing flushes the writer; only after that does the export count as
                     // successful.
                     streamWriter.Close();
-                    b = true;
+                    success = true;
                 }
                 catch (System.IO.IOException)
                 {
@@ -589,10 +589,10 @@ namespace UVViewer2_2
             else
             {
                 //Datei wurde nicht ausgewählt deswegen wird einfach beendet;
-                b = true;
+                success = true;
             }
-            // b is false only on the two error paths above.
-            return b;
+            // success is false only on the two error paths above.
+            return success;
         }
 
         /// <summary>
@@ -617,9 +617,9 @@ namespace UVViewer2_2
                     // Each file's numbers continue after those of the files before it. A file
                     // that fails or is declined returns null and is skipped; its message stays in
                     // s_error unless a later file sets another one.
-                    List<MeasumentData> aus = ReadRef(file, pi, i_MeasNumberOffset + returnList.Count);
-                    if(aus != null)
-                        foreach(MeasumentData data in aus)
+                    List<MeasumentData> fileMeasurements = ReadRef(file, pi, i_MeasNumberOffset + returnList.Count);
+                    if(fileMeasurements != null)
+                        foreach(MeasumentData data in fileMeasurements)
                             returnList.Add(data);
                 }
             }
@@ -721,8 +721,8 @@ namespace UVViewer2_2
                             // numbers differ. The resource holds text and caption separated by a
                             // literal "\t", with '$' standing for line breaks. Declining returns
                             // null with an empty error, so no message follows.
-                            string[] sa = LanguageR.AnnoText.e_NotSamePadWarning.Replace("\\t", "\t").Split('\t');
-                            if (MessageBox.Show(sa[0].Replace('$', '\n'), sa[1], MessageBoxButtons.YesNo, MessageBoxIcon.Hand) != DialogResult.Yes)
+                            string[] warningParts = LanguageR.AnnoText.e_NotSamePadWarning.Replace("\\t", "\t").Split('\t');
+                            if (MessageBox.Show(warningParts[0].Replace('$', '\n'), warningParts[1], MessageBoxButtons.YesNo, MessageBoxIcon.Hand) != DialogResult.Yes)
                             {
                                 s_error = string.Empty;
                                 return null;
@@ -1057,7 +1057,7 @@ namespace UVViewer2_2
                                     // three rows are the blank line, label and header of the
                                     // following table.
                                     i_data = i_casesetVIS;
-                                    int l = i_data;
+                                    int tableStart = i_data;
                                     double[] tmpdata = new double[i_DatenAuszulesen];
                                     dataList[i_refCount].d_timeChart_array_VIS = new double[i_DatenAuszulesen];
                                     dataList[i_refCount].d_timeChart_array_UVA = new double[i_DatenAuszulesen];
@@ -1071,7 +1071,7 @@ namespace UVViewer2_2
                                         // 1483. This stride reaches the next table only when each
                                         // table has exactly i_DatenAuszulesen rows.
                                         i_data += 3;
-                                        l = i_data;
+                                        tableStart = i_data;
                                         for (int i = 0; i < i_DatenAuszulesen; i++)
                                         {
                                             tmpLine = lines[i_data++].Split(';');
@@ -1087,11 +1087,11 @@ namespace UVViewer2_2
                                         // rows above its first data row, so the four tables may
                                         // come in any order. A label without VIS, UVA or UVB fills
                                         // the UVC array.
-                                        if (lines[l - 2].Contains("VIS") == true)
+                                        if (lines[tableStart - 2].Contains("VIS") == true)
                                             tmpdata.CopyTo(dataList[i_refCount].d_timeChart_array_VIS, 0);
-                                        else if (lines[l - 2].Contains("UVA") == true)
+                                        else if (lines[tableStart - 2].Contains("UVA") == true)
                                             tmpdata.CopyTo(dataList[i_refCount].d_timeChart_array_UVA, 0);
-                                        else if (lines[l - 2].Contains("UVB") == true)
+                                        else if (lines[tableStart - 2].Contains("UVB") == true)
                                             tmpdata.CopyTo(dataList[i_refCount].d_timeChart_array_UVB, 0);
                                         else
                                             tmpdata.CopyTo(dataList[i_refCount].d_timeChart_array_UVC, 0);
