@@ -443,10 +443,10 @@ namespace UVpadViewer2_0
         {
             String[] arrActualLine;
             int i_importDataCounter = 0;
-            int k = 0;
+            int measIndex = 0;
             int i_number_of_lines_in_CSV_header = 0; 
-            int p;
-            int q;
+            int column;
+            int lineIndex;
             int itemIndex = -1;
 
             List<MeasumentData> data = new List<MeasumentData>();
@@ -540,7 +540,7 @@ namespace UVpadViewer2_0
                 }
 
                 // -> function to feel the pop up window for selection
-                k = 0;
+                measIndex = 0;
                 // The selection list is shown only for several measurements. A single measurement
                 // is loaded without asking.
                 if (i_importDataCounter > 1) {
@@ -548,11 +548,11 @@ namespace UVpadViewer2_0
                     String[] timeCells = lines[i_number_of_lines_in_CSV_header + 1].Split(new Char[] { ';' });
                     for (int i = 1; i < dateCells.Length; i++) {
                         if (dateCells[i] != String.Empty){
-                            k++;
+                            measIndex++;
                             // One list item per non-empty date cell, labelled with the date and
                             // the time from the row below. Items appear in column order, which the
                             // loop below depends on.
-                            pop.cLB_Import.Items.Add(CSVText.s_meas + " " + k.ToString() + ": " + dateCells[i] + " " + timeCells[i]);
+                            pop.cLB_Import.Items.Add(CSVText.s_meas + " " + measIndex.ToString() + ": " + dateCells[i] + " " + timeCells[i]);
                         }
                     }
 
@@ -561,174 +561,174 @@ namespace UVpadViewer2_0
                         return null;
                     }
                 }
-                k = 0;
+                measIndex = 0;
 
                 // get data
                 for (int i = 1; i < numberOfColumnsInTHISfile; i++)
                 {
                     // itemIndex counts the non-empty measurement columns, so itemIndex is the
-                    // index of the matching list item. k counts only the imported measurements.
+                    // index of the matching list item. measIndex counts only the imported measurements.
                     if (lines[0].Split(new Char[] { ';' })[i] != String.Empty)
                     {
-                        p = i;
+                        column = i;
                         itemIndex++;
                         if (i_importDataCounter <= 1 || pop.cLB_Import.CheckedItems.Contains(pop.cLB_Import.Items[itemIndex]))
                         {
 
-                            q = i_number_of_lines_in_CSV_header;
+                            lineIndex = i_number_of_lines_in_CSV_header;
                             data.Add(new MeasumentData());
                             // Numbers the imported measurements from the offset in file order,
                             // skipping unselected columns.
-                            data[k].i_MesNumber = k + i_MeasNumberOffset;
-                            data[k].b_isRefMeas = true;
+                            data[measIndex].i_MesNumber = measIndex + i_MeasNumberOffset;
+                            data[measIndex].b_isRefMeas = true;
 
-                            string sTemp = lines[q++].Split(new Char[] { ';' })[p];    // date
-                            string sTemp2 = lines[q++].Split(new Char[] { ';' })[p];     // time
+                            string sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];    // date
+                            string sTemp2 = lines[lineIndex++].Split(new Char[] { ';' })[column];     // time
                             if (sTemp.Contains("/"))
                             {
                                 // A failed parse leaves the default DateTime instead of throwing.
-                                if (!DateTime.TryParse(sTemp + " " + sTemp2, CultureInfo.InvariantCulture, DateTimeStyles.None, out data[k].dt_TimeStamp))
-                                { data[k].dt_TimeStamp = default(DateTime); }
+                                if (!DateTime.TryParse(sTemp + " " + sTemp2, CultureInfo.InvariantCulture, DateTimeStyles.None, out data[measIndex].dt_TimeStamp))
+                                { data[measIndex].dt_TimeStamp = default(DateTime); }
                             }
                             else
                             {
-                                if (!DateTime.TryParse(sTemp + " " + sTemp2, CultureInfo.CreateSpecificCulture("DE"), DateTimeStyles.None, out data[k].dt_TimeStamp))
-                                { data[k].dt_TimeStamp = default(DateTime); }
+                                if (!DateTime.TryParse(sTemp + " " + sTemp2, CultureInfo.CreateSpecificCulture("DE"), DateTimeStyles.None, out data[measIndex].dt_TimeStamp))
+                                { data[measIndex].dt_TimeStamp = default(DateTime); }
                             }
 
-                            data[k].s_kommentarINmessung = lines[q++].Split(new Char[] { ';' })[p].Replace("| ", "\n");   // comment
+                            data[measIndex].s_kommentarINmessung = lines[lineIndex++].Split(new Char[] { ';' })[column].Replace("| ", "\n");   // comment
 
-                            data[k].wirkfunktionInMessung = lines[q++].Split(new Char[] { ';' })[p];   // action unit
+                            data[measIndex].wirkfunktionInMessung = lines[lineIndex++].Split(new Char[] { ';' })[column];   // action unit
 
-                            q++;    // empty row
+                            lineIndex++;    // empty row
 
                             // From here rows are read at fixed offsets from the date row. This
                             // mirrors the write order in MeasExport, including the empty separator
                             // rows.
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];  // Bestrahlungsstärke Max Gesamt
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];  // Bestrahlungsstärke Max Gesamt
                             // Reverses the export's "²" to "2" replacement. Note that it also
                             // turns any other '2' in the unit into '²'.
-                            data[k].s_MeasUnitIrradiance = sTemp.Replace("2", "²");
+                            data[measIndex].s_MeasUnitIrradiance = sTemp.Replace("2", "²");
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_Total = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_Total = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
                             //  E and D of each wavelength band
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis = new double[8];
-                            data[k].d_values_MaxBes_MaxDosis[0] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis = new double[8];
+                            data[measIndex].d_values_MaxBes_MaxDosis[0] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[1] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[1] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[2] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[2] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[3] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[3] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            q++;    // empty row
+                            lineIndex++;    // empty row
 
                             //  Dose
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].s_MeasUnitDose = sTemp.Replace("2", "²");
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].s_MeasUnitDose = sTemp.Replace("2", "²");
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxDosis_Total = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxDosis_Total = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
                             // Dosis
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[4] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[4] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[5] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[5] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[6] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[6] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].d_values_MaxBes_MaxDosis[7] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].d_values_MaxBes_MaxDosis[7] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            q++;    // empty row
+                            lineIndex++;    // empty row
 
                             // Integration time
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];     // Integrationszeit
-                            data[k].l_integrationszeit_t = Convert.ToInt32(sTemp);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];     // Integrationszeit
+                            data[measIndex].l_integrationszeit_t = Convert.ToInt32(sTemp);
 
                             // sensitivity level
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].empfindlichkeit_in_Messung[1] = sTemp;
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].empfindlichkeit_in_Messung[1] = sTemp;
                             // The fixed levels are tested before the plain ones, because a
                             // Contains test would also match the shorter texts. Anything unmatched
                             // becomes "(PD)".
-                            if (data[k].empfindlichkeit_in_Messung[1].Contains(CSVText.s_fixLow))
-                            { data[k].empfindlichkeit_in_Messung[0] = "(f-)"; }
-                            else if (data[k].empfindlichkeit_in_Messung[1].Contains(CSVText.s_fixHigh))
-                            { data[k].empfindlichkeit_in_Messung[0] = "(f+)"; }
-                            else if (data[k].empfindlichkeit_in_Messung[1].Contains(CSVText.s_low))
-                            { data[k].empfindlichkeit_in_Messung[0] = "(n)"; }
-                            else if (data[k].empfindlichkeit_in_Messung[1].Contains(CSVText.s_auto))
-                            { data[k].empfindlichkeit_in_Messung[0] = "(a)"; }
-                            else if (data[k].empfindlichkeit_in_Messung[1].Contains(CSVText.s_high))
-                            { data[k].empfindlichkeit_in_Messung[0] = "(h)"; }
+                            if (data[measIndex].empfindlichkeit_in_Messung[1].Contains(CSVText.s_fixLow))
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(f-)"; }
+                            else if (data[measIndex].empfindlichkeit_in_Messung[1].Contains(CSVText.s_fixHigh))
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(f+)"; }
+                            else if (data[measIndex].empfindlichkeit_in_Messung[1].Contains(CSVText.s_low))
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(n)"; }
+                            else if (data[measIndex].empfindlichkeit_in_Messung[1].Contains(CSVText.s_auto))
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(a)"; }
+                            else if (data[measIndex].empfindlichkeit_in_Messung[1].Contains(CSVText.s_high))
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(h)"; }
                             else
-                            { data[k].empfindlichkeit_in_Messung[0] = "(PD)"; }
+                            { data[measIndex].empfindlichkeit_in_Messung[0] = "(PD)"; }
 
                             // satarution
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];     // Aussteuerung
-                            data[k].l_aussteuerungInProzent = Convert.ToInt32(sTemp);
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];     // Aussteuerung
+                            data[measIndex].l_aussteuerungInProzent = Convert.ToInt32(sTemp);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];     // status_des_message
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];     // status_des_message
                             // Accepts the German and English OK texts. Any text containing "Dos"
                             // maps to notOK, and everything else maps to invalid.
                             if (sTemp.Contains("i.O.") || sTemp.Contains("OK") || sTemp.Contains("O.K.")){
-                                data[k].mS_MeasurmentOK = MeasumentData.MeasStade.OK;
+                                data[measIndex].mS_MeasurmentOK = MeasumentData.MeasStade.OK;
                             } else if (sTemp.Contains("Dos")){
-                                data[k].mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
+                                data[measIndex].mS_MeasurmentOK = MeasumentData.MeasStade.notOK;
                             } else{
-                                data[k].mS_MeasurmentOK = MeasumentData.MeasStade.invalid;     // Bestrahlungsstärke ist nicht zurückführbar zu kalibrierten Zustand
+                                data[measIndex].mS_MeasurmentOK = MeasumentData.MeasStade.invalid;     // Bestrahlungsstärke ist nicht zurückführbar zu kalibrierten Zustand
                             }
                             // The interval is taken as the difference between lines 601 and 600,
                             // which assumes a fixed layout. For example, 1.0 - 0.5 gives 0.5. Each
-                            // measurement reads its own time column: the nearest column left of p
+                            // measurement reads its own time column: the nearest column up to its own
                             // whose cell in line 0 is empty (MeasExport adds one where the interval
                             // changes), else column 0.
-                            int timeColumn = Math.Max(0, Array.LastIndexOf(firstLineArray, String.Empty, p));
-                            data[k].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture);
+                            int timeColumn = Math.Max(0, Array.LastIndexOf(firstLineArray, String.Empty, column));
+                            data[measIndex].zeitverlauf_intervall = Convert.ToDouble(lines[601].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture) - Convert.ToDouble(lines[600].Split(new Char[] { ';' })[timeColumn].Replace(",", "."), CultureInfo.InvariantCulture);
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];     // Messdauer
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];     // Messdauer
                             // Converts the exported duration back to a sample count. For example,
                             // 300 / 0.5 gives 600.
-                            data[k].l_messdauer_t = (Int64)Math.Round((Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture) / data[k].zeitverlauf_intervall));
+                            data[measIndex].l_messdauer_t = (Int64)Math.Round((Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture) / data[measIndex].zeitverlauf_intervall));
 
-                            sTemp = lines[q].Split(new Char[] { ';' })[p];
-                            // The Tmax row is optional. Without it, -1 is stored and q stays on
+                            sTemp = lines[lineIndex].Split(new Char[] { ';' })[column];
+                            // The Tmax row is optional. Without it, -1 is stored and lineIndex stays on
                             // the current row.
-                            if (lines[q].Contains("Tmax"))
-                            { data[k].t_zeitverlauf_Emax = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture); q++; }
+                            if (lines[lineIndex].Contains("Tmax"))
+                            { data[measIndex].t_zeitverlauf_Emax = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture); lineIndex++; }
                             else
-                            { data[k].t_zeitverlauf_Emax = -1; }
+                            { data[measIndex].t_zeitverlauf_Emax = -1; }
 
-                            sTemp = lines[q++].Split(new Char[] { ';' })[p];
-                            data[k].saettigung = false;
+                            sTemp = lines[lineIndex++].Split(new Char[] { ';' })[column];
+                            data[measIndex].saettigung = false;
                             if (sTemp.Contains("JA") || sTemp.Contains("YES"))
-                            { data[k].saettigung = true; }
+                            { data[measIndex].saettigung = true; }
 
 
                             // Skips the empty row, the spectrum title and the unit header.
-                            q += 3;  // empty row, spectrum title and head
+                            lineIndex += 3;  // empty row, spectrum title and head
 
 
                             double[] arrSpektrum = new double[512];
                             // -> read spectrum
                             for (int u = 0; u < 512; u++)
                             {
-                                arrActualLine = lines[q++].Split(new Char[] { ';' });
+                                arrActualLine = lines[lineIndex++].Split(new Char[] { ';' });
                                 // Rows with fewer than two cells count as 0. Unparseable values
                                 // also become 0 through TryParse.
                                 if (arrActualLine.Length >= 2)
                                 {
-                                    sTemp = arrActualLine[p];
+                                    sTemp = arrActualLine[column];
                                     double.TryParse(sTemp.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out arrSpektrum[u]);
                                 }
                                 else
@@ -736,40 +736,40 @@ namespace UVpadViewer2_0
                             }
 
                             // Skips the empty row, the title and the header of the total profile.
-                            q += 3;  // zeilen umbruch, title and head
+                            lineIndex += 3;  // zeilen umbruch, title and head
 
-                            data[k].d_timeChart_array_Total = new double[480];
+                            data[measIndex].d_timeChart_array_Total = new double[480];
                             for (int u = 0; u < 480; u++)
                             {
-                                arrActualLine = lines[q++].Split(new Char[] { ';' });
+                                arrActualLine = lines[lineIndex++].Split(new Char[] { ';' });
                                 if (arrActualLine.Length >= 2){
-                                    sTemp = arrActualLine[p];
-                                    data[k].d_timeChart_array_Total[u] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
+                                    sTemp = arrActualLine[column];
+                                    data[measIndex].d_timeChart_array_Total[u] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
                                 } else{
-                                    data[k].d_timeChart_array_Total[u] = 0;
+                                    data[measIndex].d_timeChart_array_Total[u] = 0;
                                 }
                             }
 
-                            int blockStart = q;
+                            int blockStart = lineIndex;
                             double[] bandValues = new double[480];
-                            data[k].d_timeChart_array_VIS = new double[480];
-                            data[k].d_timeChart_array_UVA = new double[480];
-                            data[k].d_timeChart_array_UVB = new double[480];
-                            data[k].d_timeChart_array_UVC = new double[480];
+                            data[measIndex].d_timeChart_array_VIS = new double[480];
+                            data[measIndex].d_timeChart_array_UVA = new double[480];
+                            data[measIndex].d_timeChart_array_UVB = new double[480];
+                            data[measIndex].d_timeChart_array_UVC = new double[480];
 
                             for (int u = 0; u < 4; u++)   // for VIS, UVA, UVB and UVC
                             {
                                 // Each band block starts after an empty row, a title and a header.
                                 // The title therefore sits two lines above the first data row.
-                                q += 3;
+                                lineIndex += 3;
 
-                                blockStart = q;
+                                blockStart = lineIndex;
                                 for (int v = 0; v < 480; v++)
                                 {
-                                    arrActualLine = lines[q++].Split(new Char[] { ';' });
+                                    arrActualLine = lines[lineIndex++].Split(new Char[] { ';' });
                                     if (arrActualLine.Length >= 2)
                                     {
-                                        sTemp = arrActualLine[p];
+                                        sTemp = arrActualLine[column];
                                         bandValues[v] = Convert.ToDouble(sTemp.Replace(",", "."), CultureInfo.InvariantCulture);
                                     }
                                     else
@@ -779,18 +779,18 @@ namespace UVpadViewer2_0
                                 // Assigns the block by its title, so the file's band order does
                                 // not matter. A title without VIS, UVA or UVB goes to UVC.
                                 if (lines[blockStart - 2  ].Contains("VIS"))
-                                {bandValues.CopyTo(data[k].d_timeChart_array_VIS, 0); }
+                                {bandValues.CopyTo(data[measIndex].d_timeChart_array_VIS, 0); }
                                 else if (lines[blockStart - 2].Contains("UVA"))
-                                {bandValues.CopyTo(data[k].d_timeChart_array_UVA, 0); }
+                                {bandValues.CopyTo(data[measIndex].d_timeChart_array_UVA, 0); }
                                 else if (lines[blockStart - 2].Contains("UVB"))
-                                {bandValues.CopyTo(data[k].d_timeChart_array_UVB, 0); }
+                                {bandValues.CopyTo(data[measIndex].d_timeChart_array_UVB, 0); }
                                 else
-                                {bandValues.CopyTo(data[k].d_timeChart_array_UVC, 0); }
+                                {bandValues.CopyTo(data[measIndex].d_timeChart_array_UVC, 0); }
                             }
 
                             // Builds the chart series from the file's wavelengths and spectrum.
-                            data[k].SetMeasdataSeries(pi.wellenlaenge, arrSpektrum);
-                            k++;    // for pop window
+                            data[measIndex].SetMeasdataSeries(pi.wellenlaenge, arrSpektrum);
+                            measIndex++;    // for pop window
                         }
                     }
                 }
